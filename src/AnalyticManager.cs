@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class AnalyticFactory
+{
+    public static IAnalyticBehavior GetAnalytic(string provider)
+    {
+        switch (provider)
+        {
+            case "UNITY":
+                return new UnityProviderAnalytic();
+            case "APPSFLYER":
+                return new AppsflyerProviderAnalytic();
+            default:
+                return new UnityProviderAnalytic();
+        }
+
+    }
+}
+        
+public class AnalyticManager : AdvancedMonoBehaviour<AnalyticManager>
+{
+
+    private static readonly List<string> Providers = new List<string>
+    {
+        "UNITY",
+        "APPSFLYER"
+    };
+
+    private static readonly List<IAnalyticBehavior> Analytics = new List<IAnalyticBehavior>();
+
+    private void AddAnalyticPersistedKey(string provider, string key, bool unique = false)
+    {
+        if (unique)
+        {
+            AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.AnalyticPersistedKey.Add(string.Format("{0}_{1}", key, provider));
+            AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+        }
+    }
+
+    private bool CanAddAnalyticPersistedKey(string provider, string key, bool unique)
+    {
+        return !unique || !AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.AnalyticPersistedKey.Contains(string.Format("{0}_{1}", key, provider));
+    }
+
+    protected void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
+    public void Init(SaveGame save)
+    {
+        foreach (var provider in Providers)
+        {
+            var a = AnalyticFactory.GetAnalytic(provider);
+            a.Init(save);
+            Analytics.Add(a);
+        }
+    }
+
+    public void Track(EventToTrack track)
+    {
+        foreach (var a in Analytics)
+        {
+            if (CanAddAnalyticPersistedKey(a.Name(), track.Tag, track.Unique))
+            {
+                a.Track(track.Event, track.Parameters);
+                AddAnalyticPersistedKey(a.Name(), track.Tag, track.Unique);
+            }
+        }
+
+    }
+
+    public void Track(List<EventToTrack> events)
+    {
+        foreach (var et in events)
+        {
+            foreach (var a in Analytics)
+            {
+                if (CanAddAnalyticPersistedKey(a.Name(), et.Tag, et.Unique))
+                {
+                    a.Track(et.Event, et.Parameters);
+                    AddAnalyticPersistedKey(a.Name(), et.Tag, et.Unique);
+                }
+            }
+        }
+    }
+}

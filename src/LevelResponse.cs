@@ -1,0 +1,7 @@
+/// <summary>
+/// Number of players reported for the requested level.
+/// </summary>
+public class LevelResponse : ResponseBase
+{
+    public long Players;
+}

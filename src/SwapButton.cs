@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SwapButton : ColorMonoBehaviour {
+
+    public Text SwapText;
+    public Text SwapQtdText;
+    public GameObject SwapIcon;
+    public Button ClickArea;
+
+    private void Awake()
+    {
+        SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+    }
+
+    public void SetupSwapButton(bool switchingPieces)
+    {
+
+        if (switchingPieces)
+        {
+            SwapIcon.gameObject.SetActive(false);
+            SwapText.text = "CANCEL";
+            SetupInvertedColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+        }
+        else if (AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Swap > 0)
+        {
+            SwapIcon.gameObject.SetActive(true);
+            SwapText.text = "SWAP";
+            SwapQtdText.text = AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Swap.ToString();
+            SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+        }
+        else
+        {
+            SwapIcon.gameObject.SetActive(false);
+            SwapText.text = "GET SWAPS";
+            SetupInvertedColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TutorialButton : ColorMonoBehaviour
+{
+
+    public Button ClickArea;
+
+    // Use this for initialization
+    void Awake ()
+    {
+	    SetupColors (AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Word : ColorMonoBehaviour
+{
+    public Text Text;
+
+    /// <summary>
+    /// Colours come from the level group that is current when this word wakes.
+    /// </summary>
+    protected void Awake()
+    {
+        SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+    }
+}
