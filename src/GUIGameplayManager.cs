@@ -1092,7 +1092,7 @@ public class GUIGameplayManager : MonoBehaviour {
                             // Runs on GameManager so the coroutine survives the reload. After a
                             // frame it sends the attachment with flag set.
                             AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(WaitAFrameToReloadSceneAfterReset());
-                            SceneManager.LoadScene("GamePlay");
+                            SceneManager.LoadScene("Gameplay");
                         });
                     });
                 }

@@ -214,7 +214,7 @@ public class GUILikeManager : MonoBehaviour
         // The attached panel is placed one panel height below. For example, with a height of 1920
         // it is placed at y -1920, and it moves together with MainPanel when MainPanel is tweened.
         panelToAttach.anchoredPosition = new Vector2(0, -MainPanel.rect.height);
-        DOTween.To(() => MainPanel.anchoredPosition, x => MainPanel.anchoredPosition = x, new Vector3(MainPanel.anchoredPosition.x, 0, 0), conf.FinishLevelSceneAnimationOutDuration)
+        DOTween.To(() => (Vector3)MainPanel.anchoredPosition, x => MainPanel.anchoredPosition = x, new Vector3(MainPanel.anchoredPosition.x, 0, 0), conf.FinishLevelSceneAnimationOutDuration)
             .SetDelay(conf.FinishLevelSceneAnimationOutDelay)
             .SetEase(conf.FinishLevelSceneAnimationOutEase);
     }

@@ -886,7 +886,7 @@ public class Observer : MonoBehaviour
     /// <summary>
     /// With no ShowFadePanel subscriber, the callback passed here is dropped without being called.
     /// </summary>
-    public static void OnShowFadePanel(object sender, float alpha, float duration, Ease ease, bool bringToFront, UnityAction callback)
+    public static void OnShowFadePanel(object sender, float alpha, float duration, Ease ease, bool bringToFront = true, UnityAction callback = null)
     {
         if (ShowFadePanel == null) return;
         ShowFadePanel(sender, new ShowFadePanelEventArgs(alpha, duration, ease, bringToFront, callback));
@@ -896,7 +896,7 @@ public class Observer : MonoBehaviour
     /// <summary>
     /// With no HideFadePanel subscriber, the callback passed here is dropped without being called.
     /// </summary>
-    public static void OnHideFadePanel(object sender, float duration, Ease ease, bool bringToFront, UnityAction callback)
+    public static void OnHideFadePanel(object sender, float duration, Ease ease, bool bringToFront = true, UnityAction callback = null)
     {
         if (HideFadePanel == null) return;
         HideFadePanel(sender, new HideFadePanelEventArgs(duration, ease, bringToFront, callback));
@@ -943,10 +943,10 @@ public class Observer : MonoBehaviour
     
     public static event EventHandler<LoadSceneAttachmentEventArgs> LoadSceneAttachment;
     /// <summary>
-    /// The flag defaults to false when the caller omits it, so existing one-argument calls send
-    /// false.
+    /// The panel defaults to null and the flag to false, so a call with the sender alone sends
+    /// no panel and false.
     /// </summary>
-    public static void OnLoadSceneAttachment(object sender, RectTransform panelToAttach, bool flag = false)
+    public static void OnLoadSceneAttachment(object sender, RectTransform panelToAttach = null, bool flag = false)
     {
         if (LoadSceneAttachment == null) return;
         LoadSceneAttachment(sender, new LoadSceneAttachmentEventArgs(panelToAttach, flag));
@@ -993,7 +993,7 @@ public class Observer : MonoBehaviour
     }
 
     public static event EventHandler<LoadHomeSceneEventArgs> LoadHomeScene;
-    public static void OnLoadHomeScene(object sender, bool showLogo, RectTransform logo)
+    public static void OnLoadHomeScene(object sender, bool showLogo = true, RectTransform logo = null)
     {
         if (LoadHomeScene == null) return;
         LoadHomeScene(sender, new LoadHomeSceneEventArgs(showLogo, logo));

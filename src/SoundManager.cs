@@ -1,0 +1,133 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Plays the background music and the interface sounds through one AudioSource, kept across
+/// scenes. Each Observer.SetSoundsActived toggles the sound: the source is muted or unmuted and
+/// SaveGame.muted is written and saved.
+/// </summary>
+public class SoundManager : AdvancedMonoBehaviour<SoundManager>
+{
+    public AudioClip BGMusic;
+    public AudioClip ButtonOnSound;
+    public AudioClip ButtonOffSound;
+    public AudioClip ButtonSliderSound;
+
+    private AudioSource _audioSource;
+    private bool _savedMuteApplied;
+
+    #region Monobehaviour
+
+    protected void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+        _audioSource = gameObject.AddComponent<AudioSource>();
+        _audioSource.loop = true;
+        ApplySavedMute();
+    }
+
+    protected void OnEnable()
+    {
+        Observer.SetSoundsActived += OnSetSoundsActivedHandler;
+        Observer.SetRandomSoundToPlay += OnSetRandomSoundToPlayHandler;
+        Observer.ButtonOnUI += OnButtonOnUIHandler;
+        Observer.ButtonOffUI += OnButtonOffUIHandler;
+        Observer.ButtonSliderUI += OnButtonSliderUIHandler;
+    }
+
+    protected void OnDisable()
+    {
+        Observer.SetSoundsActived -= OnSetSoundsActivedHandler;
+        Observer.SetRandomSoundToPlay -= OnSetRandomSoundToPlayHandler;
+        Observer.ButtonOnUI -= OnButtonOnUIHandler;
+        Observer.ButtonOffUI -= OnButtonOffUIHandler;
+        Observer.ButtonSliderUI -= OnButtonSliderUIHandler;
+    }
+
+    #endregion
+
+    #region Class Methods
+
+    /// <summary>
+    /// Starts the background music unless it is already playing; false stops it.
+    /// </summary>
+    public void PlayBGMusic(bool play)
+    {
+        ApplySavedMute();
+        if (!play)
+        {
+            _audioSource.Stop();
+            return;
+        }
+        if (_audioSource.isPlaying)
+        {
+            return;
+        }
+        _audioSource.clip = BGMusic;
+        _audioSource.Play();
+    }
+
+    /// <summary>
+    /// The source starts unmuted and takes the saved flag once, when a save is there.
+    /// </summary>
+    private void ApplySavedMute()
+    {
+        if (_savedMuteApplied || GameManager.Instance.SlettersSaveGame == null)
+        {
+            return;
+        }
+        _audioSource.mute = GameManager.Instance.SlettersSaveGame.muted;
+        _savedMuteApplied = true;
+    }
+
+    private void PlaySound(AudioClip clip)
+    {
+        if (clip != null)
+        {
+            _audioSource.PlayOneShot(clip);
+        }
+    }
+
+    #endregion
+
+    #region Observer Handlers
+
+    /// <summary>
+    /// Toggles from the source's own state, so a save restored from the server with muted set
+    /// (GameManager.ReloadConfigReinstalledApp) mutes a source that was playing.
+    /// </summary>
+    private void OnSetSoundsActivedHandler(object sender, Observer.SetSoundsActivedEventArgs args)
+    {
+        _savedMuteApplied = true;
+        bool muted = !_audioSource.mute;
+        _audioSource.mute = muted;
+        GameManager.Instance.SlettersSaveGame.muted = muted;
+        GameManager.Instance.LocalSaveGame();
+        if (!muted && args.PlayMusic)
+        {
+            PlayBGMusic(true);
+        }
+    }
+
+    private void OnSetRandomSoundToPlayHandler(object sender, Observer.SetRandomSoundToPlayEventArgs args)
+    {
+        PlaySound(args.audio);
+    }
+
+    private void OnButtonOnUIHandler(object sender, EventArgs args)
+    {
+        PlaySound(ButtonOnSound);
+    }
+
+    private void OnButtonOffUIHandler(object sender, EventArgs args)
+    {
+        PlaySound(ButtonOffSound);
+    }
+
+    private void OnButtonSliderUIHandler(object sender, EventArgs args)
+    {
+        PlaySound(ButtonSliderSound);
+    }
+
+    #endregion
+}

@@ -1,0 +1,111 @@
+// Stand-in for the game's server: the JSON bodies its API reads and writes, by the client's field names.
+using System;
+
+internal class ResponseCode
+{
+    public string Code;
+}
+
+/// <summary>
+/// Fields every answer carries; the client trusts an answer only when ResponseMessage is "SUCCESS".
+/// </summary>
+internal class ResponseBase
+{
+    public ResponseCode ResponseCode;
+
+    public string ResponseMessage;
+
+    public string ResponseStack;
+}
+
+internal class LevelRequest
+{
+    public long Level;
+}
+
+internal class LevelResponse : ResponseBase
+{
+    public long Players;
+}
+
+internal class PlayerRequest
+{
+    public string SocialPlatformID;
+
+    public string Name;
+
+    public string OS;
+
+    public string Language;
+}
+
+internal class SessionRequest
+{
+    public string SocialPlatformID;
+}
+
+internal class SessionResponse : ResponseBase
+{
+    public string Token;
+}
+
+internal class SaveGameRequest
+{
+    public string SaveGame;
+}
+
+internal class SaveGameResponse : ResponseBase
+{
+    public string SaveGame;
+}
+
+internal class TimeStampResponse : ResponseBase
+{
+    public string Now;
+}
+
+internal class LevelUserStatisticRequest
+{
+    public long LevelID;
+
+    public string PlayerID;
+
+    public int Moves;
+}
+
+internal class AddInAppPurchaseRequest
+{
+    public string UniqueID;
+
+    public string OS;
+
+    public string Receipt;
+
+    public string ProductID;
+
+    public string TransactionID;
+}
+
+internal class AddInAppReceiptResponse : ResponseBase
+{
+    public string ProductID;
+}
+
+/// <summary>
+/// The store stand-in's receipt: Unity IAP's shape, Payload a JSON string of its own.
+/// </summary>
+internal class StoreReceipt
+{
+    public string Store;
+
+    public string TransactionID;
+
+    public string Payload;
+}
+
+internal class StoreReceiptPayload
+{
+    public string productId;
+
+    public string bundleId;
+}

@@ -1,0 +1,69 @@
+// Not a Unity type: the host program's handle on the engine stand-in (scenes, frames, input).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        /// <summary>Registers a scene: each inner array is the component types on one root object.</summary>
+        public static void RegisterScene(string name, params Type[][] objects)
+        {
+            EngineCore.RegisteredScenes[name] = objects;
+        }
+
+        /// <summary>Runs one frame.</summary>
+        public static void Step()
+        {
+            EngineCore.Step();
+        }
+
+        /// <summary>Runs frames until that much simulated (unscaled) time has passed.</summary>
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds / Time.FrameSeconds - 0.0001);
+            for (int i = 0; i < frames; i++)
+            {
+                EngineCore.Step();
+            }
+        }
+
+        /// <summary>Destroys every object, clears loaded scenes, time and queued work (registrations stay).</summary>
+        public static void Reset()
+        {
+            EngineCore.Reset();
+        }
+
+        /// <summary>Live (not destroyed) components of t or its subclasses, in creation order.</summary>
+        public static IEnumerable<Component> LiveComponents(Type t)
+        {
+            List<Component> list = new List<Component>();
+            foreach (Component c in EngineCore.Components)
+            {
+                if (!c.Destroyed && t.IsInstanceOfType(c))
+                {
+                    list.Add(c);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>Called once a frame in the tweens slot.</summary>
+        public static void AddFrameHook(Action tweens)
+        {
+            EngineCore.FrameHooks.Add(tweens);
+        }
+
+        /// <summary>Runs a at the start of the next frame.</summary>
+        public static void NextFrame(Action a)
+        {
+            EngineCore.NextFrame(a);
+        }
+
+        /// <summary>Input.GetKeyUp(k) is true during the next frame.</summary>
+        public static void PressKey(KeyCode k)
+        {
+            Input.Press(k);
+        }
+    }
+}

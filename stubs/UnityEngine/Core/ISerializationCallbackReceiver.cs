@@ -1,0 +1,10 @@
+// Stand-in for Unity's ISerializationCallbackReceiver (hooks around (de)serialization).
+namespace UnityEngine
+{
+    public interface ISerializationCallbackReceiver
+    {
+        void OnBeforeSerialize();
+
+        void OnAfterDeserialize();
+    }
+}

@@ -1,0 +1,168 @@
+// Stand-in for Unity's Instantiate: copies a hierarchy with its serialized fields, inner references pointed at the copies.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class ObjectCloner
+    {
+        private const int MaxNesting = 10;
+
+        internal static Object Clone(Object original)
+        {
+            GameObject go = original as GameObject;
+            if (go != null)
+            {
+                Dictionary<object, object> map;
+                return CloneHierarchy(go, out map);
+            }
+            Component c = original as Component;
+            if (c != null)
+            {
+                Dictionary<object, object> map;
+                CloneHierarchy(c.gameObject, out map);
+                return (Object)map[c];
+            }
+            Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
+            CopyFields(original, copy, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
+            copy.name = original.name + "(Clone)";
+            return copy;
+        }
+
+        private static GameObject CloneHierarchy(GameObject src, out Dictionary<object, object> map)
+        {
+            map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            List<Component> sources = new List<Component>();
+            EngineCore.BeginBuild();
+            try
+            {
+                GameObject root = CopyObject(src, null, map, sources);
+                root.name = src.name + "(Clone)";
+                foreach (Component s in sources)
+                {
+                    CopyFields(s, (Object)map[s], map);
+                }
+                foreach (Component s in sources)
+                {
+                    Component d = (Component)map[s];
+                    if (d.gameObject.IsSceneObject)
+                    {
+                        SceneSerializer.Fill(d);
+                    }
+                }
+                return root;
+            }
+            finally
+            {
+                EngineCore.EndBuild();
+            }
+        }
+
+        private static GameObject CopyObject(GameObject src, GameObject parent, Dictionary<object, object> map, List<Component> sources)
+        {
+            GameObject go = new GameObject(src.name, false, src.IsSceneObject, src.PlaceholderDepth);
+            go.SetActiveSilently(src.activeSelf);
+            map[src] = go;
+            map[src.transform] = go.transform;
+            go.transform.CopyFrom(src.transform);
+            if (parent != null)
+            {
+                go.transform.SetParentRaw(parent.transform);
+            }
+            foreach (Component c in src.ComponentList.ToArray())
+            {
+                if (c.Destroyed || c is Transform)
+                {
+                    continue;
+                }
+                Component d = (Component)Activator.CreateInstance(c.GetType(), true);
+                d.Attach(go);
+                go.ComponentList.Add(d);
+                Behaviour b = c as Behaviour;
+                if (b != null)
+                {
+                    ((Behaviour)d).enabled = b.enabled;
+                }
+                EngineCore.ComponentRegisteredForClone(d);
+                map[c] = d;
+                sources.Add(c);
+            }
+            foreach (Transform child in src.transform.Children.ToArray())
+            {
+                CopyObject(child.gameObject, go, map, sources);
+            }
+            return go;
+        }
+
+        private static void CopyFields(object src, object dst, Dictionary<object, object> map)
+        {
+            foreach (FieldInfo f in SerializedFields.ForCopy(src.GetType()))
+            {
+                if (SerializedFields.IsUnityEvent(f.FieldType))
+                {
+                    continue;
+                }
+                f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
+            }
+        }
+
+        private static object CopyValue(object v, Dictionary<object, object> map, int nesting)
+        {
+            if (v == null || v is string)
+            {
+                return v;
+            }
+            Object o = v as Object;
+            if (o != null)
+            {
+                if (o.Destroyed)
+                {
+                    return null;
+                }
+                object mapped;
+                return map.TryGetValue(o, out mapped) ? mapped : o;
+            }
+            Type t = v.GetType();
+            if (t.IsValueType)
+            {
+                return v;
+            }
+            Array a = v as Array;
+            if (a != null)
+            {
+                Array na = Array.CreateInstance(t.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++)
+                {
+                    na.SetValue(CopyValue(a.GetValue(i), map, nesting + 1), i);
+                }
+                return na;
+            }
+            IList list = v as IList;
+            if (list != null)
+            {
+                IList nl = (IList)Activator.CreateInstance(t);
+                foreach (object item in list)
+                {
+                    nl.Add(CopyValue(item, map, nesting + 1));
+                }
+                return nl;
+            }
+            if (SerializedFields.IsUnityEvent(t))
+            {
+                return Activator.CreateInstance(t, true);
+            }
+            if (nesting >= MaxNesting)
+            {
+                return null;
+            }
+            object copy = Activator.CreateInstance(t, true);
+            foreach (FieldInfo f in SerializedFields.ForCopy(t))
+            {
+                f.SetValue(copy, CopyValue(f.GetValue(v), map, nesting + 1));
+            }
+            return copy;
+        }
+    }
+}

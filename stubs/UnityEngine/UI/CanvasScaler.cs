@@ -1,0 +1,17 @@
+// Stand-in for Unity's CanvasScaler (UnityEngine.UI): holds its mode, scales nothing.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode
+        {
+            ConstantPixelSize,
+            ScaleWithScreenSize,
+            ConstantPhysicalSize
+        }
+
+        public ScaleMode uiScaleMode { get; set; }
+    }
+}

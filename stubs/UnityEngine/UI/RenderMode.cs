@@ -1,0 +1,10 @@
+// Stand-in for Unity's RenderMode (UnityEngine), how a Canvas is drawn.
+namespace UnityEngine
+{
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay,
+        ScreenSpaceCamera,
+        WorldSpace
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for Unity's UnityEvent (UnityEngine.Events): runtime listeners only.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        [NonSerialized]
+        private List<UnityAction> _listeners = new List<UnityAction>();
+
+        private List<UnityAction> Listeners
+        {
+            get { return _listeners ?? (_listeners = new List<UnityAction>()); }
+        }
+
+        public void AddListener(UnityAction call)
+        {
+            Listeners.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            Listeners.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            Listeners.Clear();
+        }
+
+        /// Calls the listeners in the order they were added; listeners added or removed during
+        /// the call take effect from the next Invoke, as in Unity.
+        public void Invoke()
+        {
+            UnityAction[] calls = Listeners.ToArray();
+            foreach (UnityAction call in calls)
+            {
+                call();
+            }
+        }
+    }
+}

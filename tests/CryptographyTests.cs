@@ -1,0 +1,51 @@
+using System.Security.Cryptography;
+using Xunit;
+
+public class CryptographyTests
+{
+    private const string Save = "{\"Swap\":3,\"Hint\":2,\"FinishedLevels\":[1,2,3],\"muted\":true}";
+
+    [Fact]
+    public void AesRoundTripGivesBackTheText()
+    {
+        string encrypted = Cryptography.Encrypt(Save, "r@e@y@a@l@p");
+
+        Assert.NotEqual(Save, encrypted);
+        Assert.Equal(Save, Cryptography.Decrypt(encrypted, "r@e@y@a@l@p"));
+    }
+
+    [Fact]
+    public void RijndaelRoundTripGivesBackTheText()
+    {
+        // As the save upload and download use it.
+        string encrypted = Cryptography.Encrypt<RijndaelManaged>(Save, "1@r@e@y@a@l@p", true);
+
+        Assert.NotEqual(Save, encrypted);
+        Assert.Equal(Save, Cryptography.Decrypt<RijndaelManaged>(encrypted, "1@r@e@y@a@l@p", true));
+    }
+
+    [Fact]
+    public void WrongPasswordDoesNotGiveBackTheText()
+    {
+        string encrypted = Cryptography.Encrypt<RijndaelManaged>(Save, "1@r@e@y@a@l@p", true);
+
+        string decrypted;
+        try
+        {
+            decrypted = Cryptography.Decrypt<RijndaelManaged>(encrypted, "2@r@e@y@a@l@p", true);
+        }
+        catch (CryptographicException)
+        {
+            decrypted = null;
+        }
+
+        Assert.NotEqual(Save, decrypted);
+    }
+
+    [Fact]
+    public void FalseFlagLeavesTheValueUnchanged()
+    {
+        Assert.Equal(Save, Cryptography.Encrypt<AesManaged>(Save, "p", false));
+        Assert.Equal(Save, Cryptography.Decrypt<AesManaged>(Save, "p", false));
+    }
+}
