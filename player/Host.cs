@@ -130,6 +130,7 @@ public class Host
         string member = words[1].Substring(dot + 1);
 
         FieldInfo field = target.GetType().GetField(member, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+        PropertyInfo property = target.GetType().GetProperty(member, BindingFlags.Public | BindingFlags.Instance);
         MethodInfo method = target.GetType().GetMethod(member, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
         if (method != null)
         {
@@ -138,6 +139,10 @@ public class Host
         else if (field != null)
         {
             Press(field.GetValue(target), member);
+        }
+        else if (property != null && property.GetIndexParameters().Length == 0)
+        {
+            Press(property.GetValue(target), member);
         }
         else
         {
@@ -259,7 +264,7 @@ public class Host
         _out.WriteLine("scenes: " + string.Join(", ", scenes));
         foreach (Text text in EngineHost.LiveComponents(typeof(Text)).Cast<Text>())
         {
-            if (text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(text.text))
+            if (text.enabled && text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(text.text))
             {
                 _out.WriteLine(PathOf(text.transform) + ": " + text.text);
             }
