@@ -25,7 +25,9 @@ public class Host
     }
 
     /// <summary>
-    /// Each scene with the root objects it holds, one entry per object: the component types on it.
+    /// Each scene with the root objects it holds, one entry per object: the component types on it;
+    /// objects whose fields carry values (product buttons, gift days, tutorial screens) are copies
+    /// of prefab assets in the data.
     /// </summary>
     public static void RegisterScenes()
     {
@@ -45,8 +47,11 @@ public class Host
         EngineHost.RegisterScene("Like", new[] { typeof(GUILikeManager) });
         EngineHost.RegisterScene("Settings", new[] { typeof(GUISettingsManager) });
         EngineHost.RegisterScene("Shop", new[] { typeof(GUIShopManager) });
+        EngineHost.RegisterScenePrefabs("Shop", "ShopButton3Swaps", "ShopButton3Hints", "ShopButtonNoAds", "ShopRewardVideoButton");
         EngineHost.RegisterScene("Gift", new[] { typeof(GUIGiftManager) });
-        EngineHost.RegisterScene("Tutorial", new[] { typeof(GUITutorialManager) }, new[] { typeof(TutorialCanvas) });
+        EngineHost.RegisterScenePrefabs("Gift", "GiftButtonDay1", "GiftButtonDay2", "GiftButtonDay3", "GiftButtonDay4", "GiftButtonDay5");
+        EngineHost.RegisterScene("Tutorial", new[] { typeof(GUITutorialManager) });
+        EngineHost.RegisterScenePrefabs("Tutorial", "TutorialScreens");
         EngineHost.RegisterScene("Editor", new[] { typeof(GUIEditorLevelManager) });
     }
 
@@ -204,7 +209,9 @@ public class Host
         Vector2 start = target.transform.position;
         PointerEventData eventData = new PointerEventData(EventSystem.current);
         eventData.position = start;
-        eventData.delta = Vector2.zero;
+        // As a finger's first move past the drag threshold, the begin-drag event carries the
+        // drag's direction.
+        eventData.delta = new Vector2(Math.Sign(dx), Math.Sign(dy));
         foreach (IBeginDragHandler handler in handlers.OfType<IBeginDragHandler>())
         {
             handler.OnBeginDrag(eventData);

@@ -27,6 +27,7 @@ namespace UnityEngine
         internal static readonly List<Component> Components = new List<Component>();
         internal static readonly List<GameObject> GameObjects = new List<GameObject>();
         internal static readonly Dictionary<string, Type[][]> RegisteredScenes = new Dictionary<string, Type[][]>();
+        internal static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>();
         internal static readonly List<SceneRecord> Scenes = new List<SceneRecord>();
         internal static readonly List<Action> FrameHooks = new List<Action>();
         internal static int ActiveSceneHandle;
@@ -412,22 +413,61 @@ namespace UnityEngine
             BeginBuild();
             try
             {
+                List<GameObject> roots = new List<GameObject>();
                 foreach (Type[] entry in RegisteredScenes[sceneName])
                 {
                     string objectName = entry.Length > 0 ? entry[0].Name : "GameObject";
                     GameObject go = new GameObject(objectName, false, true, 0);
                     go.SceneHandle = rec.Handle;
+                    roots.Add(go);
                     foreach (Type t in entry)
                     {
                         go.AddComponent(t);
                     }
                 }
+                string[] prefabs;
+                if (ScenePrefabs.TryGetValue(sceneName, out prefabs))
+                {
+                    foreach (string prefab in prefabs)
+                    {
+                        GameObject go = (GameObject)Object.Instantiate(Resources.LoadAsset(prefab));
+                        go.name = prefab;
+                        go.SetSceneRecursive(rec.Handle);
+                    }
+                }
+                WireToRoots(roots);
             }
             finally
             {
                 EndBuild();
             }
             SceneManager.RaiseSceneLoaded(new Scene(rec.Handle, rec.Name, true), mode);
+        }
+
+        /// <summary>
+        /// As the scene wires it: a GameObject or Component field named after another root object of
+        /// the same scene refers to that object, not to a blank placeholder.
+        /// </summary>
+        private static void WireToRoots(List<GameObject> roots)
+        {
+            foreach (GameObject go in roots)
+            {
+                foreach (Component c in go.GetComponents<Component>())
+                {
+                    foreach (System.Reflection.FieldInfo f in SerializedFields.Of(c.GetType()))
+                    {
+                        GameObject target = roots.Find(r => r != go && r.name == f.Name);
+                        Object held = f.GetValue(c) as Object;
+                        GameObject placeholder = held is Component ? ((Component)held).gameObject : held as GameObject;
+                        if (target == null || placeholder == null || placeholder.transform.parent != go.transform || placeholder.name != f.Name)
+                        {
+                            continue;
+                        }
+                        f.SetValue(c, SceneSerializer.Holding(target, f.FieldType));
+                        DestroyNow(placeholder);
+                    }
+                }
+            }
         }
 
         private static SceneRecord FindRecord(int handle)
@@ -516,6 +556,15 @@ namespace UnityEngine
                 catch (Exception e)
                 {
                     Lifecycle.LogException(e);
+                }
+            }
+
+            foreach (Component c in Components.ToArray())
+            {
+                UI.GridLayoutGroup grid = c as UI.GridLayoutGroup;
+                if (grid != null && !grid.Destroyed && grid.gameObject.activeInHierarchy)
+                {
+                    grid.Arrange();
                 }
             }
 

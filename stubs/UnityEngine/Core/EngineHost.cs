@@ -12,6 +12,12 @@ namespace UnityEngine
             EngineCore.RegisteredScenes[name] = objects;
         }
 
+        /// <summary>Registers objects of a scene that carry values: each is a copy of the prefab asset of that name.</summary>
+        public static void RegisterScenePrefabs(string name, params string[] prefabs)
+        {
+            EngineCore.ScenePrefabs[name] = prefabs;
+        }
+
         /// <summary>Runs one frame.</summary>
         public static void Step()
         {

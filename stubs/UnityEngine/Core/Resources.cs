@@ -1,5 +1,6 @@
 // Stand-in for Unity's Resources: assets are JSON files in the folder Resources beside the program.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -162,13 +163,20 @@ namespace UnityEngine
                 Cache[name] = prefab;
                 foreach (JToken item in list)
                 {
-                    Type ct = FindType((string)item);
+                    // An item is a component type's name, or an object whose "m_Script" names it and
+                    // whose other keys are that component's serialized field values.
+                    JObject values = item as JObject;
+                    Type ct = FindType(values != null ? (string)values["m_Script"] : (string)item);
                     if (ct == null || !typeof(Component).IsAssignableFrom(ct))
                     {
                         Debug.LogError("Resources: prefab '" + name + "' names an unknown component " + item);
                         continue;
                     }
-                    prefab.GetComponent(ct);
+                    Component component = prefab.GetComponent(ct);
+                    if (values != null)
+                    {
+                        Apply(component, values, prefab);
+                    }
                 }
                 return prefab;
             }
@@ -201,6 +209,51 @@ namespace UnityEngine
             Lifecycle.Call(asset, "Awake");
             Lifecycle.Call(asset, "OnEnable");
             return asset;
+        }
+
+        /// <summary>
+        /// Sets a prefab component's serialized fields: an object given for a GameObject or
+        /// component field holds the values of the placeholder there, and a list of objects for a
+        /// list of them makes one child each.
+        /// </summary>
+        private static void Apply(object target, JObject values, GameObject holder)
+        {
+            foreach (JProperty property in values.Properties())
+            {
+                FieldInfo field = SerializedFields.Of(target.GetType()).FirstOrDefault(f => f.Name == property.Name);
+                if (field == null)
+                {
+                    continue;
+                }
+                Type ft = field.FieldType;
+                Type element = SerializedFields.IsList(ft) ? ft.GetGenericArguments()[0] : null;
+                if (property.Value is JObject && IsSceneReference(ft))
+                {
+                    object placeholder = field.GetValue(target);
+                    Apply(placeholder, (JObject)property.Value, placeholder is GameObject ? (GameObject)placeholder : ((Component)placeholder).gameObject);
+                }
+                else if (property.Value is JArray && element != null && IsSceneReference(element))
+                {
+                    IList items = (IList)field.GetValue(target);
+                    foreach (JToken item in (JArray)property.Value)
+                    {
+                        GameObject child = new GameObject(property.Name, true, true, holder.PlaceholderDepth + 1);
+                        child.transform.SetParentRaw(holder.transform);
+                        object held = SceneSerializer.Holding(child, element);
+                        Apply(held, (JObject)item, child);
+                        items.Add(held);
+                    }
+                }
+                else
+                {
+                    field.SetValue(target, property.Value.ToObject(ft, Serializer()));
+                }
+            }
+        }
+
+        private static bool IsSceneReference(Type t)
+        {
+            return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
         }
 
         /// <summary>A reference by name from an asset's field of type fieldType.</summary>

@@ -1,4 +1,6 @@
-// Stand-in for Unity's GridLayoutGroup (UnityEngine.UI): holds its cell size, spacing and constraint.
+// Stand-in for Unity's GridLayoutGroup (UnityEngine.UI): holds its cell size, spacing and constraint, and places its children in cells.
+using System;
+
 namespace UnityEngine.UI
 {
     public class GridLayoutGroup : LayoutGroup
@@ -44,6 +46,35 @@ namespace UnityEngine.UI
         {
             get { return m_ConstraintCount; }
             set { m_ConstraintCount = value; }
+        }
+
+        /// <summary>
+        /// The frame's layout pass: each active child takes the next cell, row by row from the top
+        /// left, at the cell size.
+        /// </summary>
+        internal void Arrange()
+        {
+            RectTransform holder = (RectTransform)transform;
+            Rect r = holder.rect;
+            int columns = m_Constraint == Constraint.FixedColumnCount
+                ? Math.Max(1, m_ConstraintCount)
+                : Math.Max(1, (int)((r.width + m_Spacing.x) / (m_CellSize.x + m_Spacing.x)));
+            int i = 0;
+            foreach (Transform child in holder)
+            {
+                if (!child.gameObject.activeSelf)
+                {
+                    continue;
+                }
+                int column = i % columns;
+                int row = i / columns;
+                child.localPosition = new Vector3(
+                    r.x + column * (m_CellSize.x + m_Spacing.x) + m_CellSize.x / 2f,
+                    r.y + r.height - row * (m_CellSize.y + m_Spacing.y) - m_CellSize.y / 2f,
+                    child.localPosition.z);
+                ((RectTransform)child).sizeDelta = m_CellSize;
+                i++;
+            }
         }
     }
 }
