@@ -943,8 +943,8 @@ public class Observer : MonoBehaviour
     
     public static event EventHandler<LoadSceneAttachmentEventArgs> LoadSceneAttachment;
     /// <summary>
-    /// The panel defaults to null and the flag to false, so a call with the sender alone sends
-    /// no panel and false.
+    /// The flag defaults to false when the caller omits it, so existing one-argument calls send
+    /// false.
     /// </summary>
     public static void OnLoadSceneAttachment(object sender, RectTransform panelToAttach = null, bool flag = false)
     {
