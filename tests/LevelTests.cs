@@ -103,7 +103,7 @@ public class LevelTests
             Assert.True(GameManager.Instance.SlettersSaveGame.PersistedLevels.ContainsKey(1));
             int yes = EngineHost.LiveComponents(typeof(Button)).ToList().FindIndex(b => b.GetComponentInChildren<Text>().text == "Yes");
 
-            game.Run("tap Button#" + yes + ".m_OnClick\nwait 4");
+            game.Run("tap Button#" + yes + ".onClick\nwait 4");
 
             Assert.False(GameManager.Instance.SlettersSaveGame.PersistedLevels.ContainsKey(1));
             Assert.Equal("2", game.Live<GUIGameplayManager>().MovesCounter.text);

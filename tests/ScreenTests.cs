@@ -29,12 +29,14 @@ public class ScreenTests
     }
 
     [Fact]
-    public void TutorialReturnsToSettingsOrOnAFirstRunEndsInTheFirstLevel()
+    public void TutorialTurnsItsPagesAndReturnsToSettingsOrOnAFirstRunEndsInTheFirstLevel()
     {
         using (GameSession game = new GameSession().Start())
         {
             game.Run("tap GUIHomeManager.OnSettingsButtonClickHandler\ntap GUISettingsManager.OnGoToTutorialButtonClickHandler");
-            Assert.Contains("scenes: Settings\n", game.Run("tap TutorialCanvas.OnPressSkip\nwait 2\nscreen"));
+            string pages = "tap TutorialCanvas.GoToNextScreen\ntap TutorialCanvas.GoToPreviousScreen\ntap TutorialCanvas.GoToNextScreen\ntap TutorialCanvas.GoToNextScreen\nscreen";
+            Assert.Contains("scenes: Tutorial\n", game.Run(pages));
+            Assert.Contains("scenes: Settings\n", game.Run("tap TutorialCanvas.GoToNextScreen\nwait 2\nscreen"));
 
             string level = game.Run("key escape\nwait 2\ntap HomeMenuPanel.PlayButton\nwait 2\ntap TutorialCanvas.OnPressSkip\nwait 3\nscreen");
             Assert.Contains("scenes: Gameplay\n", level);
@@ -81,7 +83,7 @@ public class ScreenTests
 
             game.Run("tap HomeMenuPanel.PlayButton\n" + PlayLevel01 + "drag Piece#8 0 210\nwait 5\ntap GUILevelStarManager.OnNextButtonClick\nwait 3");
             game.Run("tap GUILikeManager.OnButtonDislikeClickHandler\nwait 3");
-            string words = game.Run("tap Button#0.m_OnClick\nwait 3\nscreen");
+            string words = game.Run("tap Button#0.onClick\nwait 3\nscreen");
 
             Assert.True(GameManager.Instance.SlettersSaveGame.RateDislikeReasonSent);
             Assert.False(GameManager.Instance.SlettersSaveGame.Rated);
