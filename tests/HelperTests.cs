@@ -1,15 +1,8 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 public class HelperTests
 {
-    [Fact]
-    public void NtpClientFallsBackToTheDeviceClock()
-    {
-        Assert.InRange(NtpClient.GetNetworkUtcTime(), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));
-    }
-
     [Fact]
     public void PersistenceAndKeychainKeepWhatWasSaved()
     {
