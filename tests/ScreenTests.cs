@@ -56,15 +56,21 @@ public class ScreenTests
         }
     }
 
+    /// <summary>A level finished on the play that the configured rate round asks about.</summary>
+    private static GameSession AtTheLikeScreen()
+    {
+        GameSession game = new GameSession().Start();
+        GameManager.Instance.SlettersSaveGame.HasFinishedTutorial = true;
+        GameManager.Instance.SlettersSaveGame.Plays = GameConfiguration.Instance.RoundQuantityToShowRate - 1;
+        game.Run("tap HomeMenuPanel.PlayButton\n" + PlayLevel01 + "drag Piece#8 0 210\nwait 5\ntap GUILevelStarManager.OnNextButtonClick\nwait 3");
+        return game;
+    }
+
     [Fact]
     public void LikeAfterTheConfiguredPlaysSavesRatedAndOpensTheStore()
     {
-        using (GameSession game = new GameSession().Start())
+        using (GameSession game = AtTheLikeScreen())
         {
-            GameManager.Instance.SlettersSaveGame.HasFinishedTutorial = true;
-            GameManager.Instance.SlettersSaveGame.Plays = GameConfiguration.Instance.RoundQuantityToShowRate - 1;
-
-            game.Run("tap HomeMenuPanel.PlayButton\n" + PlayLevel01 + "drag Piece#8 0 210\nwait 5\ntap GUILevelStarManager.OnNextButtonClick\nwait 3");
             string words = game.Run("tap GUILikeManager.OnButtonLikeClickHandler\nwait 3\nscreen");
 
             Assert.True(GameManager.Instance.SlettersSaveGame.Rated);
@@ -76,12 +82,8 @@ public class ScreenTests
     [Fact]
     public void DislikeYesSavesTheReasonSentAndOpensTheMail()
     {
-        using (GameSession game = new GameSession().Start())
+        using (GameSession game = AtTheLikeScreen())
         {
-            GameManager.Instance.SlettersSaveGame.HasFinishedTutorial = true;
-            GameManager.Instance.SlettersSaveGame.Plays = GameConfiguration.Instance.RoundQuantityToShowRate - 1;
-
-            game.Run("tap HomeMenuPanel.PlayButton\n" + PlayLevel01 + "drag Piece#8 0 210\nwait 5\ntap GUILevelStarManager.OnNextButtonClick\nwait 3");
             game.Run("tap GUILikeManager.OnButtonDislikeClickHandler\nwait 3");
             string words = game.Run("tap Button#0.onClick\nwait 3\nscreen");
 
