@@ -14,7 +14,6 @@ public class SoundManager : AdvancedMonoBehaviour<SoundManager>
     public AudioClip ButtonSliderSound;
 
     private AudioSource _audioSource;
-    private bool _savedMuteApplied;
 
     #region Monobehaviour
 
@@ -23,7 +22,8 @@ public class SoundManager : AdvancedMonoBehaviour<SoundManager>
         DontDestroyOnLoad(gameObject);
         _audioSource = gameObject.AddComponent<AudioSource>();
         _audioSource.loop = true;
-        ApplySavedMute();
+        // The music starts as the save left it.
+        _audioSource.mute = GameManager.Instance.SlettersSaveGame != null && GameManager.Instance.SlettersSaveGame.muted;
     }
 
     protected void OnEnable()
@@ -53,7 +53,6 @@ public class SoundManager : AdvancedMonoBehaviour<SoundManager>
     /// </summary>
     public void PlayBGMusic(bool play)
     {
-        ApplySavedMute();
         if (!play)
         {
             _audioSource.Stop();
@@ -65,19 +64,6 @@ public class SoundManager : AdvancedMonoBehaviour<SoundManager>
         }
         _audioSource.clip = BGMusic;
         _audioSource.Play();
-    }
-
-    /// <summary>
-    /// The source starts unmuted and takes the saved flag once, when a save is there.
-    /// </summary>
-    private void ApplySavedMute()
-    {
-        if (_savedMuteApplied || GameManager.Instance.SlettersSaveGame == null)
-        {
-            return;
-        }
-        _audioSource.mute = GameManager.Instance.SlettersSaveGame.muted;
-        _savedMuteApplied = true;
     }
 
     private void PlaySound(AudioClip clip)
@@ -98,7 +84,6 @@ public class SoundManager : AdvancedMonoBehaviour<SoundManager>
     /// </summary>
     private void OnSetSoundsActivedHandler(object sender, Observer.SetSoundsActivedEventArgs args)
     {
-        _savedMuteApplied = true;
         bool muted = !_audioSource.mute;
         _audioSource.mute = muted;
         GameManager.Instance.SlettersSaveGame.muted = muted;
