@@ -66,6 +66,7 @@ public class Bootstrap : MonoBehaviour
         }
 
         CheaterManager.Instance.Init();
+        FacebookManager.Instance.Init();
 
         this.StartCoroutine(this.InitializeScene());
     }

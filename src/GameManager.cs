@@ -422,8 +422,8 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
 
         // Two passes over the grid: the first reads each column top to bottom, the second reads
         // each row left to right.
-        CheckDimension(level, remainingWords, usedPieces, level.Rows, level.Columns, false);
-        CheckDimension(level, remainingWords, usedPieces, level.Columns, level.Rows, true);
+        CheckDimension(level, remainingWords, usedPieces, level.Columns, level.Rows, false);
+        CheckDimension(level, remainingWords, usedPieces, level.Rows, level.Columns, true);
 
         // Defuses the cells whose word index is below the count of words still missing.
         for (int i = 0; i < remainingWords.Count; i++)

@@ -1,10 +1,11 @@
 using System.IO;
+using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
 /// Keeps the save as JSON (Newtonsoft, so dictionaries, the gift queue and the JsonProperty
-/// names are kept) in a file under Application.persistentDataPath, with an optional backup copy.
+/// names are kept) in a file under Application.persistentDataPath.
 /// </summary>
 public static class SaveGameSystem
 {
@@ -14,43 +15,33 @@ public static class SaveGameSystem
     }
 
     /// <summary>
-    /// Reads the save, or with fromBackup the copy that the last SaveGame with doBackup kept.
-    /// Null when that file does not exist.
+    /// Reads the save, or null when it does not exist. No backup is kept, so fromBackup reads the
+    /// save as well.
     /// </summary>
     public static SaveGame LoadGame(string name, bool fromBackup)
     {
-        string path = fromBackup ? GetBackupPath(name) : GetSavePath(name);
+        string path = GetSavePath(name);
         if (!File.Exists(path))
         {
             return null;
         }
-        return JsonConvert.DeserializeObject<SaveGame>(File.ReadAllText(path));
+        // Filled in without SaveGame's constructor, so a key that an older save lacks stays null
+        // and Bootstrap fills it in or migrates it.
+        SaveGame saveGame = (SaveGame)RuntimeHelpers.GetUninitializedObject(typeof(SaveGame));
+        JsonConvert.PopulateObject(File.ReadAllText(path), saveGame);
+        return saveGame;
     }
 
     /// <summary>
-    /// Writes the save; with doBackup the previous file is first kept as the backup copy.
+    /// Writes the save. No backup is kept, whatever doBackup says.
     /// </summary>
     public static void SaveGame(SaveGame saveGame, string name, bool doBackup)
     {
-        string path = GetSavePath(name);
-        Directory.CreateDirectory(Application.persistentDataPath);
-        if (doBackup && File.Exists(path))
-        {
-            File.Copy(path, GetBackupPath(name), true);
-        }
-        // Written beside the save and then moved over it, so a failed write leaves the old save.
-        string temporaryPath = path + ".tmp";
-        File.WriteAllText(temporaryPath, JsonConvert.SerializeObject(saveGame));
-        File.Move(temporaryPath, path, true);
+        File.WriteAllText(GetSavePath(name), JsonConvert.SerializeObject(saveGame));
     }
 
     private static string GetSavePath(string name)
     {
         return Path.Combine(Application.persistentDataPath, name + ".sav");
-    }
-
-    private static string GetBackupPath(string name)
-    {
-        return GetSavePath(name) + ".bak";
     }
 }

@@ -189,4 +189,34 @@ public class PlayTests
             Assert.Empty(save.PersistedLevels);
         }
     }
+
+    [Fact]
+    public void ALevelWithMoreColumnsThanRowsIsFinished()
+    {
+        string resources = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources");
+        System.IO.File.WriteAllText(System.IO.Path.Combine(resources, "TestWide.json"), "{\"m_Script\":\"Level\",\"Id\":90,\"LevelNumber\":1,\"Rows\":3,\"Columns\":4,\"MaxMoves\":2,"
+            + "\"Words\":[\"CATS\",\"DOGS\"],\"Map\":\"CATSDOG@XYZS\",\"_layout\":[{\"Row\":[\"Letter\",\"Letter\",\"Letter\",\"Letter\"]},"
+            + "{\"Row\":[\"Letter\",\"Letter\",\"Letter\",\"EmptySpace\"]},{\"Row\":[\"Letter\",\"Letter\",\"Letter\",\"Letter\"]}],"
+            + "\"_counters\":[{\"Row\":[0,0,0,0]},{\"Row\":[0,0,0,0]},{\"Row\":[0,0,0,0]}],\"_wordIndexes\":[{\"Row\":[-1,-1,-1,-1]},{\"Row\":[-1,-1,-1,-1]},{\"Row\":[-1,-1,-1,-1]}]}");
+        System.IO.File.WriteAllText(System.IO.Path.Combine(resources, "TestWideGroup.json"), "{\"m_Script\":\"LevelGroup\",\"Id\":90,\"Name\":\"Wide\",\"GroupCategory\":\"Classic\",\"Active\":true,\"EventSpecific\":true,\"Levels\":[\"TestWide\"]}");
+        ServiceTests.WriteEvent("TestWideEvent", GroupCategory.Classic, true, System.DateTime.UtcNow.AddDays(-1), System.DateTime.UtcNow.AddYears(1), "\"TestWideGroup\"");
+        try
+        {
+            using (GameSession game = Enter(0, 0))
+            {
+                Assert.Equal("CATSDOG XYZS", Board(game));
+
+                game.Run("drag Piece#11 0 158\nwait 2");
+
+                Assert.Contains(90, SaveGameSystem.LoadGame("data", false).FinishedLevels);
+            }
+        }
+        finally
+        {
+            foreach (string name in new[] { "TestWide", "TestWideGroup", "TestWideEvent" })
+            {
+                System.IO.File.Delete(System.IO.Path.Combine(resources, name + ".json"));
+            }
+        }
+    }
 }

@@ -110,14 +110,17 @@ public class ServerTests
     }
 
     [Fact]
-    public void FacebookLoginSavesThePlayersId()
+    public void TheFirstStartLogsInToFacebookAndSavesThePlayersIdOnce()
     {
+        string dataDir;
         using (GameSession game = new GameSession().Start())
         {
-            FacebookManager.Instance.Init();
-            game.Run("wait 1");
-
+            dataDir = game.DataDir;
             Assert.Equal("player1", GameManager.Instance.SlettersSaveGame.FacebookID);
+        }
+        using (new GameSession(dataDir).Start())
+        {
+            Assert.False(Facebook.Unity.FB.IsLoggedIn);
         }
     }
 

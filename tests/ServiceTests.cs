@@ -8,7 +8,7 @@ using Xunit;
 
 public class ServiceTests
 {
-    private static void WriteEvent(string name, GroupCategory category, bool active, DateTime from, DateTime to, string groups)
+    internal static void WriteEvent(string name, GroupCategory category, bool active, DateTime from, DateTime to, string groups)
     {
         File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "Resources", name + ".json"), string.Format(
             "{{\"m_Script\":\"SeasonalEvent\",\"InitialDay\":{0},\"InitialMonth\":{1},\"InitialYear\":{2},\"FinalDay\":{3},\"FinalMonth\":{4},\"FinalYear\":{5},"

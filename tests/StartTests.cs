@@ -62,6 +62,7 @@ public class StartTests
     [Theory]
     [InlineData("1.3.9", 3)]
     [InlineData("beta", 0)]
+    [InlineData(null, 0)]
     public void AnOlderSaveIsMigratedOnStart(string version, int hint)
     {
         string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
@@ -69,7 +70,7 @@ public class StartTests
         string hintStamp = DateTime.UtcNow.AddHours(-1).ToString("o");
         File.WriteAllText(Path.Combine(dataDir, "data.sav"), "{\"HasFinishedTutorial\":true,\"Hint\":0,\"Swap\":1,\"UniqueDeviceID\":\"old-device\",\"Plays\":7,\"Rated\":true,"
             + "\"PersistedLevels\":{\"2\":{\"Map\":\"x\"}},\"RewardedVideoDaily\":{\"SWAP\":{\"Key\":\"2020-01-01T00:00:00Z\",\"Value\":2},\"HINT\":{\"Key\":\"" + hintStamp + "\",\"Value\":1}},"
-            + "\"Version\":\"" + version + "\"}");
+            + (version == null ? "\"muted\":false}" : "\"Version\":\"" + version + "\"}"));
 
         using (GameSession game = new GameSession(dataDir).Start())
         {

@@ -25,6 +25,12 @@ namespace Facebook.Unity
             });
         }
 
+        internal static void Reset()
+        {
+            IsInitialized = false;
+            AccessToken.CurrentAccessToken = null;
+        }
+
         public static void ActivateApp()
         {
             Debug.Log("FB.ActivateApp");

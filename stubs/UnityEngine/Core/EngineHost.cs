@@ -34,10 +34,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object, clears loaded scenes, time and queued work (registrations stay).</summary>
+        /// <summary>Destroys every object, clears loaded scenes, time and queued work (registrations stay), and Facebook's session, as the app's process ending does.</summary>
         public static void Reset()
         {
             EngineCore.Reset();
+            Facebook.Unity.FB.Reset();
         }
 
         /// <summary>Live (not destroyed) components of t or its subclasses, in creation order.</summary>
