@@ -1,22 +1,15 @@
-using System;
-
 public class IdUtil
 {
     /// <summary>
     /// The device's id, kept in the keychain so it survives a reinstall: the stored one if there
-    /// is one, else the Android id (a new random id if the device gives none), stored back.
+    /// is one, else the Android id, stored back.
     /// </summary>
     public static string GetUniqueId()
     {
         KeychainData keychainData = KeychainSystem.LoadSave();
         if (string.IsNullOrEmpty(keychainData.DeviceUniqueID))
         {
-            string id = AndroidUtil.GetAndroidId();
-            if (string.IsNullOrEmpty(id))
-            {
-                id = Guid.NewGuid().ToString("N");
-            }
-            keychainData.DeviceUniqueID = id;
+            keychainData.DeviceUniqueID = AndroidUtil.GetAndroidId();
             KeychainSystem.SaveData(keychainData);
         }
         return keychainData.DeviceUniqueID;

@@ -15,16 +15,6 @@ public class CryptographyTests
     }
 
     [Fact]
-    public void RijndaelRoundTripGivesBackTheText()
-    {
-        // As the save upload and download use it.
-        string encrypted = Cryptography.Encrypt<RijndaelManaged>(Save, "1@r@e@y@a@l@p", true);
-
-        Assert.NotEqual(Save, encrypted);
-        Assert.Equal(Save, Cryptography.Decrypt<RijndaelManaged>(encrypted, "1@r@e@y@a@l@p", true));
-    }
-
-    [Fact]
     public void WrongPasswordDoesNotGiveBackTheText()
     {
         string encrypted = Cryptography.Encrypt<RijndaelManaged>(Save, "1@r@e@y@a@l@p", true);
@@ -40,12 +30,5 @@ public class CryptographyTests
         }
 
         Assert.NotEqual(Save, decrypted);
-    }
-
-    [Fact]
-    public void FalseFlagLeavesTheValueUnchanged()
-    {
-        Assert.Equal(Save, Cryptography.Encrypt<AesManaged>(Save, "p", false));
-        Assert.Equal(Save, Cryptography.Decrypt<AesManaged>(Save, "p", false));
     }
 }

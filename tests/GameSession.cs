@@ -48,6 +48,16 @@ public sealed class GameSession : IDisposable
         return _output.ToString();
     }
 
+    /// <summary>
+    /// Taps the button that shows that text (a popup's), as a player picks it on the screen.
+    /// </summary>
+    public string TapButton(string text)
+    {
+        System.Collections.Generic.List<Component> buttons = System.Linq.Enumerable.ToList(EngineHost.LiveComponents(typeof(UnityEngine.UI.Button)));
+        Component label = System.Linq.Enumerable.Last(EngineHost.LiveComponents(typeof(UnityEngine.UI.Text)), t => ((UnityEngine.UI.Text)t).text == text);
+        return Run("tap Button#" + buttons.FindIndex(b => b.gameObject == label.gameObject || b.transform == label.transform.parent) + ".onClick");
+    }
+
     public T Live<T>(int index = 0) where T : Component
     {
         return (T)System.Linq.Enumerable.ElementAt(EngineHost.LiveComponents(typeof(T)), index);

@@ -25,12 +25,12 @@ public class GiftTests
             Assert.Equal(2, save.Gifts.Peek().Key);
             Assert.Contains(UTNotifications.Manager.Scheduled, n => n.Title == "DAY 2");
 
-            game.Run("wait 4\ntap GUIGiftManager.OnGoBackButtonClickHandler\nwait 3");
-            Assert.False(game.Live<GUIHomeManager>().Gift.gameObject.activeSelf);
-            game.Run(open);
             Assert.True(game.Live<GiftButton>(0).GiftButtonChecked.activeSelf);
-            Assert.True(game.Live<GiftButton>(1).GiftButtonBlocked.activeSelf);
-            Assert.False(game.Live<GiftButton>(1).GiftButtonToGive.activeSelf);
+            Assert.Contains("tap refused", game.Run("wait 4\ntap GiftButton#0.OnGetGiftButtonClickHandler\ntap GiftButton#1.OnGetGiftButtonClickHandler"));
+            Assert.Equal(swaps + 1, (int)save.Swap);
+            game.Run("tap GUIGiftManager.OnGoBackButtonClickHandler\nwait 3");
+            Assert.False(game.Live<GUIHomeManager>().Gift.gameObject.activeSelf);
+            Assert.Contains("tap refused: Gift is not shown", game.Run(open));
 
             save.Gifts = QueueHelper.SetFirstTo(save.Gifts, new KeyValuePair<int, DateTime?>(2, TimeStampManager.Instance.UTCTime.AddDays(-1)));
             Assert.True(GameManager.Instance.HasGift());

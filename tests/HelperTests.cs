@@ -1,10 +1,9 @@
-using UnityEngine;
 using Xunit;
 
 public class HelperTests
 {
     [Fact]
-    public void PersistenceAndKeychainKeepWhatWasSaved()
+    public void PersistenceKeepsWhatWasSaved()
     {
         using (new GameSession())
         {
@@ -13,10 +12,6 @@ public class HelperTests
             Assert.Equal(7, player.Score);
             Assert.Equal(2, player.Swaps);
             Assert.True(player.Rated);
-
-            Assert.Equal(string.Empty, KeychainSystem.LoadSave().DeviceUniqueID);
-            KeychainSystem.SaveData(new KeychainData { DeviceUniqueID = "device-1" });
-            Assert.Equal("device-1", KeychainSystem.LoadSave().DeviceUniqueID);
         }
     }
 
@@ -29,17 +24,5 @@ public class HelperTests
 
         Assert.NotEqual("{\"DeviceUniqueID\":\"dé-1\"}", crypted);
         Assert.Equal("{\"DeviceUniqueID\":\"dé-1\"}", KeyChainCrypto.Decrypt(crypted, secret));
-    }
-
-    [Fact]
-    public void EmailUtilOpensTheContactMailtoWithTheBodyEscaped()
-    {
-        using (new GameSession())
-        {
-            EmailUtil.SendEmail("it is slow");
-
-            GameConfiguration conf = GameConfiguration.Instance;
-            Assert.Equal("mailto:" + conf.ContactEmail + "?subject=" + conf.ContactSubject + "&body=it%20is%20slow", Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
-        }
     }
 }

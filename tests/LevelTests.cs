@@ -101,9 +101,8 @@ public class LevelTests
         {
             game.Run(EnterFirstLevel + "\n" + MoveO + "\ntap GUIGameplayManager.OnResetButtonClick\nwait 1");
             Assert.True(GameManager.Instance.SlettersSaveGame.PersistedLevels.ContainsKey(1));
-            int yes = EngineHost.LiveComponents(typeof(Button)).ToList().FindIndex(b => b.GetComponentInChildren<Text>().text == "Yes");
-
-            game.Run("tap Button#" + yes + ".onClick\nwait 4");
+            game.TapButton("Yes");
+            game.Run("wait 4");
 
             Assert.False(GameManager.Instance.SlettersSaveGame.PersistedLevels.ContainsKey(1));
             Assert.Equal("2", game.Live<GUIGameplayManager>().MovesCounter.text);

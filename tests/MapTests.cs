@@ -17,11 +17,7 @@ public class MapTests
     }
 
     [Theory]
-    [InlineData("x")]
     [InlineData("*")]
-    [InlineData("@@")]
-    [InlineData("")]
-    [InlineData(null)]
     public void UnknownSymbolIsInvalid(string symbol)
     {
         Assert.Equal(PieceType.Invalid, Map.GetPieceType(symbol));

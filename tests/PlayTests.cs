@@ -191,12 +191,12 @@ public class PlayTests
     }
 
     [Fact]
-    public void ALevelWithMoreColumnsThanRowsIsFinished()
+    public void APieceDraggedIntoOneOfTwoEmptyCellsLandsThereAndALevelWiderThanTallIsFinished()
     {
         string resources = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources");
         System.IO.File.WriteAllText(System.IO.Path.Combine(resources, "TestWide.json"), "{\"m_Script\":\"Level\",\"Id\":90,\"LevelNumber\":1,\"Rows\":3,\"Columns\":4,\"MaxMoves\":2,"
-            + "\"Words\":[\"CATS\",\"DOGS\"],\"Map\":\"CATSDOG@XYZS\",\"_layout\":[{\"Row\":[\"Letter\",\"Letter\",\"Letter\",\"Letter\"]},"
-            + "{\"Row\":[\"Letter\",\"Letter\",\"Letter\",\"EmptySpace\"]},{\"Row\":[\"Letter\",\"Letter\",\"Letter\",\"Letter\"]}],"
+            + "\"Words\":[\"CATS\",\"DOGS\"],\"Map\":\"CATSDO@@XYGS\",\"_layout\":[{\"Row\":[\"Letter\",\"Letter\",\"Letter\",\"Letter\"]},"
+            + "{\"Row\":[\"Letter\",\"Letter\",\"EmptySpace\",\"EmptySpace\"]},{\"Row\":[\"Letter\",\"Letter\",\"Letter\",\"Letter\"]}],"
             + "\"_counters\":[{\"Row\":[0,0,0,0]},{\"Row\":[0,0,0,0]},{\"Row\":[0,0,0,0]}],\"_wordIndexes\":[{\"Row\":[-1,-1,-1,-1]},{\"Row\":[-1,-1,-1,-1]},{\"Row\":[-1,-1,-1,-1]}]}");
         System.IO.File.WriteAllText(System.IO.Path.Combine(resources, "TestWideGroup.json"), "{\"m_Script\":\"LevelGroup\",\"Id\":90,\"Name\":\"Wide\",\"GroupCategory\":\"Classic\",\"Active\":true,\"EventSpecific\":true,\"Levels\":[\"TestWide\"]}");
         ServiceTests.WriteEvent("TestWideEvent", GroupCategory.Classic, true, System.DateTime.UtcNow.AddDays(-1), System.DateTime.UtcNow.AddYears(1), "\"TestWideGroup\"");
@@ -204,7 +204,12 @@ public class PlayTests
         {
             using (GameSession game = Enter(0, 0))
             {
-                Assert.Equal("CATSDOG XYZS", Board(game));
+                Vector3 cell = PiecesRegister.Instance.Pieces[1, 2].transform.position;
+                Piece g = PiecesRegister.Instance.Pieces[2, 2];
+
+                game.Run("drag Piece#10 0 158\nwait 2");
+                Assert.Equal("CATSDOG XY S", Board(game));
+                Assert.Equal(new[] { cell.x, cell.y }, new[] { g.transform.position.x, g.transform.position.y });
 
                 game.Run("drag Piece#11 0 158\nwait 2");
 

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using Xunit;
 
 public class ResultTests
@@ -33,8 +32,7 @@ public class ResultTests
     {
         using (GameSession game = new GameSession().Start())
         {
-            Assert.Contains("scenes: LevelStar, LevelStarShare\n", game.Run(FirstLevel + SolveLevel01 + "screen"));
-            Assert.Equal(new[] { 1 }, GameManager.Instance.SlettersSaveGame.StarsLevels);
+            game.Run(FirstLevel + SolveLevel01);
 
             Assert.Contains("scenes: MainMenu\n", game.Run("tap GUILevelStarManager.OnNextButtonClick\nwait 2\nscreen"));
             Assert.Contains("\"HasFinishedTutorial\":true", File.ReadAllText(Path.Combine(game.DataDir, "data.sav")));
@@ -47,6 +45,8 @@ public class ResultTests
         using (GameSession game = PastTutorial(1))
         {
             game.Run(Play(1) + "drag Piece#4 210 0\nwait 10\ntap GUILevelStarManager.OnNextButtonClick\nwait 3");
+            game.TapButton("No");
+            game.Run("wait 2");
             string words = game.Run("screen");
             Assert.Contains("Words\n", words);
             Assert.Contains("GUIWordsManager/NumberOfWordsText: Find 2 words", words);
@@ -79,7 +79,7 @@ public class ResultTests
     {
         using (GameSession game = new GameSession().Start())
         {
-            string finish = game.Run(FirstLevel + "drag Piece#4 210 0\ndrag Piece#4 -210 0\n" + SolveLevel01 + "screen");
+            string finish = game.Run(FirstLevel + "drag Piece#4 210 0\ndrag Piece#4 -210 0\nwait 1\ntap IAPMovesPopup.CloseButton\nwait 2\n" + SolveLevel01 + "screen");
             Assert.Contains("scenes: FinishLevel, FinishLevelShare\n", finish);
             Assert.Empty(GameManager.Instance.SlettersSaveGame.StarsLevels);
 

@@ -85,7 +85,8 @@ public class ScreenTests
         using (GameSession game = AtTheLikeScreen())
         {
             game.Run("tap GUILikeManager.OnButtonDislikeClickHandler\nwait 3");
-            string words = game.Run("tap Button#0.onClick\nwait 3\nscreen");
+            game.TapButton("Yes");
+            string words = game.Run("wait 3\nscreen");
 
             Assert.True(GameManager.Instance.SlettersSaveGame.RateDislikeReasonSent);
             Assert.False(GameManager.Instance.SlettersSaveGame.Rated);

@@ -20,19 +20,21 @@ public class ServiceTests
     public void AnEventActiveByItsDatesReplacesTheDefaultAndAnInactiveOrPastOneDoesNot()
     {
         DateTime today = DateTime.UtcNow.Date;
-        string[] names = { "TestEventNow", "TestEventPast", "TestEventOff" };
+        string[] names = { "TestEventGroup", "TestEventNow", "TestEventPast", "TestEventOff" };
         try
         {
-            WriteEvent(names[0], GroupCategory.Classic, true, today.AddDays(-1), today.AddYears(1), "\"ClassicBonus\"");
-            WriteEvent(names[1], GroupCategory.Trivia, true, new DateTime(2001, 1, 1), new DateTime(2001, 2, 1), string.Empty);
-            WriteEvent(names[2], GroupCategory.Riddles, false, today.AddDays(-1), today.AddYears(1), string.Empty);
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "Resources", names[0] + ".json"),
+                "{\"m_Script\":\"LevelGroup\",\"Id\":91,\"Name\":\"Event\",\"GroupCategory\":\"Classic\",\"Active\":true,\"EventSpecific\":true,\"Levels\":[]}");
+            WriteEvent(names[1], GroupCategory.Classic, true, today.AddDays(-1), today.AddYears(1), "\"TestEventGroup\"");
+            WriteEvent(names[2], GroupCategory.Trivia, true, new DateTime(2001, 1, 1), new DateTime(2001, 2, 1), string.Empty);
+            WriteEvent(names[3], GroupCategory.Riddles, false, today.AddDays(-1), today.AddYears(1), string.Empty);
             using (GameSession game = new GameSession().Start())
             {
                 SeasonalEventsRegister events = SeasonalEventsRegister.Instance;
 
                 Assert.Equal("TestEventNow", events.ActiveEvents[GroupCategory.Classic].Single().name);
                 Assert.Equal("TestEventNowTheme(Clone)", game.Live<HomeMenuPanel>().gameObject.name);
-                Assert.Equal("ClassicBonus", LevelsRegister.Instance.LevelGroups[GroupCategory.Classic][0].name);
+                Assert.Equal("TestEventGroup", LevelsRegister.Instance.LevelGroups[GroupCategory.Classic][0].name);
                 Assert.Same(GameConfiguration.Instance.DefaultEvent, events.ActiveEvents[GroupCategory.Trivia].Single());
                 Assert.Same(GameConfiguration.Instance.DefaultEvent, events.ActiveEvents[GroupCategory.Riddles].Single());
             }

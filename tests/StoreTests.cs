@@ -32,7 +32,7 @@ public class StoreTests
 
             Assert.Contains("Sorry. Can you try again?", game.Run("tap IAPShopButton#0.BuyButton\nscreen"));
             Assert.Equal(swaps, (int)GameManager.Instance.SlettersSaveGame.Swap);
-            game.Run("tap Popup.ClosePopup\nwait 1");
+            game.TapButton("Ok");
 
             StandInStore.PayForTest("3_swaps");
             string paid = game.Run("tap IAPShopButton#0.BuyButton\nscreen");
@@ -64,6 +64,8 @@ public class StoreTests
             save.Swap = 0;
             game.Run("tap GUIGameplayManager.OnSwapButtonClick");
             Assert.False(game.Live<RewardVideoShopButton>().gameObject.activeSelf);
+            Assert.Contains("tap refused: RewardVideoButton is not shown", game.Run("tap RewardVideoShopButton.RewardVideoButton\nwait 4"));
+            Assert.Equal(0, (int)save.Swap);
         }
     }
 
@@ -93,6 +95,30 @@ public class StoreTests
     }
 
     [Fact]
+    public void WhatNoFingerReachesIsRefusedAndChangesNothing()
+    {
+        StandInStore.ClearForTest();
+        using (GameSession game = InTheBonusGroup())
+        {
+            string save = Newtonsoft.Json.JsonConvert.SerializeObject(GameManager.Instance.SlettersSaveGame);
+
+            Assert.Contains("tap refused: PlayButton is covered by PaidCover", game.Run("tap LevelSelectionButton#2.OnButtonClick"));
+            Assert.Contains("tap refused: no button is wired to GameManager.DisableAds", game.Run("tap GameManager.DisableAds"));
+            Assert.Contains("tap refused: no button is wired to LevelGroupSelectionButton.Unlock", game.Run("tap LevelGroupSelectionButton#1.Unlock"));
+            game.Run("tap LevelSelectionButton#0.OnButtonClick\ntap GUIGroupMenuManager.OnPlayLevelButtonClick\nwait 3");
+            Assert.Contains("tap refused: PiecePrefab(Clone) is disabled", game.Run("tap Piece#0.OnClick"));
+            GameManager.Instance.SlettersSaveGame.Swap = 0;
+            game.Run("tap GUIGameplayManager.OnSwapButtonClick");
+            Assert.Contains("drag refused: PiecePrefab(Clone) is behind FadePanelCanvas", game.Run("drag Piece#4 -210 0"));
+            Assert.Contains("tap refused: MenuButton is behind FadePanelCanvas", game.Run("tap GUIGameplayManager.OnMenuButtonClick"));
+
+            GameManager.Instance.SlettersSaveGame.Swap = 3;
+            Assert.Equal(save, Newtonsoft.Json.JsonConvert.SerializeObject(GameManager.Instance.SlettersSaveGame));
+            Assert.DoesNotContain(6, GameManager.Instance.SlettersSaveGame.FinishedLevels);
+        }
+    }
+
+    [Fact]
     public void J7_ALockedGroupIsBoughtOnlyWhenPaid()
     {
         StandInStore.ClearForTest();
@@ -101,7 +127,7 @@ public class StoreTests
             SaveGame save = GameManager.Instance.SlettersSaveGame;
             Assert.Contains("Sorry. Can you try again?", game.Run("tap UnlockLevelsButton.OnUnlockLevelsButtonClick\nscreen"));
             Assert.DoesNotContain(2, save.UnlockedGroups);
-            game.Run("tap Popup.ClosePopup\nwait 1");
+            game.TapButton("Ok");
 
             StandInStore.PayForTest("group_good_classic_2");
             game.Run("tap UnlockLevelsButton.OnUnlockLevelsButtonClick\nwait 3");
@@ -124,7 +150,7 @@ public class StoreTests
 
             Assert.Contains("Sorry. Can you try again?", game.Run("tap GUIFinishFreePaid.BuyButton\nscreen"));
             Assert.DoesNotContain(2, GameManager.Instance.SlettersSaveGame.UnlockedGroups);
-            game.Run("tap Popup.ClosePopup\nwait 1");
+            game.TapButton("Ok");
 
             StandInStore.PayForTest("group_good_classic_2_promo");
             Assert.Contains("scenes: FinishFreePaid, Words", game.Run("tap GUIFinishFreePaid.BuyButton\nwait 3\nscreen"));
@@ -139,11 +165,15 @@ public class StoreTests
         StandInStore.ClearForTest();
         using (GameSession game = new GameSession().Start())
         {
-            game.Run("tap GUIHomeManager.OnSettingsButtonClickHandler\nwait 2\ntap GUISettingsManager.OnRestore");
+            // The scene always hides the restore button, so the code's own call stands for it.
+            Assert.Contains("tap refused: btnRestore is not shown", game.Run("tap GUIHomeManager.OnSettingsButtonClickHandler\nwait 2\ntap GUISettingsManager.OnRestore"));
+            game.Live<GUISettingsManager>().OnRestore();
+            game.Run("wait 1");
             Assert.True(GameManager.Instance.SlettersSaveGame.ShowAds);
 
             StandInStore.PayForTest("noads");
-            Assert.Contains("Congratulations", game.Run("tap GUISettingsManager.OnRestore\nscreen"));
+            game.Live<GUISettingsManager>().OnRestore();
+            Assert.Contains("Congratulations", game.Run("wait 1\nscreen"));
             Assert.False(GameManager.Instance.SlettersSaveGame.ShowAds);
         }
     }

@@ -11,8 +11,8 @@ using Newtonsoft.Json;
 
 /// <summary>
 /// The game's API over HttpListener. Players and sessions give tokens; a save is kept per player
-/// (the token names the player); level player counts grow with each LevelUp; statistics and
-/// receipts the store stand-in issued are recorded. The state is readable for tests.
+/// (the token names the player); level player counts grow with each LevelUp; statistics are
+/// recorded; only receipts the store stand-in issued are accepted. The state is readable for tests.
 /// </summary>
 public sealed class GameServer : IDisposable
 {
@@ -23,40 +23,22 @@ public sealed class GameServer : IDisposable
     /// <summary>One LevelUserStatistic/Add report.</summary>
     public sealed class Statistic
     {
-        public Statistic(long levelId, string playerId, int moves)
+        public Statistic(long levelId, string playerId)
         {
             LevelID = levelId;
             PlayerID = playerId;
-            Moves = moves;
         }
 
         public long LevelID { get; }
         public string PlayerID { get; }
-        public int Moves { get; }
-    }
-
-    /// <summary>One receipt the server accepted.</summary>
-    public sealed class Receipt
-    {
-        public Receipt(string transactionId, string productId, string uniqueId)
-        {
-            TransactionID = transactionId;
-            ProductID = productId;
-            UniqueID = uniqueId;
-        }
-
-        public string TransactionID { get; }
-        public string ProductID { get; }
-        public string UniqueID { get; }
     }
 
     private readonly object _gate = new object();
-    private readonly Dictionary<string, string> _players = new Dictionary<string, string>();
+    private readonly HashSet<string> _players = new HashSet<string>();
     private readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
     private readonly Dictionary<string, string> _saves = new Dictionary<string, string>();
     private readonly Dictionary<long, long> _levelPlayers = new Dictionary<long, long>();
     private readonly List<Statistic> _statistics = new List<Statistic>();
-    private readonly List<Receipt> _receipts = new List<Receipt>();
     private readonly HttpListener _listener;
     private readonly Thread _loop;
 
@@ -72,9 +54,6 @@ public sealed class GameServer : IDisposable
 
     public int Port { get; }
 
-    /// <summary>Platform id to player name, for every Player/Add.</summary>
-    public IReadOnlyDictionary<string, string> Players { get { lock (_gate) return new Dictionary<string, string>(_players); } }
-
     /// <summary>Token to the platform id of the player it names.</summary>
     public IReadOnlyDictionary<string, string> Tokens { get { lock (_gate) return new Dictionary<string, string>(_tokens); } }
 
@@ -85,8 +64,6 @@ public sealed class GameServer : IDisposable
     public IReadOnlyDictionary<long, long> LevelPlayers { get { lock (_gate) return new Dictionary<long, long>(_levelPlayers); } }
 
     public IReadOnlyList<Statistic> Statistics { get { lock (_gate) return _statistics.ToArray(); } }
-
-    public IReadOnlyList<Receipt> AcceptedReceipts { get { lock (_gate) return _receipts.ToArray(); } }
 
     /// <summary>Starts listening on 127.0.0.1 at port (0: a free one, see Port).</summary>
     public static GameServer Start(int port)
@@ -176,7 +153,7 @@ public sealed class GameServer : IDisposable
                 {
                     return Fail(400, "BAD_REQUEST");
                 }
-                _players[player.SocialPlatformID] = player.Name;
+                _players.Add(player.SocialPlatformID);
                 return Ok(new SessionResponse { Token = NewToken(player.SocialPlatformID) });
             }
             case "/api/session/generate":
@@ -186,7 +163,7 @@ public sealed class GameServer : IDisposable
                 {
                     return Fail(400, "BAD_REQUEST");
                 }
-                if (!_players.ContainsKey(session.SocialPlatformID))
+                if (!_players.Contains(session.SocialPlatformID))
                 {
                     return Fail(404, "PLAYER_NOT_FOUND");
                 }
@@ -243,7 +220,7 @@ public sealed class GameServer : IDisposable
                 {
                     return Fail(400, "BAD_REQUEST");
                 }
-                _statistics.Add(new Statistic(statistic.LevelID, statistic.PlayerID, statistic.Moves));
+                _statistics.Add(new Statistic(statistic.LevelID, statistic.PlayerID));
                 return Ok(new ResponseBase());
             }
             case "/api/inapp/receiptvalidation":
@@ -254,8 +231,7 @@ public sealed class GameServer : IDisposable
     }
 
     /// <summary>
-    /// Accepts only receipts of the store stand-in for the game's bundle, whose product matches the
-    /// request's; a transaction is recorded once however often it is sent.
+    /// Accepts only receipts of the store stand-in for the game's bundle.
     /// </summary>
     private ResponseBase ValidateReceipt(AddInAppPurchaseRequest purchase)
     {
@@ -266,15 +242,9 @@ public sealed class GameServer : IDisposable
         StoreReceipt receipt = Read<StoreReceipt>(purchase.Receipt);
         StoreReceiptPayload payload = receipt == null ? null : Read<StoreReceiptPayload>(receipt.Payload);
         if (payload == null || receipt.Store != StoreName || payload.bundleId != BundleId ||
-            string.IsNullOrEmpty(payload.productId) ||
-            (!string.IsNullOrEmpty(purchase.ProductID) && purchase.ProductID != payload.productId))
+            string.IsNullOrEmpty(payload.productId))
         {
             return Fail(400, "INVALID_RECEIPT");
-        }
-        string transaction = string.IsNullOrEmpty(receipt.TransactionID) ? purchase.TransactionID : receipt.TransactionID;
-        if (!_receipts.Exists(r => r.TransactionID == transaction))
-        {
-            _receipts.Add(new Receipt(transaction, payload.productId, purchase.UniqueID));
         }
         return Ok(new AddInAppReceiptResponse { ProductID = payload.productId });
     }

@@ -1,6 +1,4 @@
 // Stand-in for the game's server: the JSON bodies its API reads and writes, by the client's field names.
-using System;
-
 internal class ResponseCode
 {
     public string Code;
@@ -14,8 +12,6 @@ internal class ResponseBase
     public ResponseCode ResponseCode;
 
     public string ResponseMessage;
-
-    public string ResponseStack;
 }
 
 internal class LevelRequest
@@ -31,12 +27,6 @@ internal class LevelResponse : ResponseBase
 internal class PlayerRequest
 {
     public string SocialPlatformID;
-
-    public string Name;
-
-    public string OS;
-
-    public string Language;
 }
 
 internal class SessionRequest
@@ -69,21 +59,11 @@ internal class LevelUserStatisticRequest
     public long LevelID;
 
     public string PlayerID;
-
-    public int Moves;
 }
 
 internal class AddInAppPurchaseRequest
 {
-    public string UniqueID;
-
-    public string OS;
-
     public string Receipt;
-
-    public string ProductID;
-
-    public string TransactionID;
 }
 
 internal class AddInAppReceiptResponse : ResponseBase
@@ -97,8 +77,6 @@ internal class AddInAppReceiptResponse : ResponseBase
 internal class StoreReceipt
 {
     public string Store;
-
-    public string TransactionID;
 
     public string Payload;
 }

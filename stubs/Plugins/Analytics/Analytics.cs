@@ -8,11 +8,8 @@ namespace UnityEngine.Analytics
         /// <summary>Every custom event sent, in order: its name and parameters.</summary>
         public static readonly List<KeyValuePair<string, IDictionary<string, object>>> Events = new List<KeyValuePair<string, IDictionary<string, object>>>();
 
-        private static string _userId;
-
         public static void SetUserId(string userId)
         {
-            _userId = userId;
         }
 
         public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)

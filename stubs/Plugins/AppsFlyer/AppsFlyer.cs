@@ -1,4 +1,4 @@
-// Stand-in for the AppsFlyer SDK's AppsFlyer class: keeps the settings and records each tracked event in memory and in the log.
+// Stand-in for the AppsFlyer SDK's AppsFlyer class: ignores the settings; records each tracked event in memory and in the log.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,29 +7,20 @@ public static class AppsFlyer
     /// <summary>Every event tracked, in order: its name and values.</summary>
     public static readonly List<KeyValuePair<string, Dictionary<string, string>>> Events = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
-    private static string _devKey;
-    private static string _appId;
-    private static bool _isDebug;
-    private static string _customerUserId;
-
     public static void setAppsFlyerKey(string key)
     {
-        _devKey = key;
     }
 
     public static void setAppID(string appleAppId)
     {
-        _appId = appleAppId;
     }
 
     public static void setIsDebug(bool shouldEnable)
     {
-        _isDebug = shouldEnable;
     }
 
     public static void setCustomerUserID(string id)
     {
-        _customerUserId = id;
     }
 
     public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues)

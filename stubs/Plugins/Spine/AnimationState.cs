@@ -24,13 +24,13 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             Queue(trackIndex).Clear();
-            return Play(trackIndex, new TrackEntry(animationName, loop));
+            return Play(trackIndex, new TrackEntry(loop));
         }
 
         /// <summary>Queues the animation after the track's current one (plays it at once on an empty track); the delay is not timed here.</summary>
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
-            TrackEntry entry = new TrackEntry(animationName, loop);
+            TrackEntry entry = new TrackEntry(loop);
             TrackEntry current;
             if (!_current.TryGetValue(trackIndex, out current) || current == null)
             {

@@ -1,13 +1,10 @@
-// Stand-in for Spine's Skeleton (Spine): keeps the skin it was set to.
+// Stand-in for Spine's Skeleton (Spine): draws no skin.
 namespace Spine
 {
     public class Skeleton
     {
-        internal string skinName;
-
         public void SetSkin(string skinName)
         {
-            this.skinName = skinName;
         }
     }
 }

@@ -3,12 +3,10 @@ namespace Spine
 {
     public class TrackEntry
     {
-        internal readonly string animationName;
         internal readonly bool loop;
 
-        internal TrackEntry(string animationName, bool loop)
+        internal TrackEntry(bool loop)
         {
-            this.animationName = animationName;
             this.loop = loop;
         }
     }

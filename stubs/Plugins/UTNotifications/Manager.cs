@@ -10,9 +10,7 @@ namespace UTNotifications
         /// <summary>One notification waiting to be shown.</summary>
         public sealed class ScheduledNotification
         {
-            public DateTime TriggerDateTime;
             public string Title;
-            public string Text;
             public int Id;
         }
 
@@ -48,7 +46,7 @@ namespace UTNotifications
         public void ScheduleNotification(DateTime triggerDateTime, string title, string text, int id, IDictionary<string, string> userData, string notificationProfile, int badgeNumber)
         {
             CancelNotification(id);
-            Scheduled.Add(new ScheduledNotification { TriggerDateTime = triggerDateTime, Title = title, Text = text, Id = id });
+            Scheduled.Add(new ScheduledNotification { Title = title, Id = id });
             Debug.Log(string.Format("Notification {0} scheduled for {1:u}: {2} - {3}", id, triggerDateTime, title, text));
         }
 

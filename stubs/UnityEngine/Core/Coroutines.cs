@@ -33,17 +33,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in Running.ToArray())
-            {
-                if (co.Owner == owner && co.Stack.Count > 0 && co.Stack[0] == routine)
-                {
-                    Finish(co);
-                }
-            }
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine co in Running.ToArray())

@@ -28,6 +28,9 @@ namespace UnityEngine
         internal static readonly List<GameObject> GameObjects = new List<GameObject>();
         internal static readonly Dictionary<string, Type[][]> RegisteredScenes = new Dictionary<string, Type[][]>();
         internal static readonly Dictionary<string, string[]> ScenePrefabs = new Dictionary<string, string[]>();
+        internal static readonly Dictionary<string, string[]> SceneEmptyFields = new Dictionary<string, string[]>();
+        internal static readonly Dictionary<string, KeyValuePair<string, Type[]>> SceneChildren = new Dictionary<string, KeyValuePair<string, Type[]>>();
+        internal static readonly Dictionary<string, string[]> SceneButtons = new Dictionary<string, string[]>();
         internal static readonly List<SceneRecord> Scenes = new List<SceneRecord>();
         internal static readonly List<Action> FrameHooks = new List<Action>();
         internal static int ActiveSceneHandle;
@@ -436,6 +439,7 @@ namespace UnityEngine
                     }
                 }
                 WireToRoots(roots);
+                ApplySceneWiring(sceneName, rec.Handle);
             }
             finally
             {
@@ -468,6 +472,80 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// What the scene sets beyond its root objects: fields it leaves empty, an object under the
+        /// object in a "Type.Field", and its buttons ("Type.Method" a button of its own under
+        /// Type's object, "Type.Field.Method" the button on the object in that field).
+        /// </summary>
+        private static void ApplySceneWiring(string sceneName, int handle)
+        {
+            string[] fields;
+            if (SceneEmptyFields.TryGetValue(sceneName, out fields))
+            {
+                foreach (string field in fields)
+                {
+                    string[] parts = field.Split('.');
+                    Component holder = FindInScene(handle, parts[0]);
+                    DestroyNow(HeldObject(holder, parts[1]));
+                    holder.GetType().GetField(parts[1]).SetValue(holder, null);
+                }
+            }
+            KeyValuePair<string, Type[]> child;
+            if (SceneChildren.TryGetValue(sceneName, out child))
+            {
+                string[] parts = child.Key.Split('.');
+                GameObject parent = HeldObject(FindInScene(handle, parts[0]), parts[1]);
+                GameObject go = new GameObject(child.Value[0].Name, false, true, parent.PlaceholderDepth + 1);
+                go.transform.SetParentRaw(parent.transform);
+                foreach (Type t in child.Value)
+                {
+                    go.AddComponent(t);
+                }
+            }
+            string[] buttons;
+            if (SceneButtons.TryGetValue(sceneName, out buttons))
+            {
+                foreach (string wiring in buttons)
+                {
+                    string[] parts = wiring.Split('.');
+                    Component holder = FindInScene(handle, parts[0]);
+                    GameObject go = parts.Length == 3 ? HeldObject(holder, parts[1]) : new GameObject(parts[1], false, true, holder.gameObject.PlaceholderDepth + 1);
+                    if (parts.Length == 2)
+                    {
+                        go.transform.SetParentRaw(holder.transform);
+                    }
+                    go.GetComponent<UI.Button>().onClick.PersistentCalls.Add(new KeyValuePair<Object, string>(holder, parts[parts.Length - 1]));
+                }
+            }
+        }
+
+        private static Component FindInScene(int handle, string typeName)
+        {
+            return Components.Find(c => !c.Destroyed && c.gameObject.SceneHandle == handle && c.GetType().Name == typeName);
+        }
+
+        private static GameObject HeldObject(Component holder, string field)
+        {
+            Object held = (Object)holder.GetType().GetField(field).GetValue(holder);
+            return held is Component ? ((Component)held).gameObject : (GameObject)held;
+        }
+
+        /// <summary>Wires an event, as a prefab does, to "Type.Method" of the nearest component of Type at or above holder.</summary>
+        internal static void Wire(Events.UnityEventBase e, GameObject holder, string call)
+        {
+            string[] parts = call.Split('.');
+            for (Transform t = holder.transform; t != null; t = t.parent)
+            {
+                Component target = t.gameObject.ComponentList.Find(c => c.GetType().Name == parts[0]);
+                if (target != null)
+                {
+                    e.PersistentCalls.Add(new KeyValuePair<Object, string>(target, parts[1]));
+                    return;
+                }
+            }
+            Debug.LogError("Resources: no " + parts[0] + " at or above " + holder.name + " for " + call);
         }
 
         private static SceneRecord FindRecord(int handle)

@@ -18,6 +18,30 @@ namespace UnityEngine
             EngineCore.ScenePrefabs[name] = prefabs;
         }
 
+        /// <summary>Leaves these "Type.Field" fields of a scene's objects empty, as the scene does.</summary>
+        public static void RegisterSceneEmptyFields(string name, params string[] fields)
+        {
+            EngineCore.SceneEmptyFields[name] = fields;
+        }
+
+        /// <summary>Adds to a scene an object with these components under the object in the "Type.Field" holder (one such object a scene).</summary>
+        public static void RegisterSceneChild(string name, string holder, params Type[] components)
+        {
+            EngineCore.SceneChildren[name] = new KeyValuePair<string, Type[]>(holder, components);
+        }
+
+        /// <summary>Wires a scene's buttons to methods: "Type.Method" is a button of its own under Type's object, "Type.Field.Method" the button on the object in that field.</summary>
+        public static void RegisterSceneButtons(string name, params string[] wirings)
+        {
+            EngineCore.SceneButtons[name] = wirings;
+        }
+
+        /// <summary>Whether a tap on the event's owner calls that method on target (wired by the scene, a prefab or the code).</summary>
+        public static bool Calls(Events.UnityEventBase e, Object target, string methodName)
+        {
+            return e != null && e.Calls(target, methodName);
+        }
+
         /// <summary>Runs one frame.</summary>
         public static void Step()
         {

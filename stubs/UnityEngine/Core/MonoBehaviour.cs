@@ -24,11 +24,6 @@ namespace UnityEngine
             Coroutines.Stop(this, routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Coroutines.StopAll(this);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Coroutines.AddInvoke(this, methodName, time);

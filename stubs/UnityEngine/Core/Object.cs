@@ -57,11 +57,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
@@ -102,11 +97,6 @@ namespace UnityEngine
                 return;
             }
             go.SetSceneRecursive(EngineCore.DontDestroyScene);
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
         }
 
         public static Object FindObjectOfType(Type type)

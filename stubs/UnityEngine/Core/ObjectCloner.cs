@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -102,10 +103,26 @@ namespace UnityEngine
             {
                 if (SerializedFields.IsUnityEvent(f.FieldType))
                 {
+                    CopyPersistentCalls((UnityEventBase)f.GetValue(src), f, dst, map);
                     continue;
                 }
                 f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
             }
+        }
+
+        /// <summary>The copy's event gets the wired calls, their targets in the copied hierarchy pointed at the copies; runtime listeners stay behind.</summary>
+        private static void CopyPersistentCalls(UnityEventBase from, FieldInfo f, object dst, Dictionary<object, object> map)
+        {
+            if (from == null || from.PersistentCalls.Count == 0)
+            {
+                return;
+            }
+            UnityEventBase to = (UnityEventBase)f.GetValue(dst) ?? (UnityEventBase)Activator.CreateInstance(f.FieldType, true);
+            foreach (KeyValuePair<Object, string> call in from.PersistentCalls)
+            {
+                to.PersistentCalls.Add(new KeyValuePair<Object, string>((Object)CopyValue(call.Key, map, 0), call.Value));
+            }
+            f.SetValue(dst, to);
         }
 
         private static object CopyValue(object v, Dictionary<object, object> map, int nesting)

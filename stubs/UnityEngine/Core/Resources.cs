@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -161,6 +162,7 @@ namespace UnityEngine
             {
                 GameObject prefab = new GameObject(name, true, true, 0);
                 Cache[name] = prefab;
+                HashSet<Type> named = new HashSet<Type>();
                 foreach (JToken item in list)
                 {
                     // An item is a component type's name, or an object whose "m_Script" names it and
@@ -172,7 +174,9 @@ namespace UnityEngine
                         Debug.LogError("Resources: prefab '" + name + "' names an unknown component " + item);
                         continue;
                     }
-                    Component component = prefab.GetComponent(ct);
+                    // A type named again is another component of it (several buttons on one object).
+                    Component component = named.Contains(ct) ? prefab.AddComponent(ct) : prefab.GetComponent(ct);
+                    named.Add(ct);
                     if (values != null)
                     {
                         Apply(component, values, prefab);
@@ -213,11 +217,22 @@ namespace UnityEngine
 
         /// <summary>
         /// Sets a prefab component's serialized fields: an object given for a GameObject or
-        /// component field holds the values of the placeholder there, and a list of objects for a
-        /// list of them makes one child each.
+        /// component field holds the values of the placeholder there (for a GameObject, of its
+        /// component that "m_Script" names; "m_IsActive" false hides it), a list of objects for a list of them makes one child
+        /// each, "Type.Field" the object held in that field of the prefab's component of Type,
+        /// and a list of "Type.Method" for an event wires it to that method of the nearest
+        /// component of Type at or above the holder.
         /// </summary>
         private static void Apply(object target, JObject values, GameObject holder)
         {
+            if (target is GameObject && values["m_Script"] != null)
+            {
+                target = SceneSerializer.Holding(holder, FindType((string)values["m_Script"]));
+            }
+            if (values["m_IsActive"] != null)
+            {
+                holder.SetActiveSilently((bool)values["m_IsActive"]);
+            }
             foreach (JProperty property in values.Properties())
             {
                 FieldInfo field = SerializedFields.Of(target.GetType()).FirstOrDefault(f => f.Name == property.Name);
@@ -227,7 +242,23 @@ namespace UnityEngine
                 }
                 Type ft = field.FieldType;
                 Type element = SerializedFields.IsList(ft) ? ft.GetGenericArguments()[0] : null;
-                if (property.Value is JObject && IsSceneReference(ft))
+                if (SerializedFields.IsUnityEvent(ft))
+                {
+                    foreach (string call in property.Value.ToObject<string[]>())
+                    {
+                        EngineCore.Wire((UnityEventBase)field.GetValue(target), holder, call);
+                    }
+                }
+                else if (property.Value.Type == JTokenType.String && ((string)property.Value).Contains('.') && IsSceneReference(ft))
+                {
+                    // "Type.Field": the object that field of the prefab's component of Type holds.
+                    string[] parts = ((string)property.Value).Split('.');
+                    Component other = holder.ComponentList.Find(c => c.GetType().Name == parts[0]);
+                    Object placeholder = (Object)field.GetValue(target);
+                    field.SetValue(target, other.GetType().GetField(parts[1]).GetValue(other));
+                    EngineCore.DestroyNow(placeholder is Component ? ((Component)placeholder).gameObject : placeholder);
+                }
+                else if (property.Value is JObject && IsSceneReference(ft))
                 {
                     object placeholder = field.GetValue(target);
                     Apply(placeholder, (JObject)property.Value, placeholder is GameObject ? (GameObject)placeholder : ((Component)placeholder).gameObject);

@@ -12,11 +12,6 @@ namespace UnityEngine
             get { return FrameSeconds * _timeScale; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return FrameSeconds; }
-        }
-
         public static float time
         {
             get { return (float)_time; }

@@ -20,7 +20,7 @@ namespace UnityEngine
         }
 
         /// <summary>The Java class this object stands for.</summary>
-        public string ClassName { get; }
+        private string ClassName { get; }
 
         public T GetStatic<T>(string fieldName)
         {

@@ -1,6 +1,4 @@
-// Stand-in for Unity's AudioSource (plays nothing; records what it is told to play).
-using System.Collections.Generic;
-
+// Stand-in for Unity's AudioSource (plays nothing; keeps whether it is playing).
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -11,17 +9,11 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public float volume { get; set; } = 1f;
-
         public bool isPlaying { get; private set; }
-
-        /// <summary>Every clip played, by Play or PlayOneShot, oldest first (for tests).</summary>
-        public List<AudioClip> Played { get; } = new List<AudioClip>();
 
         public void Play()
         {
             isPlaying = true;
-            Played.Add(clip);
         }
 
         public void Stop()
@@ -31,7 +23,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip)
         {
-            Played.Add(clip);
         }
     }
 }

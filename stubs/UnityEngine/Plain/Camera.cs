@@ -1,4 +1,4 @@
-// Stand-in for Unity's Camera (renders nothing; counts Render calls).
+// Stand-in for Unity's Camera (renders nothing).
 using System.Linq;
 
 namespace UnityEngine
@@ -14,12 +14,8 @@ namespace UnityEngine
         /// <summary>A blank screen-sized target, as the scenes' share cameras have one assigned.</summary>
         public RenderTexture targetTexture { get; set; } = new RenderTexture(Screen.width, Screen.height, 24);
 
-        /// <summary>How many times Render was called (for tests).</summary>
-        public int RenderCount { get; private set; }
-
         public void Render()
         {
-            RenderCount++;
         }
     }
 }

@@ -1,16 +1,9 @@
-// Stand-in for Unity's FormerlySerializedAs (UnityEngine.Serialization; Level.cs imports the namespace).
+// Stand-in for Unity's FormerlySerializedAs (UnityEngine.Serialization): unused, but Level.cs imports the namespace, and another assembly's namespace is only seen through a type declared in it.
 using System;
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class FormerlySerializedAsAttribute : Attribute
     {
-        public FormerlySerializedAsAttribute(string oldName)
-        {
-            this.oldName = oldName;
-        }
-
-        public string oldName { get; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Texture2D (a blank texture: size and format, no pixels).
+// Stand-in for Unity's Texture2D (a blank texture: size, no pixels).
 namespace UnityEngine
 {
     public class Texture2D : Texture
@@ -7,10 +7,7 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            format = textureFormat;
         }
-
-        public TextureFormat format { get; }
 
         /// <summary>Reads nothing: the rendered image is blank.</summary>
         public void ReadPixels(Rect source, int destX, int destY)

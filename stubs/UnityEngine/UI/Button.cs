@@ -1,4 +1,4 @@
-// Stand-in for Unity's Button (UnityEngine.UI): a tap is an invoke of onClick (the host does it).
+// Stand-in for Unity's Button (UnityEngine.UI): a tap is an invoke of onClick (the host does it, when a finger reaches the button).
 using System;
 using UnityEngine.Events;
 
@@ -11,6 +11,7 @@ namespace UnityEngine.UI
         {
         }
 
+        [SerializeField]
         private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick

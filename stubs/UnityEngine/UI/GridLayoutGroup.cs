@@ -8,8 +8,7 @@ namespace UnityEngine.UI
         public enum Constraint
         {
             Flexible,
-            FixedColumnCount,
-            FixedRowCount
+            FixedColumnCount
         }
 
         [SerializeField]

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEvent (UnityEngine.Events): runtime listeners only.
+// Stand-in for Unity's UnityEvent (UnityEngine.Events): the wired calls, then the runtime listeners.
 using System;
 using System.Collections.Generic;
 
@@ -20,20 +20,21 @@ namespace UnityEngine.Events
             Listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            Listeners.Remove(call);
-        }
-
         public void RemoveAllListeners()
         {
             Listeners.Clear();
+        }
+
+        internal override bool Calls(Object target, string methodName)
+        {
+            return base.Calls(target, methodName) || Listeners.Exists(call => call.Target == (object)target && call.Method.Name == methodName);
         }
 
         /// Calls the listeners in the order they were added; listeners added or removed during
         /// the call take effect from the next Invoke, as in Unity.
         public void Invoke()
         {
+            InvokePersistentCalls();
             UnityAction[] calls = Listeners.ToArray();
             foreach (UnityAction call in calls)
             {

@@ -46,20 +46,11 @@ namespace UnityEngine.Purchasing.Security
             {
                 throw new IAPSecurityException("Receipt without a product or transaction");
             }
-            return new IPurchaseReceipt[] { new Receipt(productId, transactionId) };
+            return new IPurchaseReceipt[] { new Receipt() };
         }
 
         private sealed class Receipt : IPurchaseReceipt
         {
-            internal Receipt(string productID, string transactionID)
-            {
-                this.productID = productID;
-                this.transactionID = transactionID;
-            }
-
-            public string productID { get; private set; }
-
-            public string transactionID { get; private set; }
         }
     }
 }

@@ -3,8 +3,5 @@ namespace UnityEngine.Purchasing.Security
 {
     public interface IPurchaseReceipt
     {
-        string productID { get; }
-
-        string transactionID { get; }
     }
 }

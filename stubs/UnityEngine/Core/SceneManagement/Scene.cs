@@ -24,11 +24,6 @@ namespace UnityEngine.SceneManagement
             get { return _handle != 0 && EngineCore.SceneFromHandle(_handle)._isLoaded; }
         }
 
-        public bool IsValid()
-        {
-            return _handle != 0;
-        }
-
         public override bool Equals(object other)
         {
             return other is Scene && ((Scene)other)._handle == _handle;

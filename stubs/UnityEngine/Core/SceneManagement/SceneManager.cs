@@ -18,11 +18,6 @@ namespace UnityEngine.SceneManagement
             return new Scene(r.Handle, r.Name, r.Loaded);
         }
 
-        public static Scene GetActiveScene()
-        {
-            return EngineCore.SceneFromHandle(EngineCore.ActiveSceneHandle);
-        }
-
         public static Scene GetSceneByName(string name)
         {
             EngineCore.SceneRecord r = EngineCore.FindLoaded(name);
@@ -42,11 +37,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             return EngineCore.QueueLoad(sceneName, mode);
-        }
-
-        public static bool UnloadScene(string sceneName)
-        {
-            return EngineCore.QueueUnload(sceneName) != null;
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName)
