@@ -71,7 +71,8 @@ public class LevelTests
         {
             game.Run(EnterFirstLevel + "\ntap GUIGameplayManager.OnMenuButtonClick\nwait 1");
             GUIGameplayManager gameplay = game.Live<GUIGameplayManager>();
-            Assert.True(gameplay.MenuPanel.gameObject.activeSelf);
+            Assert.False(gameplay.MenuButton.activeSelf);
+            Assert.True(gameplay.GamePanel.anchoredPosition.y < 0);
 
             game.Run("tap GUIGameplayManager.OnGameplayButtonClick\nwait 1");
             Assert.False(gameplay.MenuPanel.gameObject.activeSelf);
@@ -88,7 +89,8 @@ public class LevelTests
         using (GameSession game = new GameSession().Start())
         {
             game.Run(EnterFirstLevel + "\nkey escape\nwait 1");
-            Assert.True(game.Live<GUIGameplayManager>().MenuPanel.gameObject.activeSelf);
+            Assert.False(game.Live<GUIGameplayManager>().MenuButton.activeSelf);
+            Assert.True(game.Live<GUIGameplayManager>().GamePanel.anchoredPosition.y < 0);
 
             Assert.Contains("scenes: Home", game.Run("key escape\nwait 3\nscreen"));
         }

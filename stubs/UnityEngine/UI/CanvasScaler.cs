@@ -7,9 +7,7 @@ namespace UnityEngine.UI
     {
         public enum ScaleMode
         {
-            ConstantPixelSize,
-            ScaleWithScreenSize,
-            ConstantPhysicalSize
+            ScaleWithScreenSize
         }
 
         public ScaleMode uiScaleMode { get; set; }
