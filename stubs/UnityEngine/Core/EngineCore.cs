@@ -462,7 +462,7 @@ namespace UnityEngine
                     {
                         GameObject target = roots.Find(r => r != go && r.name == f.Name);
                         Object held = f.GetValue(c) as Object;
-                        GameObject placeholder = held is Component ? ((Component)held).gameObject : held as GameObject;
+                        GameObject placeholder = ObjectOf(held);
                         if (target == null || placeholder == null || placeholder.transform.parent != go.transform || placeholder.name != f.Name)
                         {
                             continue;
@@ -528,8 +528,13 @@ namespace UnityEngine
 
         private static GameObject HeldObject(Component holder, string field)
         {
-            Object held = (Object)holder.GetType().GetField(field).GetValue(holder);
-            return held is Component ? ((Component)held).gameObject : (GameObject)held;
+            return ObjectOf((Object)holder.GetType().GetField(field).GetValue(holder));
+        }
+
+        /// <summary>The object a GameObject or Component reference stands for.</summary>
+        internal static GameObject ObjectOf(Object held)
+        {
+            return held is Component ? ((Component)held).gameObject : held as GameObject;
         }
 
         /// <summary>Wires an event, as a prefab does, to "Type.Method" of the nearest component of Type at or above holder.</summary>

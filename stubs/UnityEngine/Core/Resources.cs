@@ -256,7 +256,7 @@ namespace UnityEngine
                     Component other = holder.ComponentList.Find(c => c.GetType().Name == parts[0]);
                     Object placeholder = (Object)field.GetValue(target);
                     field.SetValue(target, other.GetType().GetField(parts[1]).GetValue(other));
-                    EngineCore.DestroyNow(placeholder is Component ? ((Component)placeholder).gameObject : placeholder);
+                    EngineCore.DestroyNow(EngineCore.ObjectOf(placeholder));
                 }
                 else if (property.Value is JObject && IsSceneReference(ft))
                 {
