@@ -172,9 +172,11 @@ public class StoreTests
             Assert.True(GameManager.Instance.SlettersSaveGame.ShowAds);
 
             StandInStore.PayForTest("noads");
+            StandInStore.PayForTest("group_animals_trivia_3042017_promo");
             game.Live<GUISettingsManager>().OnRestore();
             Assert.Contains("Congratulations", game.Run("wait 1\nscreen"));
             Assert.False(GameManager.Instance.SlettersSaveGame.ShowAds);
+            Assert.Contains(3042017, GameManager.Instance.SlettersSaveGame.UnlockedGroups);
         }
     }
 
