@@ -3,20 +3,21 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Holds server time once fetched; until then, and if the fetch fails, UTCTime returns the device
-/// clock.
+/// Holds server time once fetched and advances it as the device clock runs on; until then, and if
+/// the fetch fails, UTCTime returns the device clock.
 /// </summary>
 public class TimeStampManager : AdvancedMonoBehaviour<TimeStampManager>
 {
 	#region Members
 	private DateTime? _currentUTCTime;
+	private DateTime _deviceUTCTime;
 	#endregion
 	#region Properties
 	public DateTime UTCTime
 	{
 		get
 		{
-			return _currentUTCTime.HasValue ? _currentUTCTime.Value : DateTime.UtcNow;
+			return _currentUTCTime.HasValue ? _currentUTCTime.Value + ( DateTime.UtcNow - _deviceUTCTime ) : DateTime.UtcNow;
 		}
 	}
 	#endregion
@@ -37,6 +38,7 @@ public class TimeStampManager : AdvancedMonoBehaviour<TimeStampManager>
 	private void SetUTCTime( DateTime now )
 	{
 		_currentUTCTime = now;
+		_deviceUTCTime = DateTime.UtcNow;
 	}
 	#endregion
 }

@@ -122,9 +122,13 @@ public class StartTests
                 }
             });
 
+            DateTime started = DateTime.UtcNow;
             using (new GameSession(null, "game-backend.example=http://127.0.0.1:" + port).Start())
             {
-                Assert.Equal(new DateTime(2001, 2, 3, 4, 5, 6), TimeStampManager.Instance.UTCTime);
+                // The server's moment runs on with the device clock after it was fetched.
+                DateTime fetched = new DateTime(2001, 2, 3, 4, 5, 6);
+                System.Threading.Thread.Sleep(50);
+                Assert.InRange(TimeStampManager.Instance.UTCTime, fetched.AddMilliseconds(50), fetched + (DateTime.UtcNow - started));
             }
         }
     }
