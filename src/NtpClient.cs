@@ -27,9 +27,9 @@ public static class NtpClient
             using (var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
             {
                 socket.Connect(ipEndPoint);
-                // Timeout is in milliseconds, so a reply slower than 10 ms throws and the local
+                // Timeout is in milliseconds, so a reply slower than 3 s throws and the local
                 // clock is used.
-                socket.ReceiveTimeout = 10;
+                socket.ReceiveTimeout = 3000;
                 socket.Send(ntpData);
                 socket.Receive(ntpData);
                 socket.Close();
