@@ -273,11 +273,18 @@ public class IAPStoreManager : AdvancedMonoBehaviour<IAPStoreManager>, IStoreLis
 	}
 
 	/// <summary>
-	/// Receives whether the restore request succeeded. The success flag is not checked, and the
-	/// message is logged either way. Individual products arrive separately through ProcessPurchase.
+	/// Receives whether the restore request succeeded and logs which. Individual products arrive
+	/// separately through ProcessPurchase.
 	/// </summary>
 	private void OnTransactionsRestored(bool success)
 	{
-		Debug.Log("Transactions restored.");
+		if (success)
+		{
+			Debug.Log("Transactions restored.");
+		}
+		else
+		{
+			Debug.LogError("Transactions restore failed.");
+		}
 	}
 }

@@ -39,12 +39,13 @@ public class KeyChainCrypto
         byte[] key, iv;
         GetKeys(secret, out key, out iv);
 
-        SymmetricAlgorithm des = DES.Create();
-        ICryptoTransform desdecrypt = des.CreateEncryptor(key, iv);
-
-        byte[] textInBytes = Encoding.Unicode.GetBytes(text);
-        byte[] encryptedTextInBytes = desdecrypt.TransformFinalBlock(textInBytes, 0, textInBytes.Length);
-        return Convert.ToBase64String(encryptedTextInBytes);
+        using (SymmetricAlgorithm des = DES.Create())
+        using (ICryptoTransform desdecrypt = des.CreateEncryptor(key, iv))
+        {
+            byte[] textInBytes = Encoding.Unicode.GetBytes(text);
+            byte[] encryptedTextInBytes = desdecrypt.TransformFinalBlock(textInBytes, 0, textInBytes.Length);
+            return Convert.ToBase64String(encryptedTextInBytes);
+        }
     }
 
     public static string Decrypt(string text, string secret)
@@ -52,11 +53,12 @@ public class KeyChainCrypto
         byte[] key, iv;
         GetKeys(secret, out key, out iv);
 
-        SymmetricAlgorithm des = DES.Create();
-        ICryptoTransform desencrypt = des.CreateDecryptor(key, iv);
-
-        byte[] textInBytes = Convert.FromBase64String(text);
-        byte[] decryptedTextInBytes = desencrypt.TransformFinalBlock(textInBytes, 0, textInBytes.Length);
-        return Encoding.Unicode.GetString(decryptedTextInBytes);
+        using (SymmetricAlgorithm des = DES.Create())
+        using (ICryptoTransform desencrypt = des.CreateDecryptor(key, iv))
+        {
+            byte[] textInBytes = Convert.FromBase64String(text);
+            byte[] decryptedTextInBytes = desencrypt.TransformFinalBlock(textInBytes, 0, textInBytes.Length);
+            return Encoding.Unicode.GetString(decryptedTextInBytes);
+        }
     }
 }
