@@ -525,7 +525,7 @@ public class GUIGameplayManager : MonoBehaviour {
 
 		AdvancedMonoBehaviour<GameManager>.Instance.CanMove = false;
 		_switchingPieces = true;
-		_isAnimatingGrid = false;
+		_isAnimatingGrid = true;
 		SetupSwapButton();
 		Observer.OnStartSwitchPieces(this);
 
@@ -585,9 +585,9 @@ public class GUIGameplayManager : MonoBehaviour {
 			DecreaseSwap();
 		} else {
 			SetupSwapButton();
+			// A swap turns input back on itself once its tween ends.
+			AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
 		}
-
-		AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
 	}
 
 	/// <summary>

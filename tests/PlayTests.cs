@@ -119,6 +119,20 @@ public class PlayTests
     }
 
     [Fact]
+    public void ADragWhileTwoPiecesAreStillSwappingIsRefused()
+    {
+        using (GameSession game = Enter(0, 2))
+        {
+            game.Run("tap GUIGameplayManager.OnSwapButtonClick\ntap Piece#1.OnClick");
+            game.Live<Piece>(4).OnClick();
+            EngineHost.Run(0.3f);
+            game.Run("drag Piece#7 -210 0\nwait 2");
+
+            Assert.Equal("REDBOX IT", Board(game));
+        }
+    }
+
+    [Fact]
     public void ACancelledSwapSpendsNoneAndWithNoneLeftTheBuyPopupOpens()
     {
         using (GameSession game = Enter(0, 2))
