@@ -19,14 +19,12 @@ public class Map {
             return PieceType.Letter;
         } else if (character == "!") {
             return PieceType.FixedLetter;
+        } else if (character == "*") {
+            return PieceType.Explosive;
         }
         return PieceType.Invalid;
     }
 
-    /// <summary>
-    /// Explosive has a symbol here but GetPieceType has no branch for it, so "*" reads back as
-    /// Invalid; the two maps are not fully inverse.
-    /// </summary>
     public static string GetChar(PieceType pieceType) {
         switch (pieceType) {
             case PieceType.Letter:

@@ -10,6 +10,7 @@ public class MapTests
     [InlineData("%", PieceType.Jumping)]
     [InlineData("-", PieceType.Letter)]
     [InlineData("!", PieceType.FixedLetter)]
+    [InlineData("*", PieceType.Explosive)]
     public void EachSymbolMapsToItsPieceAndBack(string symbol, PieceType type)
     {
         Assert.Equal(type, Map.GetPieceType(symbol));
@@ -17,7 +18,7 @@ public class MapTests
     }
 
     [Theory]
-    [InlineData("*")]
+    [InlineData("?")]
     public void UnknownSymbolIsInvalid(string symbol)
     {
         Assert.Equal(PieceType.Invalid, Map.GetPieceType(symbol));
