@@ -89,9 +89,9 @@ public class GUIFinishLevelManager : ColorMonoBehaviour
 
 		if(Input.GetKeyUp(KeyCode.Escape))
 		{
-			// Escape is read every frame, so this flag keeps repeated presses from starting GoHome
-			// more than once.
-			if(_goingHome)
+			// Escape is read every frame, so this flag keeps repeated presses, or a press after the
+			// home button, from starting GoHome more than once.
+			if(_goingHome || _homeButtonClicked)
 			{
 				return;
 			}
@@ -130,8 +130,9 @@ public class GUIFinishLevelManager : ColorMonoBehaviour
 	// CALL BACKS
 	public void OnHomeButtonClick()
 	{
-		// Guards against double taps starting two exit tweens and two scene loads.
-		if(_homeButtonClicked)
+		// Guards against double taps, or a tap after Escape, starting two exit tweens and two scene
+		// loads.
+		if(_homeButtonClicked || _goingHome)
 		{
 			return;
 		}

@@ -425,14 +425,14 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
         CheckDimension(level, remainingWords, usedPieces, level.Columns, level.Rows, false);
         CheckDimension(level, remainingWords, usedPieces, level.Rows, level.Columns, true);
 
-        // Defuses the cells whose word index is below the count of words still missing.
-        for (int i = 0; i < remainingWords.Count; i++)
+        // Defuses the cells whose word index belongs to a completed word.
+        for (int i = 0; i < CompletedWords.Count; i++)
         {
             for (int j = 0; j < level.Rows; j++)
             {
                 for (int k = 0; k < level.Columns; k++)
                 {
-                    if (level.WordIndexes[j, k] != i)
+                    if (level.WordIndexes[j, k] != CompletedWords[i].WordIndex)
                         continue;
 
                     PiecesRegister.Instance.Pieces[j, k].Defuse();

@@ -492,8 +492,8 @@ public class Piece : ColorMonoBehaviour
     // Defusing Bomb
     public void Defuse()
     {
-        // Only jumping pieces can be defused; on any other kind this call does nothing.
-        if (!IsJumping)
+        // Only jumping and explosive pieces can be defused; other kinds ignore this call.
+        if (!IsJumping && !IsExplosive)
         {
             return;
         }
