@@ -27,8 +27,8 @@ public class GUIEditorLevelManager : MonoBehaviour
     {
         if (Input.GetKeyUp(KeyCode.Escape))
         {
-            // Escape is ignored after the first press so the exit animation and scene load run
-            // only once; the back button does not set this flag.
+            // Escape is ignored after the first press or the back button so the exit animation
+            // and scene load run only once.
             if (_goingHome) return;
             _goingHome = true;
             GoBack();
@@ -38,6 +38,8 @@ public class GUIEditorLevelManager : MonoBehaviour
 
     public void OnGoBackButtonClickHandler()
     {
+        if (_goingHome) return;
+        _goingHome = true;
         GoBack();
     }
 

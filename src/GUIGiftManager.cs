@@ -34,8 +34,8 @@ public class GUIGiftManager : MonoBehaviour
 
     protected void Update()
     {
-        // Escape is acted on once; _goingHome is never reset here, so later presses are ignored
-        // until the object is recreated.
+        // Escape is acted on once; _goingHome is never reset here, so later presses and the back
+        // button are ignored until the object is recreated.
         if (!Input.GetKeyUp(KeyCode.Escape)) { return; }
 
         if (_goingHome) { return; }
@@ -50,11 +50,14 @@ public class GUIGiftManager : MonoBehaviour
     #region UI Events
 
     /// <summary>
-    /// The button path does not set _goingHome, so a click followed by Escape can start a second
-    /// GoBack.
+    /// Shares _goingHome with Escape, so a click followed by Escape starts GoBack only once.
     /// </summary>
     public void OnGoBackButtonClickHandler ()
     {
+        if (_goingHome) { return; }
+
+        _goingHome = true;
+
         GoBack();
     }
 

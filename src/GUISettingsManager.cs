@@ -79,11 +79,24 @@ public class GUISettingsManager: MonoBehaviour
 
     public void OnGoBackButtonClickHandler()
     {
+        if (_goingHome)
+        {
+            return;
+        }
+        _goingHome = true;
+
         GoBack();
     }
 
     public void OnGoToTutorialButtonClickHandler()
     {
+        // Leaving for the tutorial shares the guard with going back, so neither runs twice.
+        if (_goingHome)
+        {
+            return;
+        }
+        _goingHome = true;
+
         GoToTutorial();
     }
     public void OnRestore()

@@ -56,6 +56,12 @@ public class GUIShopManager: MonoBehaviour
 
     public void OnBackButtonClick()
     {
+        if (_goingHome)
+        {
+            return;
+        }
+        _goingHome = true;
+
         Observer.OnButtonOnUI(this);
         GoBack();
     }

@@ -56,6 +56,32 @@ public class ScreenTests
         }
     }
 
+    [Theory]
+    [InlineData("tap GUIHomeManager.OnGiftButtonClickHandler", typeof(GUIGiftManager))]
+    [InlineData("tap HomeMenuPanel.EditorButton", typeof(GUIEditorLevelManager))]
+    public void BackThenEscapeBeforeTheSceneChangesLoadsHomeOnce(string open, System.Type screen)
+    {
+        using (GameSession game = new GameSession().Start())
+        {
+            game.Run(open + "\nwait 2");
+            Component manager = EngineHost.LiveComponents(screen).Single();
+            UnityEngine.UI.Button back = EngineHost.LiveComponents(typeof(UnityEngine.UI.Button)).Cast<UnityEngine.UI.Button>().Single(b => EngineHost.Calls(b.onClick, manager, "OnGoBackButtonClickHandler"));
+            int loads = 0;
+            System.Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> count = (scene, mode) => loads++;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += count;
+
+            // The back button pressed, then Escape a frame later, before the exit has loaded Home.
+            back.onClick.Invoke();
+            EngineHost.Step();
+            EngineHost.PressKey(KeyCode.Escape);
+            string home = game.Run("wait 3\nscreen");
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= count;
+
+            Assert.Contains("scenes: Home\n", home);
+            Assert.Equal(1, loads);
+        }
+    }
+
     /// <summary>A level finished on the play that the configured rate round asks about.</summary>
     private static GameSession AtTheLikeScreen()
     {
