@@ -125,9 +125,10 @@ public class GUIGroupMenuManager : MonoBehaviour
 
     public void OnHomeButtonClick()
     {
-        if (_homeButtonClicked) { return; }
+        if (_homeButtonClicked || _goingHome) { return; }
 
         _homeButtonClicked = true;  
+        _goingHome = true;
 
         Observer.OnButtonOnUI(this);
 
@@ -431,8 +432,8 @@ public class GUIGroupMenuManager : MonoBehaviour
         List<LevelSelectionButton> lockedLevelSelectionButtons;
         var hasButtons = GameManager.Instance.LockedLevelSelectionButtonsByGroup.TryGetValue(groupLevelID, out lockedLevelSelectionButtons);
 
-        // Nothing is animated when the group has no locked buttons recorded.
-        if (!hasButtons || lockedLevelSelectionButtons == null || lockedLevelSelectionButtons.Count == 0)
+        // Nothing is animated when the group has no locked buttons or no unlock panel recorded.
+        if (!hasButtons || lockedLevelSelectionButtons == null || lockedLevelSelectionButtons.Count == 0 || !GameManager.Instance.UnlockLevelsPanelByGroup.ContainsKey(groupLevelID))
         {
             yield break;
         }
@@ -500,9 +501,9 @@ public class GUIGroupMenuManager : MonoBehaviour
             }
         });
 
-        // Waits for the first, longest unlock step plus 0.1s before putting the buttons back under
-        // layout control.
-        yield return new WaitForSeconds(_conf.LevelSelectionAnimationInitialDelay + _conf.LevelSelectionAnimationInitialDuration + 0.1f);
+        // Waits for the 0.5s panel slide and the first, longest unlock step plus 0.1s before putting
+        // the buttons back under layout control.
+        yield return new WaitForSeconds(0.5f + _conf.LevelSelectionAnimationInitialDelay + _conf.LevelSelectionAnimationInitialDuration + 0.1f);
 
         yield return null;
 

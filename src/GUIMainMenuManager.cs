@@ -53,7 +53,7 @@ public class GUIMainMenuManager : MonoBehaviour
         {
             return;
         }
-        // Only Escape sets this guard. The back button can call GoBack again while the exit
+        // Escape and the back button share this guard, so GoBack runs once while the exit
         // animation is running.
         _goingHome = true;
         GoBack();
@@ -61,6 +61,11 @@ public class GUIMainMenuManager : MonoBehaviour
 
     public void OnButtonBackClickHandler()
     {
+        if (_goingHome)
+        {
+            return;
+        }
+        _goingHome = true;
         GoBack();
     }
 
@@ -139,14 +144,14 @@ public class GUIMainMenuManager : MonoBehaviour
     private void InitializeScene()
     {
         // From() makes the bar start one bar height above its resting place and slide down into
-        // it.
-        TopBar.DOMoveY(TopBar.transform.position.y + TopBar.rect.height, GameConfiguration.Instance.LevelSelectionTopBarAnimationInDuration)
+        // it; the height is in canvas units, so it is multiplied by scaleFactor as in FinalizeScene.
+        TopBar.DOMoveY(TopBar.transform.position.y + TopBar.rect.height * Canvas.scaleFactor, GameConfiguration.Instance.LevelSelectionTopBarAnimationInDuration)
             .SetDelay(GameConfiguration.Instance.LevelSelectionTopBarAnimationInDelay)
             .SetEase(GameConfiguration.Instance.LevelSelectionTopBarAnimationInEase)
             .From();
         // The panel starts one panel height below its resting place and slides up. It shares its
         // delay, duration and ease with the background move in Setup, so both arrive together.
-        MainPanel.DOMoveY(MainPanel.transform.position.y - MainPanel.rect.height, GameConfiguration.Instance.MainMenuSceneBackgroundAnimationDuration)
+        MainPanel.DOMoveY(MainPanel.transform.position.y - MainPanel.rect.height * Canvas.scaleFactor, GameConfiguration.Instance.MainMenuSceneBackgroundAnimationDuration)
             .SetDelay(GameConfiguration.Instance.MainMenuSceneBackgroundAnimationDelay)
             .SetEase(GameConfiguration.Instance.MainMenuSceneBackgroundAnimationEase)
             .From();

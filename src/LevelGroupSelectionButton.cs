@@ -300,6 +300,7 @@ public class LevelGroupSelectionButton : ColorMonoBehaviour
             .SetEase(Ease.OutSine).OnComplete(() =>
             {
                 _open = false;
+                Collapsed = true;
                 // Buttons are hidden only after the shrink animation, so they stay visible while
                 // the height tweens down.
                 CleanGameObjects();

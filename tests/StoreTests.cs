@@ -133,6 +133,10 @@ public class StoreTests
             game.Run("tap UnlockLevelsButton.OnUnlockLevelsButtonClick\nwait 3");
             Assert.Contains(2, save.UnlockedGroups);
             Assert.False(GameManager.Instance.UnlockLevelsPanelByGroup.ContainsKey(2));
+
+            // Bought again once its buy panel is gone: the paid levels stay in the layout.
+            game.Run("tap UnlockLevelsButton.OnUnlockLevelsButtonClick\nwait 3");
+            Assert.All(GameManager.Instance.LockedLevelSelectionButtonsByGroup[2], b => Assert.False(b.GetComponent<UnityEngine.UI.LayoutElement>().ignoreLayout));
         }
     }
 
