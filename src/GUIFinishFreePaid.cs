@@ -233,6 +233,8 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
         var shopproduct = InAppFactory.GetProduct(product.definition.id);
         shopproduct.Add();
         OnHideFadePanel();
+        // Next tapped after this must not advance the pack a second time.
+        _nextButtonClicked = true;
         GoToNext();
     }
 
