@@ -74,7 +74,7 @@ public class GUIGroupMenuManager : MonoBehaviour
     {
         if (!Input.GetKeyUp(KeyCode.Escape)) { return; }
 
-        if (_goingHome) { return; }
+        if (_goingHome || _homeButtonClicked) { return; }
 
         // Escape is ignored while a group is focused; RepositionLevelGroupSelectionButtons clears
         // _focused.
@@ -128,7 +128,6 @@ public class GUIGroupMenuManager : MonoBehaviour
         if (_homeButtonClicked || _goingHome) { return; }
 
         _homeButtonClicked = true;  
-        _goingHome = true;
 
         Observer.OnButtonOnUI(this);
 
