@@ -35,14 +35,14 @@ public class AnalyticManager : AdvancedMonoBehaviour<AnalyticManager>
     {
         if (unique)
         {
-            AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.AnalyticPersistedKey.Add(string.Format("{0}_{1}", key, provider));
-            AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+            GameManager.Instance.SlettersSaveGame.AnalyticPersistedKey.Add(string.Format("{0}_{1}", key, provider));
+            GameManager.Instance.LocalSaveGame();
         }
     }
 
     private bool CanAddAnalyticPersistedKey(string provider, string key, bool unique)
     {
-        return !unique || !AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.AnalyticPersistedKey.Contains(string.Format("{0}_{1}", key, provider));
+        return !unique || !GameManager.Instance.SlettersSaveGame.AnalyticPersistedKey.Contains(string.Format("{0}_{1}", key, provider));
     }
 
     protected void Awake()

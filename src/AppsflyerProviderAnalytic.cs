@@ -4,8 +4,8 @@ public class AppsflyerProviderAnalytic : IAnalyticBehavior
 {
     public void Init(SaveGame save)
     {
-        AppsFlyer.setAppsFlyerKey (AdvancedScriptableObject<GameConfiguration>.Instance.AppsflyerAppID);
-        AppsFlyer.setAppID(AdvancedScriptableObject<GameConfiguration>.Instance.AndroidAppId);
+        AppsFlyer.setAppsFlyerKey (GameConfiguration.Instance.AppsflyerAppID);
+        AppsFlyer.setAppID(GameConfiguration.Instance.AndroidAppId);
         AppsFlyer.setIsDebug (false);
 
         if (!string.IsNullOrEmpty(save.UniqueDeviceID))

@@ -24,37 +24,37 @@ public class CheaterManager : AdvancedMonoBehaviour<CheaterManager>
     private void OnObscuredTypeCheatDetected()
     {
         // Every handler writes the same fields, so CheaterReason holds only the latest detection.
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Cheater = true;
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.CheaterReason = "OnObscuredTypeCheat";
-        AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+        GameManager.Instance.SlettersSaveGame.Cheater = true;
+        GameManager.Instance.SlettersSaveGame.CheaterReason = "OnObscuredTypeCheat";
+        GameManager.Instance.LocalSaveGame();
     }
 
     private void OnObscuredPrefsCheatDetected()
     {
 
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Cheater = true;
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.CheaterReason = "OnObscuredPrefsCheat";
-        AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+        GameManager.Instance.SlettersSaveGame.Cheater = true;
+        GameManager.Instance.SlettersSaveGame.CheaterReason = "OnObscuredPrefsCheat";
+        GameManager.Instance.LocalSaveGame();
     }
 
     private void OnSpeedCheatDetected()
     {
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Cheater = true;
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.CheaterReason = "OnSpeedCheat";
-        AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+        GameManager.Instance.SlettersSaveGame.Cheater = true;
+        GameManager.Instance.SlettersSaveGame.CheaterReason = "OnSpeedCheat";
+        GameManager.Instance.LocalSaveGame();
     }
 
     private void OnWallCheatDetected()
     {
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Cheater = true;
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.CheaterReason = "OnWallCheat";
-        AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+        GameManager.Instance.SlettersSaveGame.Cheater = true;
+        GameManager.Instance.SlettersSaveGame.CheaterReason = "OnWallCheat";
+        GameManager.Instance.LocalSaveGame();
     }
 
     private void OnInjectionCheatDetected()
     {
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Cheater = true;
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.CheaterReason = "OnInjectionCheat";
-        AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+        GameManager.Instance.SlettersSaveGame.Cheater = true;
+        GameManager.Instance.SlettersSaveGame.CheaterReason = "OnInjectionCheat";
+        GameManager.Instance.LocalSaveGame();
     }
 }

@@ -4,7 +4,7 @@ public class EmailUtil
 {
     public static void SendEmail(string body)
     {
-        GameConfiguration configuration = AdvancedScriptableObject<GameConfiguration>.Instance;
+        GameConfiguration configuration = GameConfiguration.Instance;
         body = WWW.EscapeURL(body).Replace("+", "%20");
         Application.OpenURL("mailto:" + configuration.ContactEmail + "?" + "subject=" + configuration.ContactSubject + "&" + "body=" + body);
     }

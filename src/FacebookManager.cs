@@ -27,7 +27,7 @@ public class FacebookManager : AdvancedMonoBehaviour<FacebookManager>
     public void Login()
     {
         // Skipped when an id is already saved, so a linked player is not prompted again.
-        if (string.IsNullOrEmpty(AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.FacebookID))
+        if (string.IsNullOrEmpty(GameManager.Instance.SlettersSaveGame.FacebookID))
         {
             FB.LogInWithReadPermissions(_perms, FBLoginHandler);
         }
@@ -64,8 +64,8 @@ public class FacebookManager : AdvancedMonoBehaviour<FacebookManager>
         if (FB.IsLoggedIn)
         {
             var aToken = AccessToken.CurrentAccessToken;
-            AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.FacebookID = aToken.UserId;
-            AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+            GameManager.Instance.SlettersSaveGame.FacebookID = aToken.UserId;
+            GameManager.Instance.LocalSaveGame();
         }
     }
 }

@@ -68,7 +68,7 @@ public class GUIEditorLevelManager : MonoBehaviour
 
     private void GoEditorLevelLink()
     {
-        Application.OpenURL(AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelExternalLink);
+        Application.OpenURL(GameConfiguration.Instance.EditorLevelExternalLink);
     }
 
     /// <summary>
@@ -80,10 +80,10 @@ public class GUIEditorLevelManager : MonoBehaviour
         FinalizeScene(delegate()
         {
             Observer.OnBackgroundGoToCoordinate(this,
-                AdvancedScriptableObject<GameConfiguration>.Instance.BackgroundHeightPercentage, true,
-                AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneBackgroundAnimationOutDelay,
-                AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneBackgroundAnimationOutDuration,
-                AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneBackgroundAnimationOutEase,
+                GameConfiguration.Instance.BackgroundHeightPercentage, true,
+                GameConfiguration.Instance.EditorLevelSceneBackgroundAnimationOutDelay,
+                GameConfiguration.Instance.EditorLevelSceneBackgroundAnimationOutDuration,
+                GameConfiguration.Instance.EditorLevelSceneBackgroundAnimationOutEase,
                 delegate()
                 {
                     // SceneToGoBack stays null unless the event arrived first, so this load
@@ -91,7 +91,7 @@ public class GUIEditorLevelManager : MonoBehaviour
                     SceneManager.LoadScene(SceneToGoBack);
                     // Started on the GameManager because this object is destroyed by the
                     // non-additive load and its coroutines would stop with it.
-                    AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(InnerGoBack(SceneToGoBack));
+                    GameManager.Instance.StartCoroutine(InnerGoBack(SceneToGoBack));
                 });
         });
     }
@@ -118,9 +118,9 @@ public class GUIEditorLevelManager : MonoBehaviour
         // e.g. x 0 with width 1080 starts at 1080.
         MainPanel
             .DOLocalMoveX(MainPanel.localPosition.x + MainPanel.sizeDelta.x,
-                AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneAnimationInDuration)
-            .SetDelay(AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneAnimationInDelay)
-            .SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneAnimationInEase)
+                GameConfiguration.Instance.EditorLevelSceneAnimationInDuration)
+            .SetDelay(GameConfiguration.Instance.EditorLevelSceneAnimationInDelay)
+            .SetEase(GameConfiguration.Instance.EditorLevelSceneAnimationInEase)
             .From();
     }
 
@@ -130,9 +130,9 @@ public class GUIEditorLevelManager : MonoBehaviour
         // to how it came in.
         MainPanel
             .DOLocalMoveX(MainPanel.localPosition.x - MainPanel.sizeDelta.x,
-                AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneAnimationOutDuration)
-            .SetDelay(AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneAnimationOutDelay)
-            .SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.EditorLevelSceneAnimationOutEase)
+                GameConfiguration.Instance.EditorLevelSceneAnimationOutDuration)
+            .SetDelay(GameConfiguration.Instance.EditorLevelSceneAnimationOutDelay)
+            .SetEase(GameConfiguration.Instance.EditorLevelSceneAnimationOutEase)
             .OnComplete(delegate()
             {
                 if (callback != null) callback();

@@ -41,15 +41,15 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
     protected void OnEnable()
     {
         Observer.LoadSceneAttachment += OnLoadSceneAttachmentSceneInitializationHandler;
-        AdvancedMonoBehaviour<IAPStoreManager>.Instance.OnStorePurchaseComplete += OnPurchaseComplete;
-        AdvancedMonoBehaviour<IAPStoreManager>.Instance.OnStorePurchaseFailed += OnPurchaseFailed;
+        IAPStoreManager.Instance.OnStorePurchaseComplete += OnPurchaseComplete;
+        IAPStoreManager.Instance.OnStorePurchaseFailed += OnPurchaseFailed;
     }
 
     protected void OnDisable()
     {
         Observer.LoadSceneAttachment -= OnLoadSceneAttachmentSceneInitializationHandler;
-        AdvancedMonoBehaviour<IAPStoreManager>.Instance.OnStorePurchaseComplete -= OnPurchaseComplete;
-        AdvancedMonoBehaviour<IAPStoreManager>.Instance.OnStorePurchaseFailed -= OnPurchaseFailed;
+        IAPStoreManager.Instance.OnStorePurchaseComplete -= OnPurchaseComplete;
+        IAPStoreManager.Instance.OnStorePurchaseFailed -= OnPurchaseFailed;
     }
 
 
@@ -82,10 +82,10 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
 
     private void Setup()
     {
-        _conf = AdvancedScriptableObject<GameConfiguration>.Instance;
-        SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
-        AnimationBuddy.Skeleton.SetSkin(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.Skin);
-        AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(SettingIAP());
+        _conf = GameConfiguration.Instance;
+        SetupColors(LevelsRegister.Instance.CurrentLevelGroup);
+        AnimationBuddy.Skeleton.SetSkin(LevelsRegister.Instance.CurrentLevelGroup.Skin);
+        GameManager.Instance.StartCoroutine(SettingIAP());
     }
 
 
@@ -100,7 +100,7 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
             _conf.FinishFreePaidSceneBackgroundDelay, _conf.FinishFreePaidSceneBackgroundDuration,
             _conf.FinishFreePaidSceneBackgroundEase, null);
 
-        var conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+        var conf = GameConfiguration.Instance;
         panelToAttach.SetParent(MainPanel, false);
         // The previous scene's panel sits one panel height above, less 2 units, presumably to keep
         // a seam from showing; the slide to y 0 brings this screen in beneath it.
@@ -125,14 +125,14 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
     private void GoToNext()
     {
         // The group is advanced before the level, so GetNextLevel works on the new group.
-        AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup =
-            AdvancedMonoBehaviour<LevelsRegister>.Instance.GetNextLevelGroup();
-        AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel =
-            AdvancedMonoBehaviour<LevelsRegister>.Instance.GetNextLevel();
+        LevelsRegister.Instance.CurrentLevelGroup =
+            LevelsRegister.Instance.GetNextLevelGroup();
+        LevelsRegister.Instance.CurrentLevel =
+            LevelsRegister.Instance.GetNextLevel();
         Observer.OnButtonOnUI(this);
         Observer.LoadSceneAttachment += OnLoadSceneAttachmentTransitionToWordsScene;
         SceneManager.LoadScene("Words", LoadSceneMode.Additive);
-        AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(InnerGoToNextLevel());
+        GameManager.Instance.StartCoroutine(InnerGoToNextLevel());
     }
 
     private IEnumerator InnerGoToNextLevel()
@@ -146,7 +146,7 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
     private void TransitionToWordsScene(RectTransform panelToAttach)
     {
         Observer.LoadSceneAttachment -= OnLoadSceneAttachmentTransitionToWordsScene;
-        var conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+        var conf = GameConfiguration.Instance;
         panelToAttach.SetParent(MainPanel, false);
         // The Words panel waits one height below, and MainPanel moves up by one height to bring it
         // into view.
@@ -162,26 +162,26 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
     public IEnumerator SettingIAP()
     {
         Product product = null;
-        product = AdvancedMonoBehaviour<IAPStoreManager>.Instance.GetProduct(
-            AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.ProductName);
+        product = IAPStoreManager.Instance.GetProduct(
+            LevelsRegister.Instance.CurrentLevelGroup.ProductName);
         if (product != null)
         {
-            LevelText.text = string.Format("{0} Levels", AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.AggregatedLevels.Count);
+            LevelText.text = string.Format("{0} Levels", LevelsRegister.Instance.CurrentLevelGroup.AggregatedLevels.Count);
             StandardPriceText.text = string.Format("STANDARD PRICE IS {0}", product.metadata.localizedPriceString);
-            PackNameText.text = string.Format("{0} Pack", AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.Name);
+            PackNameText.text = string.Format("{0} Pack", LevelsRegister.Instance.CurrentLevelGroup.Name);
             var images = Skill.GetComponentsInChildren<Image>();
             // Hides stars from the last one down until only Difficulty of them stay visible, e.g.
             // 5 images and Difficulty 3 hides indexes 4 and 3.
             for (int i = images.Length - 1;
                 i >= 0 && i + 1 >
-                (int)AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.Difficulty;
+                (int)LevelsRegister.Instance.CurrentLevelGroup.Difficulty;
                 i--)
             {
                 images[i].gameObject.SetActive(false);
             }
 
-            var product2 = AdvancedMonoBehaviour<IAPStoreManager>.Instance.GetProduct(
-                AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.ProductPromoName);
+            var product2 = IAPStoreManager.Instance.GetProduct(
+                LevelsRegister.Instance.CurrentLevelGroup.ProductPromoName);
             if (product2 != null)
             {
                 // The shown price comes from the promo product while the "standard" label uses the
@@ -192,7 +192,7 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
                     // The listener is only added when the promo product exists, so offline the
                     // button does nothing.
                     BuyButton.onClick.AddListener(() =>
-                        OnPurchase(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.ProductPromoName));
+                        OnPurchase(LevelsRegister.Instance.CurrentLevelGroup.ProductPromoName));
                 }
             }
             else
@@ -216,7 +216,7 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
             // The fade panel blocks input while the store dialog runs and is hidden on completion
             // or by the failure popup's Ok.
             OnShowFadePanel();
-            AdvancedMonoBehaviour<IAPStoreManager>.Instance.InitiatePurchase(productID);
+            IAPStoreManager.Instance.InitiatePurchase(productID);
         }
         else
         {
@@ -260,7 +260,7 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
     {
         // Closing the popup also hides the fade panel shown before the purchase.
         List<PopupButton> buttons = new List<PopupButton>() { new PopupButton() { Text = "Ok", Prefab = _conf.PopupButtonPrefab, Action = delegate (Popup popup) { popup.Close(() => { OnHideFadePanel(); }); } } };
-        AdvancedMonoBehaviour<PopupManager>.Instance.CreatePopup(text, buttons.ToArray());
+        PopupManager.Instance.CreatePopup(text, buttons.ToArray());
     }
 
 }

@@ -16,24 +16,24 @@ public class GUIFinishGroupManager : GUIFinishLevelManager
     /// Evaluated once when the component is created, before Start, so it reflects the register
     /// state at that moment.
     /// </summary>
-    private LevelGroup nextLevelGroup = AdvancedMonoBehaviour<LevelsRegister>.Instance.GetNextLevelGroupToUnlock();
+    private LevelGroup nextLevelGroup = LevelsRegister.Instance.GetNextLevelGroupToUnlock();
 
     protected void Start()
     {
-        if (AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup != null && AnimationBuddy != null)
+        if (LevelsRegister.Instance.CurrentLevelGroup != null && AnimationBuddy != null)
         {
             AnimationBuddy.AnimationState.AddAnimation(0, "celebrating", true, 0);
             AnimationBuddy.Skeleton.SetSkin(nextLevelGroup.Skin);
         }
 
-        if (AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup != null)
+        if (LevelsRegister.Instance.CurrentLevelGroup != null)
         {
             // Next stays visible on unlock screens or already unlocked packs; otherwise it needs a
             // next pack that is itself unlocked.
-            if (!IsUnlockScreen && !AdvancedScriptableObject<GroupCategories>.Instance.GetLevelOrder(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.GroupCategory).IsUnlocked(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup))
+            if (!IsUnlockScreen && !GroupCategories.Instance.GetLevelOrder(LevelsRegister.Instance.CurrentLevelGroup.GroupCategory).IsUnlocked(LevelsRegister.Instance.CurrentLevelGroup))
             {
                 if (nextLevelGroup == null
-                    || !AdvancedScriptableObject<GroupCategories>.Instance.GetLevelOrder(nextLevelGroup.GroupCategory).IsUnlocked(nextLevelGroup))
+                    || !GroupCategories.Instance.GetLevelOrder(nextLevelGroup.GroupCategory).IsUnlocked(nextLevelGroup))
                 {
                     NextButton.SetActive(false);
                 }
@@ -46,60 +46,60 @@ public class GUIFinishGroupManager : GUIFinishLevelManager
 
         // Every advert outcome leads to the same continuation, so the flow goes on whether the ad
         // is shown, skipped or fails.
-        AdvancedMonoBehaviour<AdvertisingManager>.Instance.SetDelegate(new
+        AdvertisingManager.Instance.SetDelegate(new
             GenericCallBack(GoToNextLevel), new
             GenericCallBack(GoToNextLevel), new
             GenericCallBack(GoToNextLevel));
-        _conf = AdvancedScriptableObject<GameConfiguration>.Instance;
-        PhraseText.text = string.Format("You got all {0} stars!", AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.AggregatedLevels.Count);
+        _conf = GameConfiguration.Instance;
+        PhraseText.text = string.Format("You got all {0} stars!", LevelsRegister.Instance.CurrentLevelGroup.AggregatedLevels.Count);
 
         //verifying unlocked/won/etc settings
-        if (AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.AwaysUnlocked)
+        if (LevelsRegister.Instance.CurrentLevelGroup.AwaysUnlocked)
         {
             // Always-unlocked packs in the current category are all marked as won together, each
             // pointing at the same next pack.
-            List<LevelGroup> groups = AdvancedMonoBehaviour<LevelsRegister>.Instance.AllLevelGroups()
-                .Where(g => g.GroupCategory.Equals(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentGroupCategory) && g.AwaysUnlocked)
+            List<LevelGroup> groups = LevelsRegister.Instance.AllLevelGroups()
+                .Where(g => g.GroupCategory.Equals(LevelsRegister.Instance.CurrentGroupCategory) && g.AwaysUnlocked)
                 .ToList();
             groups.ForEach(g =>
             {
                 // Dictionary Add throws on a duplicate key, so reopening this screen for a pack
                 // already won fails here; nextLevelGroup must not be null.
-                AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.GroupsWon.Add(g.Id, nextLevelGroup.Id);
+                GameManager.Instance.SlettersSaveGame.GroupsWon.Add(g.Id, nextLevelGroup.Id);
             });
         }
         else
         {
-            AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.GroupsWon.Add(
-            AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.Id, nextLevelGroup.Id);
+            GameManager.Instance.SlettersSaveGame.GroupsWon.Add(
+            LevelsRegister.Instance.CurrentLevelGroup.Id, nextLevelGroup.Id);
         }
         // Unlocking and the remote save happen in Start, before the player presses anything.
-        AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.UnlockedGroups.Add(nextLevelGroup.Id);
-        AdvancedMonoBehaviour<GameManager>.Instance.RemoteSaveGame();
+        GameManager.Instance.SlettersSaveGame.UnlockedGroups.Add(nextLevelGroup.Id);
+        GameManager.Instance.RemoteSaveGame();
     }
 
     protected void GoToNextLevel()
     {
-        AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup = nextLevelGroup;
+        LevelsRegister.Instance.CurrentLevelGroup = nextLevelGroup;
         // First() throws if the next pack has no levels.
-        AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel = nextLevelGroup.AggregatedLevels.First();
+        LevelsRegister.Instance.CurrentLevel = nextLevelGroup.AggregatedLevels.First();
         Observer.OnButtonOnUI(this);
         _hidden = true;
-        AdvancedMonoBehaviour<AdvertisingManager>.Instance.UnLoad();
+        AdvertisingManager.Instance.UnLoad();
 
-        if (AdvancedMonoBehaviour<GameManager>.Instance.ShowNotificationPopup())
+        if (GameManager.Instance.ShowNotificationPopup())
         {
             ShowPopUp("Start each day with a positive thought!");
         }
         // Tutorial completion takes priority and goes straight to the main menu with a local save
         // instead of the next pack.
-        if (!AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.HasFinishedTutorial)
+        if (!GameManager.Instance.SlettersSaveGame.HasFinishedTutorial)
         {
-            AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.HasFinishedTutorial = true;
-            AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+            GameManager.Instance.SlettersSaveGame.HasFinishedTutorial = true;
+            GameManager.Instance.LocalSaveGame();
             SceneManager.LoadScene("MainMenu");
         }
-        else if (AdvancedMonoBehaviour<GameManager>.Instance.CanShowRate())
+        else if (GameManager.Instance.CanShowRate())
         {
             Observer.OnBackgroundGoToCoordinate(this, 0, true, 0, 0.6f, Ease.Linear, null);
             if (FootGap != null)

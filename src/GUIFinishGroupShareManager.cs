@@ -22,10 +22,10 @@ public class GUIFinishGroupShareManager : ColorMonoBehaviour
 	{
 		// Colours follow the pack being unlocked, not the one just finished.
 		SetupColors(
-			AdvancedMonoBehaviour<LevelsRegister>.Instance.GetNextLevelGroupToUnlock());
+			LevelsRegister.Instance.GetNextLevelGroupToUnlock());
 
 		PhraseText.text = string.Format("You got all {0} stars!",
-			AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.AggregatedLevels.Count);
+			LevelsRegister.Instance.CurrentLevelGroup.AggregatedLevels.Count);
 	}
 
 	protected void OnEnable()
@@ -40,7 +40,7 @@ public class GUIFinishGroupShareManager : ColorMonoBehaviour
 
 	private void OnTakeScreenshotHandler(object sender, Observer.TakeScreenshotEventArgs args)
 	{
-		AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(TakeScreenshot());
+		GameManager.Instance.StartCoroutine(TakeScreenshot());
 	}
 
 	private IEnumerator TakeScreenshot()

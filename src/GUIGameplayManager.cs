@@ -59,16 +59,16 @@ public class GUIGameplayManager : MonoBehaviour {
 		InitializeWordsPanel();
 
         // Placed as the first child so the level group's theme draws behind the rest of the panel.
-        GameObject faceGO = Instantiate(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup.GameplayFaceTheme);
+        GameObject faceGO = Instantiate(LevelsRegister.Instance.CurrentLevelGroup.GameplayFaceTheme);
         faceGO.transform.SetParent(GamePanel, false);
         faceGO.transform.SetAsFirstSibling();
 
-        AdvancedMonoBehaviour<AnalyticManager>.Instance.Track(new EventToTrack() {
+        AnalyticManager.Instance.Track(new EventToTrack() {
 			Event = "LEVEL_START",
 			Tag = "LEVEL_START",
 			Parameters = new Dictionary<string, object>() {
-				{"LEVEL_NUMBER", AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.Id.ToString("000")},
-				{"SWAPS_QUANTITY", AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Swap}
+				{"LEVEL_NUMBER", LevelsRegister.Instance.CurrentLevel.Id.ToString("000")},
+				{"SWAPS_QUANTITY", GameManager.Instance.SlettersSaveGame.Swap}
 			}
 		});
 		_activePanel = GamePanel;
@@ -134,7 +134,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	protected void Update() {
 		if (Input.GetKeyUp (KeyCode.Escape)) {
 			if (_resetPopup != null) {
-				GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+				GameConfiguration conf = GameConfiguration.Instance;
 				// ShowPopUp also stores its popup here, so Escape closes shop popups as well as
 				// the reset prompt.
 				_resetPopup.Close (() => OnHideFadePanel());
@@ -195,7 +195,7 @@ public class GUIGameplayManager : MonoBehaviour {
 		if (_switchingPieces) {
 			CancelSwap();
 		} else {
-			if (AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Swap > 0) {
+			if (GameManager.Instance.SlettersSaveGame.Swap > 0) {
 				CloseWordsPanel(Swap);
 			} else {
 				BuyMoreSwaps();
@@ -206,7 +206,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	public void OnHintButtonClick() {
 		CancelSwap();
 		
-		if (AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Hint > 0) {
+		if (GameManager.Instance.SlettersSaveGame.Hint > 0) {
 			Hint();
 		} else {
 			BuyMoreHints();
@@ -296,8 +296,8 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// the new one.
 	/// </summary>
 	private void OnIncreaseMovesPaidHandler(object sender, Observer.IncreaseMovesPaidEventArgs args) {
-		AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.PersistedLevels[AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.Id].MovesPaid += args.MovesPaid;
-		AdvancedMonoBehaviour<GameManager>.Instance.RemoteSaveGame();
+		GameManager.Instance.SlettersSaveGame.PersistedLevels[LevelsRegister.Instance.CurrentLevel.Id].MovesPaid += args.MovesPaid;
+		GameManager.Instance.RemoteSaveGame();
 		int rowSection = MovesLeft ();
 		_movesPaid += args.MovesPaid;
 		// For example, with 0 moves left and 5 bought, sections 0 through 5 each run a coroutine.
@@ -305,7 +305,7 @@ public class GUIGameplayManager : MonoBehaviour {
 		for (int section = rowSection; section <= MovesLeft(); section++) {
 			// Started on GameManager so the counter animation is not tied to this object's
 			// coroutines.
-			AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(AnimationMoves (section));
+			GameManager.Instance.StartCoroutine(AnimationMoves (section));
 		}
 	}
 
@@ -333,9 +333,9 @@ public class GUIGameplayManager : MonoBehaviour {
 	public void Setup() {
 		_swaps_used = 0;
 		TopRectButton.gameObject.SetActive(false);
-		LevelNumberText.text = string.Format("Level {0}", AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.LevelNumber);
+		LevelNumberText.text = string.Format("Level {0}", LevelsRegister.Instance.CurrentLevel.LevelNumber);
 		// The star state is taken at the start, so a star won this play is seen as new at the end.
-		_isAlreadyHasStar = AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.StarsLevels.Contains (AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.Id);
+		_isAlreadyHasStar = GameManager.Instance.SlettersSaveGame.StarsLevels.Contains (LevelsRegister.Instance.CurrentLevel.Id);
 	}
 
 	private void CreateLetter(string letter, int row, int column) {
@@ -363,7 +363,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private void CreateEmptySpace(int row, int column) {
-		CreatePiece(AdvancedScriptableObject<GameConfiguration>.Instance.EmptySpacePrefab).SetupEmptySpace(row, column);
+		CreatePiece(GameConfiguration.Instance.EmptySpacePrefab).SetupEmptySpace(row, column);
 	}
 
 	private void CreateBlock(int row, int column) {
@@ -403,7 +403,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// fixed by the first drag delta.
 	/// </summary>
 	private void BeginDragPiece(Piece piece, Vector2 delta) {
-		if (!AdvancedMonoBehaviour<GameManager>.Instance.CanMove) {
+		if (!GameManager.Instance.CanMove) {
 			return;
 		}
 
@@ -418,8 +418,8 @@ public class GUIGameplayManager : MonoBehaviour {
 		// drag.
 		piece.MovingHorizontally = Math.Abs(delta.x) > Math.Abs(delta.y);
 		float spacing = (GridUtil.PieceSize + GridUtil.Spacing) * Canvas.scaleFactor;
-		int rows = AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.Rows;
-		int columns = AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.Columns;
+		int rows = LevelsRegister.Instance.CurrentLevel.Rows;
+		int columns = LevelsRegister.Instance.CurrentLevel.Columns;
 		piece.MinHorizontal = piece.Column == 0 ? piece.transform.position.x : piece.transform.position.x - spacing;
 		piece.MaxHorizontal = piece.Column == columns - 1 ? piece.transform.position.x : piece.transform.position.x + spacing;
 		if (!piece.CanMoveLeft) {
@@ -441,7 +441,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private void DragPiece(Piece piece, Vector2 fingerPosition) {
-		if (!AdvancedMonoBehaviour<GameManager>.Instance.CanMove) {
+		if (!GameManager.Instance.CanMove) {
 			return;
 		}
 
@@ -463,7 +463,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private void EndDragPiece(Piece piece) {
-		if (!AdvancedMonoBehaviour<GameManager>.Instance.CanMove) {
+		if (!GameManager.Instance.CanMove) {
 			return;
 		}
 
@@ -477,7 +477,7 @@ public class GUIGameplayManager : MonoBehaviour {
 
 		// A drag ends by snapping onto the nearest empty space or springing back. Only one tween
 		// runs because CanMove is cleared until it completes.
-		Piece nearestPiece = AdvancedMonoBehaviour<GameManager>.Instance.GetNearestEmptySpace(piece.transform.position);
+		Piece nearestPiece = GameManager.Instance.GetNearestEmptySpace(piece.transform.position);
 		float distanceBetweenPieces = Vector2.Distance(piece.StartPosition, piece.transform.position);
 		// The distance to the empty space is divided by 4, so a short drag is enough. For example,
 		// if the piece has been dragged 30 units and the empty space is 100 units away, 100 / 4 =
@@ -485,27 +485,27 @@ public class GUIGameplayManager : MonoBehaviour {
 		float distanceFromPieceToEmptySpace = Vector2.Distance(nearestPiece.transform.position, piece.transform.position) / 4;
 
 		if (distanceFromPieceToEmptySpace <= distanceBetweenPieces) {
-			AdvancedMonoBehaviour<GameManager>.Instance.CanMove = false;
+			GameManager.Instance.CanMove = false;
 			Observer.OnStartSwapPiece (this, piece, false);
 
-            piece.transform.DOMove(nearestPiece.transform.position, AdvancedScriptableObject<GameConfiguration>.Instance.SlidePieceAnimationDuration)
-				.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.SlidePieceAnimationEase)
+            piece.transform.DOMove(nearestPiece.transform.position, GameConfiguration.Instance.SlidePieceAnimationDuration)
+				.SetEase(GameConfiguration.Instance.SlidePieceAnimationEase)
 				.OnComplete(() => {
 					// The empty space jumps to the piece's old position, so the two trade places.
 					// A move is counted only once the slide has finished.
 					nearestPiece.transform.position = piece.StartPosition;
-					AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
+					GameManager.Instance.CanMove = true;
 					piece.DraggedPiece = true;
 					DecreaseMoves();
 					Observer.OnSwapPiece(this, piece, nearestPiece, false);
 					piece.ShowMovesOffer();
 				});
 		} else {
-			AdvancedMonoBehaviour<GameManager>.Instance.CanMove = false;
-			piece.transform.DOMove(piece.StartPosition, AdvancedScriptableObject<GameConfiguration>.Instance.SlidePieceAnimationDuration)
-				.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.SlidePieceAnimationEase)
+			GameManager.Instance.CanMove = false;
+			piece.transform.DOMove(piece.StartPosition, GameConfiguration.Instance.SlidePieceAnimationDuration)
+				.SetEase(GameConfiguration.Instance.SlidePieceAnimationEase)
 				.OnComplete(() => {
-					AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
+					GameManager.Instance.CanMove = true;
 				});
 		}
 
@@ -523,13 +523,13 @@ public class GUIGameplayManager : MonoBehaviour {
 			return;
 		}
 
-		AdvancedMonoBehaviour<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
 		_switchingPieces = true;
 		_isAnimatingGrid = true;
 		SetupSwapButton();
 		Observer.OnStartSwitchPieces(this);
 
-		Piece[,] pieces = AdvancedMonoBehaviour<PiecesRegister>.Instance.Pieces;
+		Piece[,] pieces = PiecesRegister.Instance.Pieces;
 
 		for (int x = 0; x < pieces.GetLength(0); x++) {
 			for (int y = 0; y < pieces.GetLength(1); y++) {
@@ -544,7 +544,7 @@ public class GUIGameplayManager : MonoBehaviour {
 
 	private IEnumerator WaitAFrameToStartSwitchPieces() {
 		yield return null;
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 		Vector2 spacing = new Vector2(conf.SwitchPieceGridSpacing, conf.SwitchPieceGridSpacing);
 		Observer.OnEnablingPieceButton (this, true, false);
 		DOTween.To(() => _gridLayoutGroup.spacing, x => _gridLayoutGroup.spacing = x, spacing, conf.StartSwitchPieceAnimationDuration).SetEase(conf.StartSwitchPieceAnimationEase).OnComplete(() => {
@@ -557,7 +557,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// while this runs.
 	/// </summary>
 	private void StopSwitchPieces(Piece firstPiece, Piece secondPiece) {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 		_isAnimatingGrid = true;
 		DOTween.To(() => _gridLayoutGroup.spacing, x => _gridLayoutGroup.spacing = x, new Vector2(GridUtil.Spacing, GridUtil.Spacing), conf.StopSwitchPieceAnimationDuration).SetEase(conf.StopSwitchPieceAnimationEase).OnComplete(() => {
 			StartCoroutine(WaitAFrameToStopSwitchPieces(firstPiece, secondPiece));
@@ -571,7 +571,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// </summary>
 	private IEnumerator WaitAFrameToStopSwitchPieces(Piece firstPiece, Piece secondPiece) {
 		yield return null;
-		Piece[,] pieces = AdvancedMonoBehaviour<PiecesRegister>.Instance.Pieces;
+		Piece[,] pieces = PiecesRegister.Instance.Pieces;
 
 		for (int row = 0; row < pieces.GetLength(0); row++) {
 			for (int column = 0; column < pieces.GetLength(1); column++) {
@@ -586,7 +586,7 @@ public class GUIGameplayManager : MonoBehaviour {
 		} else {
 			SetupSwapButton();
 			// A swap turns input back on itself once its tween ends.
-			AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
+			GameManager.Instance.CanMove = true;
 		}
 	}
 
@@ -600,8 +600,8 @@ public class GUIGameplayManager : MonoBehaviour {
 		firstPiece.transform.SetAsLastSibling();
 		secondPiece.transform.SetAsLastSibling();
 
-		AdvancedMonoBehaviour<GameManager>.Instance.CanMove = false;
-        GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameManager.Instance.CanMove = false;
+        GameConfiguration conf = GameConfiguration.Instance;
 		firstPiece.transform.DOScale(firstPiece.transform.localScale * conf.SwitchFirstPieceScaleFactor, conf.SwitchPieceAnimationDuration / 2f)
 			.SetEase(conf.SwitchPieceAnimationEase).SetLoops(2, LoopType.Yoyo);
 		firstPiece.transform.DOMove(secondPosition, conf.SwitchPieceAnimationDuration)
@@ -614,7 +614,7 @@ public class GUIGameplayManager : MonoBehaviour {
 			.SetEase(conf.SwitchPieceAnimationEase)
 			.OnComplete(() => {
 				_switchingPieces = false;
-				AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
+				GameManager.Instance.CanMove = true;
 				firstPiece.DraggedPiece = true;
 				DecreaseMoves();
 				Observer.OnSwapPiece(this, firstPiece, secondPiece, true);
@@ -628,7 +628,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	#region Finish Level
 
 	private void FinishLevel(Level level) {
-		AdvancedMonoBehaviour<GameManager>.Instance.CanMove = false;
+		GameManager.Instance.CanMove = false;
         StartCoroutine(InnerFinishLevel(level));
 	}
 
@@ -638,26 +638,26 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// throughout because FinishLevel cleared CanMove.
 	/// </summary>
 	private IEnumerator InnerFinishLevel(Level level) {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 		yield return new WaitForSeconds(conf.FinishLevelInitialDelay);
-		if (AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords != null) {
-			for (int i = 0; i < AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords.Count; i++) {
-				for (int j = 0; j < AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords [i].Pieces.Count; j++) {
+		if (GameManager.Instance.CompletedWords != null) {
+			for (int i = 0; i < GameManager.Instance.CompletedWords.Count; i++) {
+				for (int j = 0; j < GameManager.Instance.CompletedWords [i].Pieces.Count; j++) {
 					// Blank letters get no punch and no per-piece delay, so a word's timing
 					// depends only on its visible letters.
-					if (string.IsNullOrEmpty (AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords [i].Pieces [j].Letter.Trim ())) {
+					if (string.IsNullOrEmpty (GameManager.Instance.CompletedWords [i].Pieces [j].Letter.Trim ())) {
 						continue;
 					}
                     // Pieces whose letter is "@" are skipped the same way as blank ones.
-                    if (AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords[i].Pieces[j].Letter == "@")
+                    if (GameManager.Instance.CompletedWords[i].Pieces[j].Letter == "@")
                     {
                         continue;
                     }
 
-                    AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords [i].Pieces [j].SetupInvertedColors (AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
-					AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords[i].Pieces[j].transform.SetAsLastSibling();
-					AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords [i].Pieces [j].transform
-						.DOPunchScale(AdvancedMonoBehaviour<GameManager>.Instance.CompletedWords[i].Pieces[j].transform.localScale * conf.FinishLevelAnimationScaleFactor, conf.FinishLevelAnimationDuration, 10, 1)
+                    GameManager.Instance.CompletedWords [i].Pieces [j].SetupInvertedColors (LevelsRegister.Instance.CurrentLevelGroup);
+					GameManager.Instance.CompletedWords[i].Pieces[j].transform.SetAsLastSibling();
+					GameManager.Instance.CompletedWords [i].Pieces [j].transform
+						.DOPunchScale(GameManager.Instance.CompletedWords[i].Pieces[j].transform.localScale * conf.FinishLevelAnimationScaleFactor, conf.FinishLevelAnimationDuration, 10, 1)
 						.SetEase(conf.FinishLevelAnimationEase);
 					yield return new WaitForSeconds(conf.FinishLevelDelayBetweenPieces);
 				}
@@ -679,8 +679,8 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private void ShowBalloon() {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
-		FinishLevelMessage finishLevelMessage = AdvancedScriptableObject<FinishLevelMessages>.Instance.GetRandomMessage();
+		GameConfiguration conf = GameConfiguration.Instance;
+		FinishLevelMessage finishLevelMessage = FinishLevelMessages.Instance.GetRandomMessage();
 		BalloonText.text = finishLevelMessage.Message;
         Observer.OnRandomSoundToPlay(this, finishLevelMessage.Sound);
         Balloon.DOScale(1, conf.MarvelousBalloonAnimationDuration).SetDelay(conf.MarvelousBalloonAnimationDelay).SetEase(conf.MarvelousBalloonAnimationEase);
@@ -692,20 +692,20 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// level finished for the first time, then a newly won star, else the plain finish screen.
 	/// </summary>
 	private IEnumerator OpenFinishLevelScene(Level level) {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
-		LevelGroup currentGroup = AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup;
-		LevelGroup nextGroup = AdvancedMonoBehaviour<LevelsRegister>.Instance.GetNextLevelGroupToUnlock();
-		Level currentLevel = AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel;
+		GameConfiguration conf = GameConfiguration.Instance;
+		LevelGroup currentGroup = LevelsRegister.Instance.CurrentLevelGroup;
+		LevelGroup nextGroup = LevelsRegister.Instance.GetNextLevelGroupToUnlock();
+		Level currentLevel = LevelsRegister.Instance.CurrentLevel;
 		GroupCategory category = currentGroup.GroupCategory;
-		LevelOrder levelOrder = AdvancedScriptableObject<GroupCategories>.Instance.GetLevelOrder(category);
+		LevelOrder levelOrder = GroupCategories.Instance.GetLevelOrder(category);
 		// Both the group-unlock and the free-level checks read save data before SaveFinishedLevel
 		// runs a frame later, so they still see the level as not yet finished.
-		if (!AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.UnlockedGroups.Contains (nextGroup.Id) && !currentGroup.Id.Equals(nextGroup.Id)) {
+		if (!GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains (nextGroup.Id) && !currentGroup.Id.Equals(nextGroup.Id)) {
 			SceneManager.LoadScene("FinishGroup", LoadSceneMode.Additive);
 			SceneManager.LoadSceneAsync("FinishGroupShare", LoadSceneMode.Additive);
-		} else if (levelOrder.IsLastFreeLevel (currentGroup, currentLevel) && !AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.FinishedLevels.Contains(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.Id)) {
+		} else if (levelOrder.IsLastFreeLevel (currentGroup, currentLevel) && !GameManager.Instance.SlettersSaveGame.FinishedLevels.Contains(LevelsRegister.Instance.CurrentLevel.Id)) {
 			SceneManager.LoadScene("FinishFreePaid", LoadSceneMode.Additive);
-		} else if (AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.StarsLevels.Contains(currentLevel.Id) && !_isAlreadyHasStar) {
+		} else if (GameManager.Instance.SlettersSaveGame.StarsLevels.Contains(currentLevel.Id) && !_isAlreadyHasStar) {
 			SceneManager.LoadScene("LevelStar", LoadSceneMode.Additive);
 			SceneManager.LoadSceneAsync("LevelStarShare", LoadSceneMode.Additive);
 		} else {
@@ -713,12 +713,12 @@ public class GUIGameplayManager : MonoBehaviour {
 			SceneManager.LoadSceneAsync("FinishLevelShare", LoadSceneMode.Additive);
 		}
 		// The level count rises once per finish, whatever screen is shown.
-		AdvancedMonoBehaviour<GameManager>.Instance.IncreaseLevelCount();
+		GameManager.Instance.IncreaseLevelCount();
 		yield return null;
 		Observer.OnLoadSceneAttachment(this, GamePanel, false);
 
 		// Runs on GameManager so the save and server calls carry on after this object goes away.
-		AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine (SaveFinishedLevel (level));
+		GameManager.Instance.StartCoroutine (SaveFinishedLevel (level));
 
 		yield return new WaitForSeconds(conf.FinishLevelSceneAnimationInDuration);
 
@@ -730,11 +730,11 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// </summary>
 	private IEnumerator SaveFinishedLevel(Level level) {
 		yield return null;
-		if (!AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.FinishedLevels.Contains (level.Id)) {
-			AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(AdvancedMonoBehaviour<ServerManager>.Instance.LevelUp(level, SaveFinishLevels));
+		if (!GameManager.Instance.SlettersSaveGame.FinishedLevels.Contains (level.Id)) {
+			GameManager.Instance.StartCoroutine(ServerManager.Instance.LevelUp(level, SaveFinishLevels));
 		}
-		AdvancedMonoBehaviour<GameManager>.Instance.RemoteSaveGame();
-		AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(AdvancedMonoBehaviour<ServerManager>.Instance.LevelUserStatistics(level, _movesTotal));
+		GameManager.Instance.RemoteSaveGame();
+		GameManager.Instance.StartCoroutine(ServerManager.Instance.LevelUserStatistics(level, _movesTotal));
 	}
 
 	#endregion
@@ -748,7 +748,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	private void InitializeScene(RectTransform panelToAttach, bool flag) {
 		Observer.LoadSceneAttachment -= OnLoadSceneAttachmentHandler;
 		TopRectButton.gameObject.SetActive(true);
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 
 		// When flag is true (a reload after reset), the panel slides up from one panel-height
 		// below the screen.
@@ -760,7 +760,7 @@ public class GUIGameplayManager : MonoBehaviour {
 				.SetDelay(conf.GameplaySceneAnimationInDelay)
 				.SetEase(conf.GameplaySceneAnimationInEase)
 				.OnComplete(() => {
-					AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
+					GameManager.Instance.CanMove = true;
 					FootGap.gameObject.SetActive(false);
 				});
 		} else {
@@ -787,8 +787,8 @@ public class GUIGameplayManager : MonoBehaviour {
                         SceneManagerUtil.UnloadScene("LevelStar");
                         SceneManagerUtil.UnloadScene("LevelStarShare");
                         Observer.OnGameplaySceneInitialized(this);
-						foreach(LevelGroupSelectionButton levelGroupSelectionButton in AdvancedMonoBehaviour<GameManager>.Instance.LevelGroupSelectionButtons) {
-							levelGroupSelectionButton.transform.SetParent(AdvancedMonoBehaviour<GameManager>.Instance.gameObject.transform, false);
+						foreach(LevelGroupSelectionButton levelGroupSelectionButton in GameManager.Instance.LevelGroupSelectionButtons) {
+							levelGroupSelectionButton.transform.SetParent(GameManager.Instance.gameObject.transform, false);
 							levelGroupSelectionButton.Collapse();
 						}
                         Destroy(panelToAttach.gameObject);
@@ -798,7 +798,7 @@ public class GUIGameplayManager : MonoBehaviour {
 				// With nothing to attach, the panel is placed directly with no animation.
 				GamePanel.anchoredPosition = new Vector2(GamePanel.anchoredPosition.x, 0);
 				Observer.OnBackgroundGoToVertical(this, false, 0, 0, Ease.Linear);
-				AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
+				GameManager.Instance.CanMove = true;
 			}
 		}
 	}
@@ -808,7 +808,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// </summary>
 	private IEnumerator InnerInitializeScene() {
 		yield return null;
-		AdvancedMonoBehaviour<GameManager>.Instance.CanMove = true;
+		GameManager.Instance.CanMove = true;
 	}
 
 	/// <summary>
@@ -816,13 +816,13 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// the callback. Callers load the next scene from the callback.
 	/// </summary>
 	private void FinalizeScene(UnityAction callback) {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 
 		FootGap.gameObject.SetActive(true);
 		// The top buttons rise by their own height plus 500, which is enough to leave the screen.
-		TopRectButton.DOMoveY(TopRectButton.transform.position.y + TopRectButton.rect.height + 500, AdvancedScriptableObject<GameConfiguration>.Instance.GameplaySceneHomeButtonAnimationOutDuration)
-			.SetDelay(AdvancedScriptableObject<GameConfiguration>.Instance.GameplaySceneHomeButtonAnimationOutDelay)
-			.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.GameplaySceneHomeButtonAnimationOutEase);
+		TopRectButton.DOMoveY(TopRectButton.transform.position.y + TopRectButton.rect.height + 500, GameConfiguration.Instance.GameplaySceneHomeButtonAnimationOutDuration)
+			.SetDelay(GameConfiguration.Instance.GameplaySceneHomeButtonAnimationOutDelay)
+			.SetEase(GameConfiguration.Instance.GameplaySceneHomeButtonAnimationOutEase);
 		DOTween.To(()=> _activePanel.anchoredPosition, x=> _activePanel.anchoredPosition = x, new Vector2(_activePanel.anchoredPosition.x, -_activePanel.rect.height), conf.GameplaySceneAnimationOutDuration)
 			.SetDelay(conf.GameplaySceneAnimationOutDelay)
 			.SetEase(conf.GameplaySceneAnimationOutEase)
@@ -837,17 +837,17 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// row and one marquee entry for each non-blank word, and no hint button.
 	/// </summary>
 	private void InitializeWordsPanel() {
-		Level level = AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel;
-		LevelGroup group = AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup;
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		Level level = LevelsRegister.Instance.CurrentLevel;
+		LevelGroup group = LevelsRegister.Instance.CurrentLevelGroup;
+		GameConfiguration conf = GameConfiguration.Instance;
 
-		AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(AdvancedMonoBehaviour<ServerManager>.Instance.Players(level, BindPlayerBeaten));
+		GameManager.Instance.StartCoroutine(ServerManager.Instance.Players(level, BindPlayerBeaten));
 		TriviaPanel triviaPanel = WordsPanel.GetComponent<TriviaPanel>();
 
 		if (level.IsTrivia) {
-			TutorialButton = Instantiate(AdvancedScriptableObject<GameConfiguration>.Instance.TutorialButtonSmall) as GameObject;
-			SwapButton = Instantiate(AdvancedScriptableObject<GameConfiguration>.Instance.SwapButtonSmall) as GameObject;
-			HintButton = Instantiate(AdvancedScriptableObject<GameConfiguration>.Instance.HintButton) as GameObject;
+			TutorialButton = Instantiate(GameConfiguration.Instance.TutorialButtonSmall) as GameObject;
+			SwapButton = Instantiate(GameConfiguration.Instance.SwapButtonSmall) as GameObject;
+			HintButton = Instantiate(GameConfiguration.Instance.HintButton) as GameObject;
 
 			List<string> words = level.Words.Where(w => !string.IsNullOrEmpty(w.Trim())).ToList();
 			triviaPanel.Bind(words);
@@ -861,8 +861,8 @@ public class GUIGameplayManager : MonoBehaviour {
 				textComponent.color = group.ExtraTextColor;
 			}
         } else {
-			TutorialButton = Instantiate(AdvancedScriptableObject<GameConfiguration>.Instance.TutorialButtonBig) as GameObject;
-			SwapButton = Instantiate(AdvancedScriptableObject<GameConfiguration>.Instance.SwapButtonBig) as GameObject;
+			TutorialButton = Instantiate(GameConfiguration.Instance.TutorialButtonBig) as GameObject;
+			SwapButton = Instantiate(GameConfiguration.Instance.SwapButtonBig) as GameObject;
 
 			for (int i = 0; i < level.Words.Count; i++) {
 				if (string.IsNullOrEmpty(level.Words[i].Trim())) {
@@ -905,7 +905,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private IEnumerator InnerGoHome() {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 
 		if (_switchingPieces) {
 			CancelSwap();
@@ -917,16 +917,16 @@ public class GUIGameplayManager : MonoBehaviour {
 		Observer.OnExitLevel(this);
 
 		// Runs on GameManager because loading the Home scene replaces this object.
-		AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine (FadeGameplayOut());
+		GameManager.Instance.StartCoroutine (FadeGameplayOut());
 	}
 
 	private IEnumerator FadeGameplayOut() {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 
 		yield return new WaitForSeconds(conf.ExitLevelGoToHomeDelay);
 		Observer.OnBackgroundGoToCoordinate(this, conf.BackgroundHeightPercentage, true, conf.GameplaySceneBackgroundAnimationOutDelay, conf.GameplaySceneBackgroundAnimationOutDuration, conf.GameplaySceneBackgroundAnimationOutEase);
 		FinalizeScene(() => {
-			AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine (WaitAFrameToLoadHomeScene ());
+			GameManager.Instance.StartCoroutine (WaitAFrameToLoadHomeScene ());
 		});
 	}
 
@@ -950,17 +950,17 @@ public class GUIGameplayManager : MonoBehaviour {
             WordsPanelBtnIconClose.SetActive(true);
             WordsPanelBtnIconOpen.SetActive(false);
             WordsPanel.gameObject.SetActive(true);
-			WordsPanel.DOLocalMoveY(0, AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationInDuration)
-				.SetDelay(AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationInDelay)
-				.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationInEase);
+			WordsPanel.DOLocalMoveY(0, GameConfiguration.Instance.WordsPanelAnimationInDuration)
+				.SetDelay(GameConfiguration.Instance.WordsPanelAnimationInDelay)
+				.SetEase(GameConfiguration.Instance.WordsPanelAnimationInEase);
 			_isWordsPanelMovingDown = false;
 		} else {
             WordsPanelBtnIconClose.SetActive(false);
             WordsPanelBtnIconOpen.SetActive(true);
             WordsPanel.DOKill();
-			WordsPanel.DOLocalMoveY(_wordsPanelInitialPos.y, AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationOutDuration)
-				.SetDelay(AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationOutDelay)
-				.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationOutEase)
+			WordsPanel.DOLocalMoveY(_wordsPanelInitialPos.y, GameConfiguration.Instance.WordsPanelAnimationOutDuration)
+				.SetDelay(GameConfiguration.Instance.WordsPanelAnimationOutDelay)
+				.SetEase(GameConfiguration.Instance.WordsPanelAnimationOutEase)
 				.OnComplete(OnWordsPanelFullyHidden);
 			_isWordsPanelMovingDown = true;
 		}
@@ -981,9 +981,9 @@ public class GUIGameplayManager : MonoBehaviour {
 			WordsPanelBtnIconClose.SetActive(true);
 			WordsPanelBtnIconOpen.SetActive(false);
 			WordsPanel.gameObject.SetActive(true);
-			WordsPanel.DOLocalMoveY(0, AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationInDuration)
-				.SetDelay(AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationInDelay)
-				.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationInEase)
+			WordsPanel.DOLocalMoveY(0, GameConfiguration.Instance.WordsPanelAnimationInDuration)
+				.SetDelay(GameConfiguration.Instance.WordsPanelAnimationInDelay)
+				.SetEase(GameConfiguration.Instance.WordsPanelAnimationInEase)
 				.OnComplete (() => {
 					UseHint();
 				});
@@ -1002,9 +1002,9 @@ public class GUIGameplayManager : MonoBehaviour {
             WordsPanelBtnIconClose.SetActive(false);
             WordsPanelBtnIconOpen.SetActive(true);
             WordsPanel.DOKill();
-			WordsPanel.DOLocalMoveY(_wordsPanelInitialPos.y, AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationOutDuration)
-				.SetDelay(AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationOutDelay)
-				.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.WordsPanelAnimationOutEase)
+			WordsPanel.DOLocalMoveY(_wordsPanelInitialPos.y, GameConfiguration.Instance.WordsPanelAnimationOutDuration)
+				.SetDelay(GameConfiguration.Instance.WordsPanelAnimationOutDelay)
+				.SetEase(GameConfiguration.Instance.WordsPanelAnimationOutEase)
 				.OnComplete(() => {
 					OnWordsPanelFullyHidden();
 
@@ -1028,7 +1028,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private IEnumerator InnerGoToTutorial() {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 
 		if (_switchingPieces) {
 			CancelSwap();
@@ -1038,7 +1038,7 @@ public class GUIGameplayManager : MonoBehaviour {
 		FinalizeScene(() => {
 			Observer.OnBackgroundGoToCoordinate(this, 0, true, 0, 0.6f, Ease.Linear);
 			SceneManager.LoadScene("Tutorial");
-			AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine (WaitAFrameToGoToTutorial());
+			GameManager.Instance.StartCoroutine (WaitAFrameToGoToTutorial());
 		});
 	}
 
@@ -1056,7 +1056,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// grid settles.
 	/// </summary>
 	private void Reset() {
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 
 		if (_switchingPieces) {
 			CancelSwap();
@@ -1070,28 +1070,28 @@ public class GUIGameplayManager : MonoBehaviour {
 		yield return new WaitForSeconds(delay);
 
 		// No confirmation is shown while a move or animation holds input.
-		if (!AdvancedMonoBehaviour<GameManager>.Instance.CanMove) {
+		if (!GameManager.Instance.CanMove) {
 			yield break;
 		}
 
-		GameConfiguration conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+		GameConfiguration conf = GameConfiguration.Instance;
 		List<PopupButton> buttons = new List<PopupButton>()
         {
             new PopupButton() { 
                 Text = "Yes", 
-                Prefab = AdvancedScriptableObject<GameConfiguration>.Instance.PopupButtonPrefab, 
+                Prefab = GameConfiguration.Instance.PopupButtonPrefab, 
                 Action = delegate(Popup popup) { 
                     popup.Close(() => {
                         OnHideFadePanel();
                         // Subscribes again so the reloaded scene's attachment is handled by
                         // InitializeScene.
                         Observer.LoadSceneAttachment += OnLoadSceneAttachmentHandler;
-                        AdvancedMonoBehaviour<GameManager>.Instance.CanMove = false;
+                        GameManager.Instance.CanMove = false;
                         FinalizeScene(() => {
-                            AdvancedMonoBehaviour<GameManager>.Instance.Reset();
+                            GameManager.Instance.Reset();
                             // Runs on GameManager so the coroutine survives the reload. After a
                             // frame it sends the attachment with flag set.
-                            AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(WaitAFrameToReloadSceneAfterReset());
+                            GameManager.Instance.StartCoroutine(WaitAFrameToReloadSceneAfterReset());
                             SceneManager.LoadScene("Gameplay");
                         });
                     });
@@ -1099,13 +1099,13 @@ public class GUIGameplayManager : MonoBehaviour {
             },
             new PopupButton() { 
                 Text = "No", 
-                Prefab = AdvancedScriptableObject<GameConfiguration>.Instance.PopupButtonPrefab, 
+                Prefab = GameConfiguration.Instance.PopupButtonPrefab, 
                 Action = delegate(Popup popup) { 
                     popup.Close(() => OnHideFadePanel());
                 }
             }
         };
-		_resetPopup = AdvancedMonoBehaviour<PopupManager>.Instance.CreatePopup("Do you really want to reset this level?", buttons.ToArray ());
+		_resetPopup = PopupManager.Instance.CreatePopup("Do you really want to reset this level?", buttons.ToArray ());
 	}
 
 	private IEnumerator WaitAFrameToReloadSceneAfterReset() {
@@ -1144,13 +1144,13 @@ public class GUIGameplayManager : MonoBehaviour {
 
 		_switchingPieces = false;
 		Observer.OnCancelSwitchPieces(this);
-		AdvancedMonoBehaviour<GameManager>.Instance.CancelSwitchPieces();
+		GameManager.Instance.CancelSwitchPieces();
 		StopSwitchPieces(null, null);
 	}
 
 
 	private void BuyMoreSwaps() {
-		ShowPopUp(AdvancedScriptableObject<GameConfiguration>.Instance.SwapPoup, "SWAP");
+		ShowPopUp(GameConfiguration.Instance.SwapPoup, "SWAP");
 	}
 	#endregion
 
@@ -1176,10 +1176,10 @@ public class GUIGameplayManager : MonoBehaviour {
 		ShowWordsPanelThroughtHint();
 		
 		if (_closeWordPanel != null) {
-			AdvancedMonoBehaviour<GameManager>.Instance.StopCoroutine(_closeWordPanel);
+			GameManager.Instance.StopCoroutine(_closeWordPanel);
 		}
 		
-		_closeWordPanel = AdvancedMonoBehaviour<GameManager>.Instance.StartCoroutine(CloseWordsPanelDelay());
+		_closeWordPanel = GameManager.Instance.StartCoroutine(CloseWordsPanelDelay());
 	}
 
 	IEnumerator CloseWordsPanelDelay(int time = 2) {
@@ -1210,7 +1210,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private void BuyMoreHints() {
-		ShowPopUp(AdvancedScriptableObject<GameConfiguration>.Instance.HintPoup, "HINT");
+		ShowPopUp(GameConfiguration.Instance.HintPoup, "HINT");
 	}
 	#endregion
 
@@ -1221,8 +1221,8 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private void SaveFinishLevels(Level level) {
-		AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.FinishedLevels.Add(level.Id);
-		AdvancedMonoBehaviour<AnalyticManager>.Instance.Track (new List<EventToTrack>() {
+		GameManager.Instance.SlettersSaveGame.FinishedLevels.Add(level.Id);
+		AnalyticManager.Instance.Track (new List<EventToTrack>() {
 			new EventToTrack() {
 				Event = string.Format ("FINISHED_LEVEL_{0}", level.Id),
 					Tag = string.Format ("FINISHED_LEVEL_{0}", level.Id)
@@ -1238,11 +1238,11 @@ public class GUIGameplayManager : MonoBehaviour {
 		});
 		// The unique swap event is sent only for levels finished after using at least one swap.
 		if (_swaps_used > 0) {
-			AdvancedMonoBehaviour<AnalyticManager>.Instance.Track(new EventToTrack() {
+			AnalyticManager.Instance.Track(new EventToTrack() {
 				Event = "USER_SWAP_UNIQUE",
-				Tag = string.Format("USER_SWAP_UNIQUE_{0}", AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.Id.ToString("000")),
+				Tag = string.Format("USER_SWAP_UNIQUE_{0}", LevelsRegister.Instance.CurrentLevel.Id.ToString("000")),
 				Parameters = new Dictionary<string, object>() {
-					{"LEVEL_NUMBER", AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.Id.ToString("000")}
+					{"LEVEL_NUMBER", LevelsRegister.Instance.CurrentLevel.Id.ToString("000")}
 				},
 				Unique = true
 			});
@@ -1254,17 +1254,17 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// </summary>
 	private void SaveFinishStarLevel(Level level) {
 		if (WasPlayerWinStar () && !_isAlreadyHasStar) {
-			AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.StarsLevels.Add(level.Id);
+			GameManager.Instance.SlettersSaveGame.StarsLevels.Add(level.Id);
 		}
 	}
 
 	public	void DecreaseSwap() {
-		AdvancedMonoBehaviour<GameManager>.Instance.DecreaseSwap();
+		GameManager.Instance.DecreaseSwap();
 		_swaps_used++;
 	}
 
 	private void OnCheaterDetected() {
-		if (AdvancedMonoBehaviour<GameManager>.Instance.CheaterDetected) {
+		if (GameManager.Instance.CheaterDetected) {
 			GoHome();
 		}
 	}
@@ -1299,13 +1299,13 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// are left, the deal is enabled, the level has no star yet and the level isn't completed.
 	/// </summary>
 	private void OfferPackOfMoviment () {
-		if (MovesLeft() > 0 || !AdvancedScriptableObject<GameConfiguration>.Instance.ShowSpecialDealMoreMoves || _alreadyOfferMovesDeal
-			|| _isAlreadyHasStar || AdvancedMonoBehaviour<GameManager>.Instance.CompletedLevel) {
+		if (MovesLeft() > 0 || !GameConfiguration.Instance.ShowSpecialDealMoreMoves || _alreadyOfferMovesDeal
+			|| _isAlreadyHasStar || GameManager.Instance.CompletedLevel) {
 			return;
 		}
 
 		_alreadyOfferMovesDeal = true;
-		GameObject ObjecGo = AdvancedScriptableObject<GameConfiguration>.Instance.IAPPoupMoreMovesPurchased;
+		GameObject ObjecGo = GameConfiguration.Instance.IAPPoupMoreMovesPurchased;
 		IAPMovesPopup IAPpopup = ObjecGo.GetComponent<IAPMovesPopup> ();
 		// Configures the shared popup prefab before it is instantiated, so the product is already
 		// set on the copy.
@@ -1320,16 +1320,16 @@ public class GUIGameplayManager : MonoBehaviour {
 
 	private void ShowPopUp(GameObject prefab, string text) {
 		List<PopupButton> buttons = new List<PopupButton>();
-        _resetPopup = AdvancedMonoBehaviour<PopupManager>.Instance.CreatePopup(prefab, text, buttons.ToArray());
+        _resetPopup = PopupManager.Instance.CreatePopup(prefab, text, buttons.ToArray());
 	}
 
 
 	private void OnShowFadePanel(UnityAction callback = null) {
-		Observer.OnShowFadePanel(this, AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelAlpha, AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelInAnimationDuration, AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelInAnimationEase, callback:callback);
+		Observer.OnShowFadePanel(this, GameConfiguration.Instance.PopupFadePanelAlpha, GameConfiguration.Instance.PopupFadePanelInAnimationDuration, GameConfiguration.Instance.PopupFadePanelInAnimationEase, callback:callback);
 	}
 
 	private void OnHideFadePanel(UnityAction callback = null) {
-		Observer.OnHideFadePanel(this, AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelOutAnimationDuration, AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelOutAnimationEase, callback:callback);
+		Observer.OnHideFadePanel(this, GameConfiguration.Instance.PopupFadePanelOutAnimationDuration, GameConfiguration.Instance.PopupFadePanelOutAnimationEase, callback:callback);
 	}
 
 	/// <summary>
@@ -1344,7 +1344,7 @@ public class GUIGameplayManager : MonoBehaviour {
 		TransitionMenu(() => {
 			_activePanel = MenuPanel;
 			FootGap.gameObject.SetActive(false);
-		},  -GamePanel.rect.height - (20 * Canvas.scaleFactor), AdvancedScriptableObject<GameConfiguration>.Instance.GameplaySceneAnimationOutDuration);
+		},  -GamePanel.rect.height - (20 * Canvas.scaleFactor), GameConfiguration.Instance.GameplaySceneAnimationOutDuration);
 	}
 
 
@@ -1357,13 +1357,13 @@ public class GUIGameplayManager : MonoBehaviour {
 		TransitionMenu(() => {
 			_activePanel = GamePanel;
 			MenuPanel.gameObject.SetActive(false);
-		},  0f, AdvancedScriptableObject<GameConfiguration>.Instance.GameplayMenuSceneAnimationOutDuration);
+		},  0f, GameConfiguration.Instance.GameplayMenuSceneAnimationOutDuration);
     }
 
 	public void TransitionMenu(UnityAction callback, float position, float duration) {
 		DOTween.To(()=> GamePanel.anchoredPosition, x=> GamePanel.anchoredPosition = x, new Vector2(GamePanel.anchoredPosition.x, position), duration)
-			.SetDelay(AdvancedScriptableObject<GameConfiguration>.Instance.GameplaySceneAnimationOutDelay)
-			.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.GameplaySceneAnimationOutEase)
+			.SetDelay(GameConfiguration.Instance.GameplaySceneAnimationOutDelay)
+			.SetEase(GameConfiguration.Instance.GameplaySceneAnimationOutEase)
 			.OnComplete(() => {
 				callback();
 			});

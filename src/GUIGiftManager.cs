@@ -90,7 +90,7 @@ public class GUIGiftManager : MonoBehaviour
 
     private void GoBack()
     {
-        var conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+        var conf = GameConfiguration.Instance;
 
         // Order matters: panel out, then background move, then scene load; the load waits for both
         // animations.
@@ -125,7 +125,7 @@ public class GUIGiftManager : MonoBehaviour
 
     private void InitializeScene()
     {
-        var config = AdvancedScriptableObject<GameConfiguration>.Instance;
+        var config = GameConfiguration.Instance;
 
         // From() makes the panel start one panel width to the right and tween back to where it is
         // now.
@@ -134,7 +134,7 @@ public class GUIGiftManager : MonoBehaviour
 
     private void FinalizeScene(UnityAction callback)
     {
-        var config = AdvancedScriptableObject<GameConfiguration>.Instance;
+        var config = GameConfiguration.Instance;
 
         // Moves the panel one width to the left; callback runs only after the tween completes.
         MainPanel.DOLocalMoveX(MainPanel.localPosition.x - MainPanel.sizeDelta.x, config.GiftSceneAnimationOutDuration).SetDelay(config.GiftSceneAnimationOutDelay).SetEase(config.GiftSceneAnimationOutEase).OnComplete(() =>
@@ -160,7 +160,7 @@ public class GUIGiftManager : MonoBehaviour
 
     private void OnHideFadePanel()
     {
-        var conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+        var conf = GameConfiguration.Instance;
 
         Observer.OnHideFadePanel(this, conf.PopupFadePanelOutAnimationDuration, conf.PopupFadePanelOutAnimationEase, true, null);
     }

@@ -41,7 +41,7 @@ public class GUIGroupMenuManager : MonoBehaviour
     /// </summary>
     protected void Awake()
     {
-        _conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+        _conf = GameConfiguration.Instance;
         _initialWordsPanel = InitialWordsPanel.GetComponent<InitialWordsPanel>();
     }
 
@@ -365,7 +365,7 @@ public class GUIGroupMenuManager : MonoBehaviour
                 totalWords++;
             }
 
-            ExplanationPhraseText.text = AdvancedScriptableObject<ExplanationPhrases>.Instance.Phrases[level.ExplanationPhraseIndex];
+            ExplanationPhraseText.text = ExplanationPhrases.Instance.Phrases[level.ExplanationPhraseIndex];
 
             // Zero words also falls through to "Find a word".
             if(totalWords > 1)
@@ -562,14 +562,14 @@ public class GUIGroupMenuManager : MonoBehaviour
 
     private void OnShowFadePanel(UnityAction callback = null)
     {
-        var conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+        var conf = GameConfiguration.Instance;
 
         Observer.OnShowFadePanel(this, conf.PopupFadePanelAlpha, conf.PopupFadePanelInAnimationDuration, conf.PopupFadePanelInAnimationEase, true, callback);
     }
 
     private void OnHideFadePanel(UnityAction callback = null)
     {
-        var conf = AdvancedScriptableObject<GameConfiguration>.Instance;
+        var conf = GameConfiguration.Instance;
 
         Observer.OnHideFadePanel(this, conf.PopupFadePanelOutAnimationDuration, conf.PopupFadePanelOutAnimationEase, true, callback);
     }

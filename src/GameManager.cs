@@ -569,7 +569,7 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
     IEnumerator SwitchPieces()
     {
         Observer.OnEnablingPieceButton(this, false, false);
-        yield return new WaitForSeconds(AdvancedScriptableObject<GameConfiguration>.Instance.DelayToSwitchPieces);
+        yield return new WaitForSeconds(GameConfiguration.Instance.DelayToSwitchPieces);
         for (int i = 0; i < _selectedPieces.Count; i++)
         {
             _selectedPieces[i].Unhighlight();
@@ -706,12 +706,12 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
     {
         return !SlettersSaveGame.Rated && !GameManager.Instance.SlettersSaveGame.RateDislikeReasonSent &&
         (SlettersSaveGame.Plays > 0 &&
-            SlettersSaveGame.Plays % AdvancedScriptableObject<GameConfiguration>.Instance.RoundQuantityToShowRate == 0);
+            SlettersSaveGame.Plays % GameConfiguration.Instance.RoundQuantityToShowRate == 0);
     }
     
     public bool ShowNotificationPopup()
     {
-        return SlettersSaveGame.FinishedLevels.Count.Equals(AdvancedScriptableObject<GameConfiguration>.Instance.RoundQuantityToShowNotification) && !PushNotificationManager.Instance.IsEnable();
+        return SlettersSaveGame.FinishedLevels.Count.Equals(GameConfiguration.Instance.RoundQuantityToShowNotification) && !PushNotificationManager.Instance.IsEnable();
     }
     
      public void LoadLevel()
@@ -727,7 +727,7 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
         for (int i = 0; i < groups.Count; i++)
         {
             var group = groups[i];
-            var groupObject = Instantiate(AdvancedScriptableObject<GameConfiguration>.Instance.LevelGroupPrefab);
+            var groupObject = Instantiate(GameConfiguration.Instance.LevelGroupPrefab);
             var levelGroupSelectionButton = groupObject.GetComponent<LevelGroupSelectionButton>();
             LevelGroupSelectionButtons[i] = levelGroupSelectionButton;
             GroupLevels.Add(group.Id, groupObject); 
@@ -740,7 +740,7 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
         var utcTime = TimeStampManager.Instance.UTCTime;
         // Allowed once the limit in minutes has passed since the last stamp, or when the stored
         // count is zero.
-        if (utcTime.Subtract(SlettersSaveGame.RewardedVideoDaily[iap].Key).TotalMinutes >= AdvancedScriptableObject<GameConfiguration>.Instance.TimeLimitForRewardedVideos ||
+        if (utcTime.Subtract(SlettersSaveGame.RewardedVideoDaily[iap].Key).TotalMinutes >= GameConfiguration.Instance.TimeLimitForRewardedVideos ||
         SlettersSaveGame.RewardedVideoDaily[iap].Value.Equals(0))
         {
             canShow = true;
@@ -755,7 +755,7 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
     {
         Queue<KeyValuePair<int, DateTime?>> gifts = new Queue<KeyValuePair<int, DateTime?>>();
 
-        foreach (int quantity in AdvancedScriptableObject<GameConfiguration>.Instance.DaysOfGift)
+        foreach (int quantity in GameConfiguration.Instance.DaysOfGift)
             gifts.Enqueue(new KeyValuePair<int, DateTime?>(quantity, initial ? null : (DateTime?)TimeStampManager.Instance.UTCTime));
 
         return gifts;
@@ -763,14 +763,14 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
 
     public bool HasGift()
     {
-        if (AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Gifts.Count.Equals(0))
+        if (GameManager.Instance.SlettersSaveGame.Gifts.Count.Equals(0))
             return false;
 
-        var firstGift = AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Gifts.Peek();
-        var utcTime = AdvancedMonoBehaviour<TimeStampManager>.Instance.UTCTime;
+        var firstGift = GameManager.Instance.SlettersSaveGame.Gifts.Peek();
+        var utcTime = TimeStampManager.Instance.UTCTime;
         // A gift with no timestamp is always ready; otherwise it becomes ready once
         // TimeLimitForDailyGifts seconds have passed since the stamp.
-        return (firstGift.Value == null ? true : utcTime.Subtract((DateTime)firstGift.Value).TotalSeconds >= AdvancedScriptableObject<GameConfiguration>.Instance.TimeLimitForDailyGifts);
+        return (firstGift.Value == null ? true : utcTime.Subtract((DateTime)firstGift.Value).TotalSeconds >= GameConfiguration.Instance.TimeLimitForDailyGifts);
     }
 
     #endregion
@@ -781,7 +781,7 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
     /// </summary>
     public int MyWits()
     {
-         return AdvancedMonoBehaviour<LevelsRegister>.Instance.AllLevels().Where(lvl => SlettersSaveGame.FinishedLevels.Contains(lvl.Id)).Aggregate(0, (wit, lvl) => (SlettersSaveGame.UnlockedGroups.Contains(lvl.LevelGroup.Id) ? lvl.LevelGroup.Score + lvl.LevelGroup.StarScore : 0) + wit);
+         return LevelsRegister.Instance.AllLevels().Where(lvl => SlettersSaveGame.FinishedLevels.Contains(lvl.Id)).Aggregate(0, (wit, lvl) => (SlettersSaveGame.UnlockedGroups.Contains(lvl.LevelGroup.Id) ? lvl.LevelGroup.Score + lvl.LevelGroup.StarScore : 0) + wit);
     }
 
     public void ReloadConfigReinstalledApp()
@@ -791,9 +791,9 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
             Observer.OnSetSoundsActived(this, true);
         }
 
-         if (AdvancedMonoBehaviour<PushNotificationManager>.Instance.IsEnable())
+         if (PushNotificationManager.Instance.IsEnable())
         {
-            AdvancedMonoBehaviour<PushNotificationManager>.Instance.Init();
+            PushNotificationManager.Instance.Init();
         }
 
     }

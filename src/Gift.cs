@@ -74,7 +74,7 @@ public class Gift : IGiftBehavior
 	}
 	protected virtual void OpenPopUp()
 	{
-		GameObject prefab = AdvancedScriptableObject<GameConfiguration>.Instance.IAPPoupPurchased;
+		GameObject prefab = GameConfiguration.Instance.IAPPoupPurchased;
 		IAPPurchaseRoulettePopup packageBought = prefab.GetComponent<IAPPurchaseRoulettePopup> ();
 		packageBought.SetAnimation( _product.AfterValue(), _product.CurrentValue(), RouletteDescription(), Title(), SubTitle() );
 		PopupManager.Instance.CreatePopup( prefab, Title(), new List<PopupButton>().ToArray() );

@@ -46,7 +46,7 @@ public class GiftDay05 : Gift
 	/// </summary>
 	protected void OpenPopUp()
 	{
-		GameObject prefab = AdvancedScriptableObject<GameConfiguration>.Instance.IAPPoupGiftPurchased;
+		GameObject prefab = GameConfiguration.Instance.IAPPoupGiftPurchased;
 		IAPGiftPopup packageBought = prefab.GetComponent<IAPGiftPopup> ();
 		packageBought.PanelRouletteSwap.SetAnimation ( _swap.AfterValue(), _swap.CurrentValue(), _swap.GetTitle(), Title(), string.Format( "Win {0}", _swap.GetMessage() ) );
 		packageBought.PanelRouletteHint.SetAnimation ( _hint.AfterValue(), _hint.CurrentValue(), _hint.GetTitle(), Title(), string.Format( "Win {0}", _hint.GetMessage() ) );

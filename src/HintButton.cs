@@ -10,26 +10,26 @@ public class HintButton : ColorMonoBehaviour
 
     private void Awake()
     {
-        SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+        SetupColors(LevelsRegister.Instance.CurrentLevelGroup);
     }
 
     public void SetupHintButton()
     {
-        if (!AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevel.IsTrivia)
+        if (!LevelsRegister.Instance.CurrentLevel.IsTrivia)
             return;
 
-        if (AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Hint > 0)
+        if (GameManager.Instance.SlettersSaveGame.Hint > 0)
         {
             HintIcon.gameObject.SetActive(true);
             HintText.text = "HINT";
-            HintQtdText.text = AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Hint.ToString();
-            SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+            HintQtdText.text = GameManager.Instance.SlettersSaveGame.Hint.ToString();
+            SetupColors(LevelsRegister.Instance.CurrentLevelGroup);
         }
         else
         {
             HintIcon.gameObject.SetActive(false);
             HintText.text = "GET HINTS";
-            SetupInvertedColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+            SetupInvertedColors(LevelsRegister.Instance.CurrentLevelGroup);
         }
     }
 

@@ -34,7 +34,7 @@ public class IAPPopup : Popup
 		IAPStoreManager.Instance.OnStorePurchaseComplete += OnPurchaseComplete;	
 		IAPStoreManager.Instance.OnStorePurchaseFailed += OnPurchaseFailed;
 		//Adding listeners to advertising
-        AdvancedMonoBehaviour<AdvertisingManager>.Instance.SetDelegate(RewardedVideoCompleted, RewardedVideoSkipped, RewardedVideoFailed);
+        AdvertisingManager.Instance.SetDelegate(RewardedVideoCompleted, RewardedVideoSkipped, RewardedVideoFailed);
 	}
 
 	protected void OnDisable()
@@ -42,7 +42,7 @@ public class IAPPopup : Popup
 		base.OnDisable();		
 		IAPStoreManager.Instance.OnStorePurchaseComplete -= OnPurchaseComplete;	
 		IAPStoreManager.Instance.OnStorePurchaseFailed -= OnPurchaseFailed;
-        AdvancedMonoBehaviour<AdvertisingManager>.Instance.UnLoad();
+        AdvertisingManager.Instance.UnLoad();
 	}
 
     public void OnPurchaseComplete(Product product)
@@ -71,7 +71,7 @@ public class IAPPopup : Popup
 	public void OnPurchaseFailed(UnityEngine.Purchasing.Product product, PurchaseFailureReason reason)
     {
         Debug.Log("UnityIAP - OnPurchaseFailed " + reason.ToString());        
-		PanelIAPError.transform.DOMoveY(PanelIAPError.transform.position.y - 600, AdvancedScriptableObject<GameConfiguration>.Instance.PopupAnimationOpenDuration).SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.PopupAnimationOpenEase).From();
+		PanelIAPError.transform.DOMoveY(PanelIAPError.transform.position.y - 600, GameConfiguration.Instance.PopupAnimationOpenDuration).SetEase(GameConfiguration.Instance.PopupAnimationOpenEase).From();
 		PanelIAPError.SetActive(true);
         PanelIAPPurchased.SetActive(false);
         PanelIAP.SetActive(false);        
@@ -80,17 +80,17 @@ public class IAPPopup : Popup
     ////////////////REWARD VIDEO STUFF////////////////
 	private void ShowRewardVideo()
     {                   
-        AdvancedMonoBehaviour<AdvertisingManager>.Instance.Show(AdvertsingType.REWARDED_VIDEO, AdvertsingZone.REWARD_ZONE, RewardedVideoSkipped, true);
+        AdvertisingManager.Instance.Show(AdvertsingType.REWARDED_VIDEO, AdvertsingZone.REWARD_ZONE, RewardedVideoSkipped, true);
     }
 
 	private void RewardedVideoCompleted()
     {                
 		var product = InAppFactory.GetProduct(RewardVideoButton.ProductID);
 		var title = product.GetTitle().ToUpper();
-		AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.RewardedVideoDaily[title] = 
-			new System.Collections.Generic.KeyValuePair<System.DateTime, int>(AdvancedMonoBehaviour<TimeStampManager>.Instance.UTCTime,
-			AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.RewardedVideoDaily[title].Value+1);
-		AdvancedMonoBehaviour<GameManager>.Instance.LocalSaveGame();
+		GameManager.Instance.SlettersSaveGame.RewardedVideoDaily[title] = 
+			new System.Collections.Generic.KeyValuePair<System.DateTime, int>(TimeStampManager.Instance.UTCTime,
+			GameManager.Instance.SlettersSaveGame.RewardedVideoDaily[title].Value+1);
+		GameManager.Instance.LocalSaveGame();
         IAPCompleted(product);
     }    
 
@@ -113,7 +113,7 @@ public class IAPPopup : Popup
             new PopupButton()
             {
                 Text = "Ok",
-                Prefab = AdvancedScriptableObject<GameConfiguration>.Instance.PopupButtonPrefab,
+                Prefab = GameConfiguration.Instance.PopupButtonPrefab,
                 Action = (popup) =>
                 {
                     popup.Close(() =>
@@ -123,7 +123,7 @@ public class IAPPopup : Popup
                 }
             }
         };
-        AdvancedMonoBehaviour<PopupManager>.Instance.CreatePopup(text, buttons.ToArray());
+        PopupManager.Instance.CreatePopup(text, buttons.ToArray());
     }
 
 	protected IEnumerator WaitToClose()

@@ -45,7 +45,7 @@ public class IAPShopButton : MonoBehaviour
 	}
 	public void OnTriggerAnalyticClick()
 	{
-		AdvancedMonoBehaviour<AnalyticManager>.Instance.Track (new EventToTrack () {
+		AnalyticManager.Instance.Track (new EventToTrack () {
 			Event = "SHOP",
 			Tag = "SHOP",
 			Parameters = new Dictionary<string, object>() { { "PRODUCT_ID", ProductID.ToUpper() } },
@@ -79,9 +79,9 @@ public class IAPShopButton : MonoBehaviour
 			return;
 		}
 		Observer.OnShowFadePanel(  this,
-			AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelAlpha,
-			AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelInAnimationDuration,
-			AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelInAnimationEase,
+			GameConfiguration.Instance.PopupFadePanelAlpha,
+			GameConfiguration.Instance.PopupFadePanelInAnimationDuration,
+			GameConfiguration.Instance.PopupFadePanelInAnimationEase,
 			true,
 			callback );
 	}
@@ -89,8 +89,8 @@ public class IAPShopButton : MonoBehaviour
 	protected void OnHideFadePanel( UnityAction callback = null )
 	{
 		Observer.OnHideFadePanel(  this,
-			AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelOutAnimationDuration,
-			AdvancedScriptableObject<GameConfiguration>.Instance.PopupFadePanelOutAnimationEase,
+			GameConfiguration.Instance.PopupFadePanelOutAnimationDuration,
+			GameConfiguration.Instance.PopupFadePanelOutAnimationEase,
 			true,
 			callback );
 	}
@@ -104,7 +104,7 @@ public class IAPShopButton : MonoBehaviour
 		{
 			new PopupButton () {
 				Text = "Ok",
-				Prefab = AdvancedScriptableObject<GameConfiguration>.Instance.PopupButtonPrefab,
+				Prefab = GameConfiguration.Instance.PopupButtonPrefab,
 				Action = ( popup )=> {
 					popup.Close(()=>{
 						OnHideFadePanel();

@@ -83,7 +83,7 @@ public class LevelGroup : AdvancedScriptableObject<LevelGroup>
             if (IsPurchasable)
             {
                 
-                if (AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.UnlockedGroups.Contains(Id))
+                if (GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains(Id))
                 {
                     return AggregatedLevels;
                 }

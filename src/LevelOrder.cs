@@ -40,7 +40,7 @@ public class LevelOrder : ScriptableObject
     /// </summary>
     public bool IsLastFreeLevel(LevelGroup group, Level level)
     {              
-        if (group.IsPurchasable && !AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.UnlockedGroups.Contains(group.Id))
+        if (group.IsPurchasable && !GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains(group.Id))
         {                
             int index = group.FreeLevels.IndexOf(level);
             if (index == group.FreeLevels.Count - 1)
@@ -58,14 +58,14 @@ public class LevelOrder : ScriptableObject
     /// </summary>
     public bool IsUnlocked(LevelGroup group)
     {
-        SaveGame save = AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame;
+        SaveGame save = GameManager.Instance.SlettersSaveGame;
         if(group.AwaysUnlocked)
         {
             return true;
         }
         Level level = LevelsRegister.Instance.CurrentLevel;
         // With no current level, any purchasable group that has free levels counts as unlocked.
-        if ((group.IsPurchasable && AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.UnlockedGroups.Contains(group.Id)) || (level!=null && group.FreeLevels.Contains(level)) || (level == null && group.FreeLevels.Count > 0))
+        if ((group.IsPurchasable && GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains(group.Id)) || (level!=null && group.FreeLevels.Contains(level)) || (level == null && group.FreeLevels.Count > 0))
         {
             return true;
         }
@@ -128,7 +128,7 @@ public class LevelOrder : ScriptableObject
         {
             return false;
         }
-        SaveGame save = AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame;
+        SaveGame save = GameManager.Instance.SlettersSaveGame;
         for (int i = 0; i < group.Levels.Count; i++)
         {
             if (!save.FinishedLevels.Contains(group.Levels[i].Id))

@@ -52,9 +52,9 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
     {
         LevelGroups = new Dictionary<GroupCategory, List<LevelGroup>>();
 
-        LevelGroups.Add(GroupCategory.Classic, InnerLoadGroups(GroupCategory.Classic, AdvancedScriptableObject<GroupCategories>.Instance.Classic));
-        LevelGroups.Add(GroupCategory.Trivia, InnerLoadGroups(GroupCategory.Trivia, AdvancedScriptableObject<GroupCategories>.Instance.Trivia));
-        LevelGroups.Add(GroupCategory.Riddles, InnerLoadGroups(GroupCategory.Riddles, AdvancedScriptableObject<GroupCategories>.Instance.Riddles));
+        LevelGroups.Add(GroupCategory.Classic, InnerLoadGroups(GroupCategory.Classic, GroupCategories.Instance.Classic));
+        LevelGroups.Add(GroupCategory.Trivia, InnerLoadGroups(GroupCategory.Trivia, GroupCategories.Instance.Trivia));
+        LevelGroups.Add(GroupCategory.Riddles, InnerLoadGroups(GroupCategory.Riddles, GroupCategories.Instance.Riddles));
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
         var levels = new List<Level>();
 
 		// Introduces a temporaly level group
-        var activeEventLevelGroups = AdvancedMonoBehaviour<SeasonalEventsRegister>.Instance.ActiveEvents[groupCategory];
+        var activeEventLevelGroups = SeasonalEventsRegister.Instance.ActiveEvents[groupCategory];
         for (var j = 0; j < activeEventLevelGroups.Count; j++)
         {
             for (var l = 0; l < activeEventLevelGroups[j].LevelGroups.Count; l++)
@@ -130,7 +130,7 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
                 // Free levels occupy the aggregated positions just after Levels; with an empty
                 // Levels list, FreeLevels.Count 3 makes positions 0 to 2 free and 3 onward
                 // skipped.
-                if (!AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.UnlockedGroups.Contains(nextLevelGroup.Id) && levelIndex  > nextLevelGroup.FreeLevels.Count-1)
+                if (!GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains(nextLevelGroup.Id) && levelIndex  > nextLevelGroup.FreeLevels.Count-1)
                 {
                     continue;
                 }
@@ -158,14 +158,14 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
     {
         var nextPaidGroupToUnlock = AllLevelGroups().Where(g => (g.GroupCategory.Equals(CurrentGroupCategory))
             && g.IsPurchasable
-            && !AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.UnlockedGroups.Contains(g.Id)
+            && !GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains(g.Id)
             ).ToList();
 
         // Despite the name, these are the always-unlocked groups of the current category.
         var allFreeLevelGroups = AllLevelGroups().Where(g => (g.GroupCategory.Equals(CurrentGroupCategory)) && g.AwaysUnlocked).ToList();
         
-        var userWonFreeLevelGroup = AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.GroupsWon.ContainsKey(CurrentLevelGroup.Id) ||
-               (CurrentLevelGroup.AwaysUnlocked && allFreeLevelGroups.Any(g => AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.GroupsWon.ContainsKey(g.Id)));
+        var userWonFreeLevelGroup = GameManager.Instance.SlettersSaveGame.GroupsWon.ContainsKey(CurrentLevelGroup.Id) ||
+               (CurrentLevelGroup.AwaysUnlocked && allFreeLevelGroups.Any(g => GameManager.Instance.SlettersSaveGame.GroupsWon.ContainsKey(g.Id)));
 
         if (userWonFreeLevelGroup)
         {
@@ -175,7 +175,7 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
         if (CurrentLevelGroup.AwaysUnlocked)
         {
             var allLevelsInAlwaysUnlockedGroups = allFreeLevelGroups.SelectMany(g => g.AggregatedLevels).ToList();
-            var haventWonPossibility = !allLevelsInAlwaysUnlockedGroups.TrueForAll(lvl => AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.StarsLevels.Contains(lvl.Id));
+            var haventWonPossibility = !allLevelsInAlwaysUnlockedGroups.TrueForAll(lvl => GameManager.Instance.SlettersSaveGame.StarsLevels.Contains(lvl.Id));
             if (haventWonPossibility)
             {
                 return CurrentLevelGroup;
@@ -185,7 +185,7 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
 
         if (CurrentLevelGroup.IsPurchasable)
         {
-            var haventWonPossibility = !CurrentLevelGroup.AggregatedLevels.TrueForAll(lvl => AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.StarsLevels.Contains(lvl.Id));
+            var haventWonPossibility = !CurrentLevelGroup.AggregatedLevels.TrueForAll(lvl => GameManager.Instance.SlettersSaveGame.StarsLevels.Contains(lvl.Id));
             if (haventWonPossibility)
             {
                 return CurrentLevelGroup;
@@ -221,9 +221,9 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
     /// </summary>
     public List<LevelGroup> AllLevelGroups()
     {
-        return AdvancedScriptableObject<GroupCategories>.Instance.Classic.Groups.Concat(
-                  AdvancedScriptableObject<GroupCategories>.Instance.Riddles.Groups.Concat(
-                  AdvancedScriptableObject<GroupCategories>.Instance.Trivia.Groups)).ToList();
+        return GroupCategories.Instance.Classic.Groups.Concat(
+                  GroupCategories.Instance.Riddles.Groups.Concat(
+                  GroupCategories.Instance.Trivia.Groups)).ToList();
     }
 
     public List<Level> AllLevels()

@@ -7,6 +7,6 @@ public class RateUtil
     /// </summary>
     public static void Rate()
     {
-        Application.OpenURL("market://details?id=" + AdvancedScriptableObject<GameConfiguration>.Instance.AndroidAppId);
+        Application.OpenURL("market://details?id=" + GameConfiguration.Instance.AndroidAppId);
     }
 }

@@ -13,7 +13,7 @@ public class RewardVideoShopButton : MonoBehaviour
     {
         var product = InAppFactory.GetProduct(ProductID);
 
-        if (AdvancedMonoBehaviour<GameManager>.Instance.CanShowRewardedVideo(product.GetTitle().ToUpper()))
+        if (GameManager.Instance.CanShowRewardedVideo(product.GetTitle().ToUpper()))
         {
             gameObject.SetActive(true);
         }

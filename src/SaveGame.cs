@@ -92,9 +92,9 @@ public class SaveGame
     {
         Gifts = GameManager.Instance.SetupGifts(true);
 
-        Swaps = AdvancedScriptableObject<GameConfiguration>.Instance.InitialSwap;
-        Swap = AdvancedScriptableObject<GameConfiguration>.Instance.InitialSwap;
-        Hint = AdvancedScriptableObject<GameConfiguration>.Instance.InitialHint;
+        Swaps = GameConfiguration.Instance.InitialSwap;
+        Swap = GameConfiguration.Instance.InitialSwap;
+        Hint = GameConfiguration.Instance.InitialHint;
         FinishedLevels = new List<int>();
         StarsLevels = new List<int>();
         PlayerBeatenLevel = new Dictionary<int, long>();

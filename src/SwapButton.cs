@@ -10,7 +10,7 @@ public class SwapButton : ColorMonoBehaviour {
 
     private void Awake()
     {
-        SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+        SetupColors(LevelsRegister.Instance.CurrentLevelGroup);
     }
 
     public void SetupSwapButton(bool switchingPieces)
@@ -20,20 +20,20 @@ public class SwapButton : ColorMonoBehaviour {
         {
             SwapIcon.gameObject.SetActive(false);
             SwapText.text = "CANCEL";
-            SetupInvertedColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+            SetupInvertedColors(LevelsRegister.Instance.CurrentLevelGroup);
         }
-        else if (AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Swap > 0)
+        else if (GameManager.Instance.SlettersSaveGame.Swap > 0)
         {
             SwapIcon.gameObject.SetActive(true);
             SwapText.text = "SWAP";
-            SwapQtdText.text = AdvancedMonoBehaviour<GameManager>.Instance.SlettersSaveGame.Swap.ToString();
-            SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+            SwapQtdText.text = GameManager.Instance.SlettersSaveGame.Swap.ToString();
+            SetupColors(LevelsRegister.Instance.CurrentLevelGroup);
         }
         else
         {
             SwapIcon.gameObject.SetActive(false);
             SwapText.text = "GET SWAPS";
-            SetupInvertedColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+            SetupInvertedColors(LevelsRegister.Instance.CurrentLevelGroup);
         }
     }
 }

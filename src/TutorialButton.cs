@@ -9,6 +9,6 @@ public class TutorialButton : ColorMonoBehaviour
     // Use this for initialization
     void Awake ()
     {
-	    SetupColors (AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+	    SetupColors (LevelsRegister.Instance.CurrentLevelGroup);
 	}
 }

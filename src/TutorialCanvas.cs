@@ -59,15 +59,15 @@ public class TutorialCanvas : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 				// Example: a width of 1080 and index 2 give a target x of -2160.
 				_xTargetPos = _screenIndex * -GetComponent<RectTransform>().sizeDelta.x;
 				_tutorialHolderTransform.DOLocalMoveX(_xTargetPos
-					, AdvancedScriptableObject<GameConfiguration>.Instance.TutorialSlideDuration)
-					.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.TutorialSlideEase)
+					, GameConfiguration.Instance.TutorialSlideDuration)
+					.SetEase(GameConfiguration.Instance.TutorialSlideEase)
 					.OnComplete(AnimateCurrentScreen);
 			}
 			else
 			{
 				// Moving past the last screen finishes the tutorial instead of sliding further.
 				SaveTutorialCompletion();
-				AdvancedMonoBehaviour<GUITutorialManager>.Instance.GoBack();
+				GUITutorialManager.Instance.GoBack();
 			}
 		}
 	}
@@ -83,8 +83,8 @@ public class TutorialCanvas : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 
 			_xTargetPos = _screenIndex * -GetComponent<RectTransform>().sizeDelta.x;
 			_tutorialHolderTransform.DOLocalMoveX(_xTargetPos
-									, AdvancedScriptableObject<GameConfiguration>.Instance.TutorialSlideDuration)
-									.SetEase(AdvancedScriptableObject<GameConfiguration>.Instance.TutorialSlideEase)
+									, GameConfiguration.Instance.TutorialSlideDuration)
+									.SetEase(GameConfiguration.Instance.TutorialSlideEase)
 				.OnComplete(AnimateCurrentScreen); 
 		}
 	}
@@ -104,7 +104,7 @@ public class TutorialCanvas : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 				}
 			}
 		}
-        AdvancedMonoBehaviour<AnalyticManager>.Instance.Track(new EventToTrack()
+        AnalyticManager.Instance.Track(new EventToTrack()
         {
             Event = "SKIP_TUTORIAL",
             Tag = "SKIP_TUTORIAL"
@@ -112,7 +112,7 @@ public class TutorialCanvas : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         Observer.OnButtonOffUI(this);
 		
 		SaveTutorialCompletion();
-		AdvancedMonoBehaviour<GUITutorialManager>.Instance.GoBack();
+		GUITutorialManager.Instance.GoBack();
 	}
 
 
@@ -120,7 +120,7 @@ public class TutorialCanvas : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 	{
 		if(!_skipped)
         {
-            AdvancedMonoBehaviour<AnalyticManager>.Instance.Track(new EventToTrack()
+            AnalyticManager.Instance.Track(new EventToTrack()
             {
                 Event = "FINISHED_TUTORIAL",
                 Tag = "FINISHED_TUTORIAL"

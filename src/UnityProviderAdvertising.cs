@@ -13,7 +13,7 @@ public class UnityProviderAdvertising : IAdvertisingBehavior
     private GenericCallBack _callbackHandleSkipped;
     private GenericCallBack _callbackHandleFailed;
 
-    private string _unityAdsGameID = AdvancedScriptableObject<GameConfiguration>.Instance.UnityAdvertisingAndroidID;
+    private string _unityAdsGameID = GameConfiguration.Instance.UnityAdvertisingAndroidID;
 
     public void Init()
     {

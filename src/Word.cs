@@ -10,6 +10,6 @@ public class Word : ColorMonoBehaviour
     /// </summary>
     protected void Awake()
     {
-        SetupColors(AdvancedMonoBehaviour<LevelsRegister>.Instance.CurrentLevelGroup);
+        SetupColors(LevelsRegister.Instance.CurrentLevelGroup);
     }
 }
