@@ -6,7 +6,7 @@ using Xunit;
 public class GiftTests
 {
     [Fact]
-    public void J29_TheDueGiftIsGivenOnceAndTheNextWaitsItsTime()
+    public void TheDueGiftIsGivenOnceAndTheNextWaitsItsTime()
     {
         using (GameSession game = new GameSession().Start())
         {

@@ -25,7 +25,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J5_ACategoryButtonOpensThatCategorysGroups()
+    public void ACategoryButtonOpensThatCategorysGroups()
     {
         using (GameSession game = new GameSession().Start())
         {
@@ -42,7 +42,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J6_AGroupListsItsLevelsAChosenLevelShowsItsWordsAndPlayLoadsIt()
+    public void AGroupListsItsLevelsAChosenLevelShowsItsWordsAndPlayLoadsIt()
     {
         using (GameSession game = Enter(0, 0, play: false))
         {
@@ -60,7 +60,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J8_TheBoardIsBuiltFromTheLevelsMapAndLayoutAndTakesInput()
+    public void TheBoardIsBuiltFromTheLevelsMapAndLayoutAndTakesInput()
     {
         using (GameSession game = Enter(0, 1))
         {
@@ -78,7 +78,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J9_ADragIntoTheEmptySpaceTradesPlacesSpendsAMoveAndSavesTheBoard()
+    public void ADragIntoTheEmptySpaceTradesPlacesSpendsAMoveAndSavesTheBoard()
     {
         using (GameSession game = Enter(0, 0))
         {
@@ -106,7 +106,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J10_TwoChosenPiecesSwapAndOneSwapIsSpentAndSaved()
+    public void TwoChosenPiecesSwapAndOneSwapIsSpentAndSaved()
     {
         using (GameSession game = Enter(0, 2))
         {
@@ -150,7 +150,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J11_HeavyFallsLightRisesAndJumpingCountsDownThenJumps()
+    public void HeavyFallsLightRisesAndJumpingCountsDownThenJumps()
     {
         using (GameSession game = Enter(1, 0))
         {
@@ -177,7 +177,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J12_FinishingALevelShowsItsResultAndSavesTheFinish()
+    public void FinishingALevelShowsItsResultAndSavesTheFinish()
     {
         using (GameSession game = Enter(0, 0))
         {

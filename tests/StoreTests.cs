@@ -22,7 +22,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J27_TheShopSellsOnlyWhatATestPaidFor()
+    public void TheShopSellsOnlyWhatATestPaidFor()
     {
         StandInStore.ClearForTest();
         using (GameSession game = new GameSession().Start())
@@ -44,7 +44,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J14_OutOfSwapsTheBuyFailsUnpaidAndAVideoGivesOneSwapOncePerWindow()
+    public void OutOfSwapsTheBuyFailsUnpaidAndAVideoGivesOneSwapOncePerWindow()
     {
         StandInStore.ClearForTest();
         using (GameSession game = InALevel())
@@ -70,7 +70,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J13_OutOfMovesTheOfferSellsFiveMovesOnlyWhenPaidAndOncePerLevel()
+    public void OutOfMovesTheOfferSellsFiveMovesOnlyWhenPaidAndOncePerLevel()
     {
         StandInStore.ClearForTest();
         using (GameSession game = InALevel())
@@ -119,7 +119,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J7_ALockedGroupIsBoughtOnlyWhenPaid()
+    public void ALockedGroupIsBoughtOnlyWhenPaid()
     {
         StandInStore.ClearForTest();
         using (GameSession game = InTheBonusGroup())
@@ -141,7 +141,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J21_AfterTheLastFreeLevelThePackIsOfferedAndBoughtOnlyWhenPaid()
+    public void AfterTheLastFreeLevelThePackIsOfferedAndBoughtOnlyWhenPaid()
     {
         StandInStore.ClearForTest();
         using (GameSession game = InTheBonusGroup())
