@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// One run of the game through the player's host, on a fresh data folder of its own; the server is
@@ -53,14 +56,14 @@ public sealed class GameSession : IDisposable
     /// </summary>
     public string TapButton(string text)
     {
-        System.Collections.Generic.List<Component> buttons = System.Linq.Enumerable.ToList(EngineHost.LiveComponents(typeof(UnityEngine.UI.Button)));
-        Component label = System.Linq.Enumerable.Last(EngineHost.LiveComponents(typeof(UnityEngine.UI.Text)), t => ((UnityEngine.UI.Text)t).text == text);
+        List<Component> buttons = EngineHost.LiveComponents(typeof(Button)).ToList();
+        Component label = EngineHost.LiveComponents(typeof(Text)).Last(t => ((Text)t).text == text);
         return Run("tap Button#" + buttons.FindIndex(b => b.gameObject == label.gameObject || b.transform == label.transform.parent) + ".onClick");
     }
 
     public T Live<T>(int index = 0) where T : Component
     {
-        return (T)System.Linq.Enumerable.ElementAt(EngineHost.LiveComponents(typeof(T)), index);
+        return (T)EngineHost.LiveComponents(typeof(T)).ElementAt(index);
     }
 
     public void Dispose()
