@@ -426,10 +426,10 @@ public class Observer : MonoBehaviour
         public readonly RectTransform PanelToAttach;
         public readonly bool Flag;
 
-        public LoadSceneAttachmentEventArgs(RectTransform panelToAttach, bool flag)
+        public LoadSceneAttachmentEventArgs(RectTransform panelToAttach, bool slideInFromBelow)
         {
             PanelToAttach = panelToAttach;
-            Flag = flag;
+            Flag = slideInFromBelow;
         }
     }
 
@@ -946,10 +946,10 @@ public class Observer : MonoBehaviour
     /// The flag defaults to false when the caller omits it, so existing one-argument calls send
     /// false.
     /// </summary>
-    public static void OnLoadSceneAttachment(object sender, RectTransform panelToAttach = null, bool flag = false)
+    public static void OnLoadSceneAttachment(object sender, RectTransform panelToAttach = null, bool slideInFromBelow = false)
     {
         if (LoadSceneAttachment == null) return;
-        LoadSceneAttachment(sender, new LoadSceneAttachmentEventArgs(panelToAttach, flag));
+        LoadSceneAttachment(sender, new LoadSceneAttachmentEventArgs(panelToAttach, slideInFromBelow));
     }
 
     public static event EventHandler<BackgroundGoToDiagonalEventArgs> BackgroundGoToDiagonal;
