@@ -473,13 +473,13 @@ public class GameManager : AdvancedMonoBehaviour<GameManager>
                     continue;
 
                 int index = completeString.IndexOf(level.Words[j].Trim());
-                int index2 = index + level.Words[j].Trim().Length;
+                int endIndex = index + level.Words[j].Trim().Length;
 
                 CompletedWord word = new CompletedWord();
                 word.WordIndex = j;
                 word.Pieces = new List<Piece>();
 
-                for (int k = index; k < index2; k++)
+                for (int k = index; k < endIndex; k++)
                 {
                     if (flip)
                         word.Pieces.Add(PiecesRegister.Instance.Pieces[i, k]);
