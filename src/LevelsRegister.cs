@@ -73,19 +73,19 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
         var levels = new List<Level>();
 
 		// Introduces a temporaly level group
-        var activeEventLevelGroups = SeasonalEventsRegister.Instance.ActiveEvents[groupCategory];
-        for (var j = 0; j < activeEventLevelGroups.Count; j++)
+        var activeEvents = SeasonalEventsRegister.Instance.ActiveEvents[groupCategory];
+        for (var j = 0; j < activeEvents.Count; j++)
         {
-            for (var l = 0; l < activeEventLevelGroups[j].LevelGroups.Count; l++)
+            for (var l = 0; l < activeEvents[j].LevelGroups.Count; l++)
             {
-                result.Add(activeEventLevelGroups[j].LevelGroups[l]);
-                for (var index = 0; index < activeEventLevelGroups[j].LevelGroups[l].Levels.Count; index++)
+                result.Add(activeEvents[j].LevelGroups[l]);
+                for (var index = 0; index < activeEvents[j].LevelGroups[l].Levels.Count; index++)
                 {
                     // Each level records its owning group so GetNextLevel can test that group's
                     // purchase state.
-                    activeEventLevelGroups[j].LevelGroups[l].Levels[index].LevelGroup =
-                        activeEventLevelGroups[j].LevelGroups[l];
-                    levels.Add(activeEventLevelGroups[j].LevelGroups[l].Levels[index]);
+                    activeEvents[j].LevelGroups[l].Levels[index].LevelGroup =
+                        activeEvents[j].LevelGroups[l];
+                    levels.Add(activeEvents[j].LevelGroups[l].Levels[index]);
                 }
             }
         }
@@ -117,8 +117,8 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
     public Level GetNextLevel()
     {
         List<Level> levels = _levels[CurrentGroupCategory];
-        int nextIndex = levels.IndexOf(CurrentLevel);
-        for (int i = nextIndex + 1; i < levels.Count; i++)
+        int currentIndex = levels.IndexOf(CurrentLevel);
+        for (int i = currentIndex + 1; i < levels.Count; i++)
         {
             var potentiallyLevelToUnlock = levels[i];
             var nextLevelGroup = potentiallyLevelToUnlock.LevelGroup;
@@ -161,11 +161,11 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
             && !GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains(g.Id)
             ).ToList();
 
-        // Despite the name, these are the always-unlocked groups of the current category.
-        var allFreeLevelGroups = AllLevelGroups().Where(g => (g.GroupCategory.Equals(CurrentGroupCategory)) && g.AwaysUnlocked).ToList();
+        // The always-unlocked groups of the current category.
+        var alwaysUnlockedGroups = AllLevelGroups().Where(g => (g.GroupCategory.Equals(CurrentGroupCategory)) && g.AwaysUnlocked).ToList();
         
         var userWonFreeLevelGroup = GameManager.Instance.SlettersSaveGame.GroupsWon.ContainsKey(CurrentLevelGroup.Id) ||
-               (CurrentLevelGroup.AwaysUnlocked && allFreeLevelGroups.Any(g => GameManager.Instance.SlettersSaveGame.GroupsWon.ContainsKey(g.Id)));
+               (CurrentLevelGroup.AwaysUnlocked && alwaysUnlockedGroups.Any(g => GameManager.Instance.SlettersSaveGame.GroupsWon.ContainsKey(g.Id)));
 
         if (userWonFreeLevelGroup)
         {
@@ -174,7 +174,7 @@ public class LevelsRegister : AdvancedMonoBehaviour<LevelsRegister>
 
         if (CurrentLevelGroup.AwaysUnlocked)
         {
-            var allLevelsInAlwaysUnlockedGroups = allFreeLevelGroups.SelectMany(g => g.AggregatedLevels).ToList();
+            var allLevelsInAlwaysUnlockedGroups = alwaysUnlockedGroups.SelectMany(g => g.AggregatedLevels).ToList();
             var haventWonPossibility = !allLevelsInAlwaysUnlockedGroups.TrueForAll(lvl => GameManager.Instance.SlettersSaveGame.StarsLevels.Contains(lvl.Id));
             if (haventWonPossibility)
             {
