@@ -31,9 +31,9 @@ public class SeasonalEventsRegister : AdvancedMonoBehaviour<SeasonalEventsRegist
 
         // Every GroupCategory value gets keys in both dictionaries; calling this twice starts from
         // fresh dictionaries, so Add never sees a duplicate key.
-        foreach (var @enum in Enum.GetValues(typeof(GroupCategory)))
+        foreach (var category in Enum.GetValues(typeof(GroupCategory)))
         {
-            this.BindSeasonalEvents((GroupCategory)@enum);
+            this.BindSeasonalEvents((GroupCategory)category);
         }
     }
 
