@@ -160,9 +160,9 @@ public class Bootstrap : MonoBehaviour
         // levels is finished. The Contains check keeps ids from being duplicated when the save is
         // loaded again.
         LevelsRegister.Instance.AllLevelGroups()
-                      .Where(lvl => (lvl.AwaysUnlocked || lvl.EventSpecific || lvl.PaidLevels.Any(l => GameManager.Instance.SlettersSaveGame.FinishedLevels.Contains(l.Id))) && !GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains(lvl.Id))
+                      .Where(group => (group.AwaysUnlocked || group.EventSpecific || group.PaidLevels.Any(level => GameManager.Instance.SlettersSaveGame.FinishedLevels.Contains(level.Id))) && !GameManager.Instance.SlettersSaveGame.UnlockedGroups.Contains(group.Id))
                       .ToList()
-                      .ForEach(lvl => GameManager.Instance.SlettersSaveGame.UnlockedGroups.Add(lvl.Id));
+                      .ForEach(group => GameManager.Instance.SlettersSaveGame.UnlockedGroups.Add(group.Id));
 
         // An empty dictionary is reseeded as well, so SWAP and HINT both start with a fresh window
         // and a count of zero.
