@@ -74,7 +74,7 @@ namespace DG.Tweening
                 }
 
                 // A tween of a destroyed object is killed silently, as DOTween's safe mode does.
-                if (tween.target is UnityEngine.Object obj && obj == null)
+                if (tween.target is UnityEngine.Object targetObject && targetObject == null)
                 {
                     tween.active = false;
                     continue;
