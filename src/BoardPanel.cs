@@ -15,7 +15,7 @@ public class BoardPanel : ColorMonoBehaviour
         // Announces that gameplay has loaded before the board applies its own colours.
         Observer.OnGameplaySceneLoaded (this);
 
-        this.SetupColors (AdvancedMonoBehaviour <LevelsRegister>.Instance.CurrentLevelGroup);
+        SetupColors (LevelsRegister.Instance.CurrentLevelGroup);
     }
 
     protected void OnEnable ()
