@@ -16,16 +16,16 @@ public class Drag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
 
     public void OnBeginDrag (PointerEventData eventData)
     {
-        Observer.OnBeginDragPiece (this, this._piece, eventData.delta);
+        Observer.OnBeginDragPiece (this, _piece, eventData.delta);
     }
 
     public void OnDrag (PointerEventData eventData)
     {
-        Observer.OnDragPiece (this, this._piece, eventData.position);
+        Observer.OnDragPiece (this, _piece, eventData.position);
     }
 
     public void OnEndDrag (PointerEventData eventData)
     {
-        Observer.OnEndDragPiece (this, this._piece);
+        Observer.OnEndDragPiece (this, _piece);
     }
 }
