@@ -47,7 +47,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	private bool _isAnimatingGrid;
 	private bool _isHomePressed;
 	private bool _isAlreadyHasStar;
-	private Popup _resetPopup;
+	private Popup _openPopup;
 	private RectTransform _activePanel;
 	private Coroutine _closeWordPanel;
 	private bool _goingHome;
@@ -133,12 +133,12 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// </summary>
 	protected void Update() {
 		if (Input.GetKeyUp (KeyCode.Escape)) {
-			if (_resetPopup != null) {
+			if (_openPopup != null) {
 				GameConfiguration conf = GameConfiguration.Instance;
 				// ShowPopUp also stores its popup here, so Escape closes shop popups as well as
 				// the reset prompt.
-				_resetPopup.Close (() => OnHideFadePanel());
-				_resetPopup = null;
+				_openPopup.Close (() => OnHideFadePanel());
+				_openPopup = null;
 			} else {
 				if (_goingHome) {
 					_goingHome = false;
@@ -298,11 +298,11 @@ public class GUIGameplayManager : MonoBehaviour {
 	private void OnIncreaseMovesPaidHandler(object sender, Observer.IncreaseMovesPaidEventArgs args) {
 		GameManager.Instance.SlettersSaveGame.PersistedLevels[LevelsRegister.Instance.CurrentLevel.Id].MovesPaid += args.MovesPaid;
 		GameManager.Instance.RemoteSaveGame();
-		int rowSection = MovesLeft ();
+		int firstSection = MovesLeft ();
 		_movesPaid += args.MovesPaid;
 		// For example, with 0 moves left and 5 bought, sections 0 through 5 each run a coroutine.
 		// Value v is shown after v × 0.2 s, so the counter counts up to 5 over one second.
-		for (int section = rowSection; section <= MovesLeft(); section++) {
+		for (int section = firstSection; section <= MovesLeft(); section++) {
 			// Started on GameManager so the counter animation is not tied to this object's
 			// coroutines.
 			GameManager.Instance.StartCoroutine(AnimationMoves (section));
@@ -745,14 +745,14 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// Handles only the first attachment, then unsubscribes. A reset subscribes again before
 	/// reloading.
 	/// </summary>
-	private void InitializeScene(RectTransform panelToAttach, bool flag) {
+	private void InitializeScene(RectTransform panelToAttach, bool slideInFromBelow) {
 		Observer.LoadSceneAttachment -= OnLoadSceneAttachmentHandler;
 		TopRectButton.gameObject.SetActive(true);
 		GameConfiguration conf = GameConfiguration.Instance;
 
-		// When flag is true (a reload after reset), the panel slides up from one panel-height
+		// When slideInFromBelow is true (a reload after reset), the panel slides up from one panel-height
 		// below the screen.
-		if (flag) {
+		if (slideInFromBelow) {
 			FootGap.gameObject.SetActive(true);
 
 			GamePanel.anchoredPosition = new Vector2(GamePanel.anchoredPosition.x, -GamePanel.sizeDelta.y);
@@ -1105,7 +1105,7 @@ public class GUIGameplayManager : MonoBehaviour {
                 }
             }
         };
-		_resetPopup = PopupManager.Instance.CreatePopup("Do you really want to reset this level?", buttons.ToArray ());
+		_openPopup = PopupManager.Instance.CreatePopup("Do you really want to reset this level?", buttons.ToArray ());
 	}
 
 	private IEnumerator WaitAFrameToReloadSceneAfterReset() {
@@ -1305,12 +1305,12 @@ public class GUIGameplayManager : MonoBehaviour {
 		}
 
 		_alreadyOfferMovesDeal = true;
-		GameObject ObjecGo = GameConfiguration.Instance.IAPPoupMoreMovesPurchased;
-		IAPMovesPopup IAPpopup = ObjecGo.GetComponent<IAPMovesPopup> ();
+		GameObject movesPopupPrefab = GameConfiguration.Instance.IAPPoupMoreMovesPurchased;
+		IAPMovesPopup IAPpopup = movesPopupPrefab.GetComponent<IAPMovesPopup> ();
 		// Configures the shared popup prefab before it is instantiated, so the product is already
 		// set on the copy.
 		IAPpopup.Setup (InAppFactory.GetProduct ("5_moves"));
-		ShowPopUp (ObjecGo, string.Empty);
+		ShowPopUp (movesPopupPrefab, string.Empty);
 	}
 
 	IEnumerator AnimationMoves (int value) {
@@ -1320,7 +1320,7 @@ public class GUIGameplayManager : MonoBehaviour {
 
 	private void ShowPopUp(GameObject prefab, string text) {
 		List<PopupButton> buttons = new List<PopupButton>();
-        _resetPopup = PopupManager.Instance.CreatePopup(prefab, text, buttons.ToArray());
+        _openPopup = PopupManager.Instance.CreatePopup(prefab, text, buttons.ToArray());
 	}
 
 
