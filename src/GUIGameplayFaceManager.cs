@@ -65,13 +65,13 @@ public class GUIGameplayFaceManager : ColorMonoBehaviour
 		// Float Range includes both ends, so the delay is 2 to 4 seconds.
 		float seconds = Random.Range(2f, 4f);
 		
-		float f = Random.value;
+		float roll = Random.value;
 		// About 10% laugh, 30% rare blink, 60% blink.
-		if(f <= 0.1f)
+		if(roll <= 0.1f)
 		{
 			Invoke("GoToLaughState", seconds);
 		}
-		else if(f <= 0.4f)
+		else if(roll <= 0.4f)
 		{
 			Invoke("GoToRareBlinkState", seconds);
 		}
@@ -83,9 +83,9 @@ public class GUIGameplayFaceManager : ColorMonoBehaviour
 
 	public void GenerateEndGameAction()
 	{
-		float f = Random.value;
+		float roll = Random.value;
 		// About 40% rare ending, 60% normal ending.
-		if(f <= 0.4f)
+		if(roll <= 0.4f)
 		{
 			GoToRareEndingState();
 		}
