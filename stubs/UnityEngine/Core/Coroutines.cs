@@ -115,27 +115,27 @@ namespace UnityEngine
 
         private static bool IsWaiting(Coroutine co)
         {
-            object w = co.Waiting;
-            if (w == null)
+            object waiting = co.Waiting;
+            if (waiting == null)
             {
                 return false;
             }
-            WaitForSeconds wfs = w as WaitForSeconds;
+            WaitForSeconds wfs = waiting as WaitForSeconds;
             if (wfs != null)
             {
                 return Time.time < co.WaitUntilTime;
             }
-            Coroutine other = w as Coroutine;
+            Coroutine other = waiting as Coroutine;
             if (other != null)
             {
                 return !other.Done;
             }
-            AsyncOperation op = w as AsyncOperation;
+            AsyncOperation op = waiting as AsyncOperation;
             if (op != null)
             {
                 return !op.isDone;
             }
-            WWW www = w as WWW;
+            WWW www = waiting as WWW;
             if (www != null)
             {
                 // The frame waits for the request to end (bounded by the client's timeout),
@@ -173,16 +173,16 @@ namespace UnityEngine
                     co.Stack.RemoveAt(co.Stack.Count - 1);
                     continue;
                 }
-                object y = top.Current;
-                IEnumerator nested = y as IEnumerator;
+                object yielded = top.Current;
+                IEnumerator nested = yielded as IEnumerator;
                 if (nested != null)
                 {
                     co.Stack.Add(nested);
                     continue;
                 }
-                co.Waiting = y;
+                co.Waiting = yielded;
                 co.StartFrame = EngineCore.FrameCount;
-                WaitForSeconds wfs = y as WaitForSeconds;
+                WaitForSeconds wfs = yielded as WaitForSeconds;
                 if (wfs != null)
                 {
                     co.WaitUntilTime = Time.time + wfs.Seconds;

@@ -60,8 +60,7 @@ namespace UnityEngine
 
         internal static void CallStart(Component c)
         {
-            object r = Call(c, "Start");
-            IEnumerator routine = r as IEnumerator;
+            IEnumerator routine = Call(c, "Start") as IEnumerator;
             MonoBehaviour mb = c as MonoBehaviour;
             if (routine != null && mb != null)
             {
