@@ -41,16 +41,16 @@ namespace UnityEngine
             {
                 GameObject root = CopyObject(src, null, map, sources);
                 root.name = src.name + "(Clone)";
-                foreach (Component s in sources)
+                foreach (Component source in sources)
                 {
-                    CopyFields(s, (Object)map[s], map);
+                    CopyFields(source, map[source], map);
                 }
-                foreach (Component s in sources)
+                foreach (Component source in sources)
                 {
-                    Component d = (Component)map[s];
-                    if (d.gameObject.IsSceneObject)
+                    Component copy = (Component)map[source];
+                    if (copy.gameObject.IsSceneObject)
                     {
-                        SceneSerializer.Fill(d);
+                        SceneSerializer.Fill(copy);
                     }
                 }
                 return root;
@@ -78,16 +78,16 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component d = (Component)Activator.CreateInstance(c.GetType(), true);
-                d.Attach(go);
-                go.ComponentList.Add(d);
+                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.Attach(go);
+                go.ComponentList.Add(copy);
                 Behaviour b = c as Behaviour;
                 if (b != null)
                 {
-                    ((Behaviour)d).enabled = b.enabled;
+                    ((Behaviour)copy).enabled = b.enabled;
                 }
-                EngineCore.ComponentRegisteredForClone(d);
-                map[c] = d;
+                EngineCore.ComponentRegisteredForClone(copy);
+                map[c] = copy;
                 sources.Add(c);
             }
             foreach (Transform child in src.transform.Children.ToArray())
@@ -149,22 +149,22 @@ namespace UnityEngine
             Array a = v as Array;
             if (a != null)
             {
-                Array na = Array.CreateInstance(t.GetElementType(), a.Length);
+                Array arrayCopy = Array.CreateInstance(t.GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    na.SetValue(CopyValue(a.GetValue(i), map, nesting + 1), i);
+                    arrayCopy.SetValue(CopyValue(a.GetValue(i), map, nesting + 1), i);
                 }
-                return na;
+                return arrayCopy;
             }
             IList list = v as IList;
             if (list != null)
             {
-                IList nl = (IList)Activator.CreateInstance(t);
+                IList listCopy = (IList)Activator.CreateInstance(t);
                 foreach (object item in list)
                 {
-                    nl.Add(CopyValue(item, map, nesting + 1));
+                    listCopy.Add(CopyValue(item, map, nesting + 1));
                 }
-                return nl;
+                return listCopy;
             }
             if (SerializedFields.IsUnityEvent(t))
             {
