@@ -168,15 +168,15 @@ namespace UnityEngine
                     // An item is a component type's name, or an object whose "m_Script" names it and
                     // whose other keys are that component's serialized field values.
                     JObject values = item as JObject;
-                    Type ct = FindType(values != null ? (string)values["m_Script"] : (string)item);
-                    if (ct == null || !typeof(Component).IsAssignableFrom(ct))
+                    Type componentType = FindType(values != null ? (string)values["m_Script"] : (string)item);
+                    if (componentType == null || !typeof(Component).IsAssignableFrom(componentType))
                     {
                         Debug.LogError("Resources: prefab '" + name + "' names an unknown component " + item);
                         continue;
                     }
                     // A type named again is another component of it (several buttons on one object).
-                    Component component = named.Contains(ct) ? prefab.AddComponent(ct) : prefab.GetComponent(ct);
-                    named.Add(ct);
+                    Component component = named.Contains(componentType) ? prefab.AddComponent(componentType) : prefab.GetComponent(componentType);
+                    named.Add(componentType);
                     if (values != null)
                     {
                         Apply(component, values, prefab);
@@ -240,16 +240,16 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Type ft = field.FieldType;
-                Type element = SerializedFields.IsList(ft) ? ft.GetGenericArguments()[0] : null;
-                if (SerializedFields.IsUnityEvent(ft))
+                Type fieldType = field.FieldType;
+                Type element = SerializedFields.IsList(fieldType) ? fieldType.GetGenericArguments()[0] : null;
+                if (SerializedFields.IsUnityEvent(fieldType))
                 {
                     foreach (string call in property.Value.ToObject<string[]>())
                     {
                         EngineCore.Wire((UnityEventBase)field.GetValue(target), holder, call);
                     }
                 }
-                else if (property.Value.Type == JTokenType.String && ((string)property.Value).Contains('.') && IsSceneReference(ft))
+                else if (property.Value.Type == JTokenType.String && ((string)property.Value).Contains('.') && IsSceneReference(fieldType))
                 {
                     // "Type.Field": the object that field of the prefab's component of Type holds.
                     string[] parts = ((string)property.Value).Split('.');
@@ -258,7 +258,7 @@ namespace UnityEngine
                     field.SetValue(target, other.GetType().GetField(parts[1]).GetValue(other));
                     EngineCore.DestroyNow(EngineCore.ObjectOf(placeholder));
                 }
-                else if (property.Value is JObject && IsSceneReference(ft))
+                else if (property.Value is JObject && IsSceneReference(fieldType))
                 {
                     object placeholder = field.GetValue(target);
                     Apply(placeholder, (JObject)property.Value, placeholder is GameObject ? (GameObject)placeholder : ((Component)placeholder).gameObject);
@@ -277,7 +277,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    field.SetValue(target, property.Value.ToObject(ft, Serializer()));
+                    field.SetValue(target, property.Value.ToObject(fieldType, Serializer()));
                 }
             }
         }

@@ -41,68 +41,68 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in SerializedFields.Of(target.GetType()))
             {
-                object v = f.GetValue(target);
-                Type ft = f.FieldType;
-                if (v != null)
+                object value = f.GetValue(target);
+                Type fieldType = f.FieldType;
+                if (value != null)
                 {
-                    if (!(v is Object) && !(v is string) && !ft.IsValueType && !(v is IList) && !SerializedFields.IsUnityEvent(ft) && nesting < MaxNesting)
+                    if (!(value is Object) && !(value is string) && !fieldType.IsValueType && !(value is IList) && !SerializedFields.IsUnityEvent(fieldType) && nesting < MaxNesting)
                     {
-                        FillObject(v, holderType, holderGo, depth, nesting + 1);
+                        FillObject(value, holderType, holderGo, depth, nesting + 1);
                     }
                     continue;
                 }
-                object nv = null;
+                object blank = null;
                 try
                 {
-                    nv = Blank(ft, f.Name, holderType, holderGo, depth, nesting);
+                    blank = Blank(fieldType, f.Name, holderType, holderGo, depth, nesting);
                 }
                 catch (Exception e)
                 {
                     Debug.LogError("Serializer: cannot fill " + target.GetType().Name + "." + f.Name + ": " + e.Message);
                 }
-                if (nv != null)
+                if (blank != null)
                 {
-                    f.SetValue(target, nv);
+                    f.SetValue(target, blank);
                 }
             }
         }
 
-        private static object Blank(Type ft, string fieldName, Type holderType, GameObject holderGo, int depth, int nesting)
+        private static object Blank(Type fieldType, string fieldName, Type holderType, GameObject holderGo, int depth, int nesting)
         {
-            if (ft == typeof(string))
+            if (fieldType == typeof(string))
             {
                 return string.Empty;
             }
-            if (ft.IsArray)
+            if (fieldType.IsArray)
             {
-                return Array.CreateInstance(ft.GetElementType(), 0);
+                return Array.CreateInstance(fieldType.GetElementType(), 0);
             }
-            if (SerializedFields.IsList(ft))
+            if (SerializedFields.IsList(fieldType))
             {
-                return Activator.CreateInstance(ft);
+                return Activator.CreateInstance(fieldType);
             }
-            if (ft == typeof(GameObject) || (CanAdd(ft) && ft != holderType))
+            if (fieldType == typeof(GameObject) || (CanAdd(fieldType) && fieldType != holderType))
             {
-                return Placeholder(ft, fieldName, holderGo, depth);
+                return Placeholder(fieldType, fieldName, holderGo, depth);
             }
-            if (typeof(Object).IsAssignableFrom(ft))
+            if (typeof(Object).IsAssignableFrom(fieldType))
             {
                 return null;
             }
-            if (SerializedFields.IsUnityEvent(ft))
+            if (SerializedFields.IsUnityEvent(fieldType))
             {
-                return Activator.CreateInstance(ft, true);
+                return Activator.CreateInstance(fieldType, true);
             }
-            if (!ft.IsValueType && nesting < MaxNesting && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if (!fieldType.IsValueType && nesting < MaxNesting && fieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
             {
-                object inst = Activator.CreateInstance(ft, true);
+                object inst = Activator.CreateInstance(fieldType, true);
                 FillObject(inst, holderType, holderGo, depth, nesting + 1);
                 return inst;
             }
             return null;
         }
 
-        private static object Placeholder(Type ft, string fieldName, GameObject holderGo, int depth)
+        private static object Placeholder(Type fieldType, string fieldName, GameObject holderGo, int depth)
         {
             GameObject go;
             if (holderGo == null)
@@ -119,7 +119,7 @@ namespace UnityEngine
                 go = new GameObject(fieldName, holderGo.IsAsset, true, depth + 1);
                 go.transform.SetParentRaw(holderGo.transform);
             }
-            return Holding(go, ft);
+            return Holding(go, fieldType);
         }
 
         /// <summary>The object itself or its component of type t (added when missing).</summary>
