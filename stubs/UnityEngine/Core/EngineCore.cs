@@ -591,9 +591,9 @@ namespace UnityEngine
 
         // ---- frames ----
 
-        internal static void NextFrame(Action a)
+        internal static void NextFrame(Action action)
         {
-            NextFrameActions.Add(a);
+            NextFrameActions.Add(action);
         }
 
         internal static void Step()
@@ -606,11 +606,11 @@ namespace UnityEngine
 
             List<Action> actions = new List<Action>(NextFrameActions);
             NextFrameActions.Clear();
-            foreach (Action a in actions)
+            foreach (Action action in actions)
             {
                 try
                 {
-                    a();
+                    action();
                 }
                 catch (Exception e)
                 {

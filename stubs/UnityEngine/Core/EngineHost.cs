@@ -80,21 +80,21 @@ namespace UnityEngine
         }
 
         /// <summary>Called once a frame in the tweens slot.</summary>
-        public static void AddFrameHook(Action tweens)
+        public static void AddFrameHook(Action hook)
         {
-            EngineCore.FrameHooks.Add(tweens);
+            EngineCore.FrameHooks.Add(hook);
         }
 
-        /// <summary>Runs a at the start of the next frame.</summary>
-        public static void NextFrame(Action a)
+        /// <summary>Runs action at the start of the next frame.</summary>
+        public static void NextFrame(Action action)
         {
-            EngineCore.NextFrame(a);
+            EngineCore.NextFrame(action);
         }
 
-        /// <summary>Input.GetKeyUp(k) is true during the next frame.</summary>
-        public static void PressKey(KeyCode k)
+        /// <summary>Input.GetKeyUp(key) is true during the next frame.</summary>
+        public static void PressKey(KeyCode key)
         {
-            Input.Press(k);
+            Input.Press(key);
         }
     }
 }

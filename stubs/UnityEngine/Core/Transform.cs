@@ -40,14 +40,14 @@ namespace UnityEngine
             return new List<Transform>(Children).GetEnumerator();
         }
 
-        public void SetParent(Transform p)
+        public void SetParent(Transform parent)
         {
-            SetParent(p, true);
+            SetParent(parent, true);
         }
 
-        public void SetParent(Transform p, bool worldPositionStays)
+        public void SetParent(Transform parent, bool worldPositionStays)
         {
-            if (ReferenceEquals(p, _parent))
+            if (ReferenceEquals(parent, _parent))
             {
                 return;
             }
@@ -58,11 +58,11 @@ namespace UnityEngine
             {
                 _parent.Children.Remove(this);
             }
-            _parent = p;
-            if (p != null)
+            _parent = parent;
+            if (parent != null)
             {
-                p.Children.Add(this);
-                go.SetSceneRecursive(p.gameObject.SceneHandle);
+                parent.Children.Add(this);
+                go.SetSceneRecursive(parent.gameObject.SceneHandle);
             }
             if (worldPositionStays)
             {
@@ -79,13 +79,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Links under p without lifecycle calls (objects still being built).</summary>
-        internal void SetParentRaw(Transform p)
+        /// <summary>Links under parent without lifecycle calls (objects still being built).</summary>
+        internal void SetParentRaw(Transform parent)
         {
             DetachQuietly();
-            _parent = p;
-            p.Children.Add(this);
-            gameObject.SetSceneRecursive(p.gameObject.SceneHandle);
+            _parent = parent;
+            parent.Children.Add(this);
+            gameObject.SetSceneRecursive(parent.gameObject.SceneHandle);
         }
 
         internal void DetachQuietly()
