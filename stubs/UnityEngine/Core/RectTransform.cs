@@ -47,9 +47,9 @@ namespace UnityEngine
                 RectTransform p = parent as RectTransform;
                 if (p != null)
                 {
-                    Rect pr = p.rect;
-                    w += pr.width * (_anchorMax.x - _anchorMin.x);
-                    h += pr.height * (_anchorMax.y - _anchorMin.y);
+                    Rect parentRect = p.rect;
+                    w += parentRect.width * (_anchorMax.x - _anchorMin.x);
+                    h += parentRect.height * (_anchorMax.y - _anchorMin.y);
                 }
                 return new Rect(-_pivot.x * w, -_pivot.y * h, w, h);
             }

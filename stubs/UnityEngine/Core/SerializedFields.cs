@@ -65,9 +65,9 @@ namespace UnityEngine
 
         internal static bool IsUnityEvent(Type t)
         {
-            for (Type b = t; b != null; b = b.BaseType)
+            for (Type baseType = t; baseType != null; baseType = baseType.BaseType)
             {
-                if (b.FullName == "UnityEngine.Events.UnityEventBase")
+                if (baseType.FullName == "UnityEngine.Events.UnityEventBase")
                 {
                     return true;
                 }
@@ -92,13 +92,13 @@ namespace UnityEngine
             }
             if (t.IsArray)
             {
-                Type e = t.GetElementType();
-                return t.GetArrayRank() == 1 && !e.IsArray && !IsList(e) && IsSerializableType(e);
+                Type element = t.GetElementType();
+                return t.GetArrayRank() == 1 && !element.IsArray && !IsList(element) && IsSerializableType(element);
             }
             if (IsList(t))
             {
-                Type e = t.GetGenericArguments()[0];
-                return !e.IsArray && !IsList(e) && IsSerializableType(e);
+                Type element = t.GetGenericArguments()[0];
+                return !element.IsArray && !IsList(element) && IsSerializableType(element);
             }
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsPointer || t.IsByRef)
             {

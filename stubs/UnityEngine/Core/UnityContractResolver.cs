@@ -24,22 +24,22 @@ namespace UnityEngine
 
         protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
         {
-            JsonProperty p = base.CreateProperty(member, memberSerialization);
-            p.PropertyName = member.Name;
-            p.Readable = true;
-            p.Writable = true;
-            p.Ignored = false;
-            return p;
+            JsonProperty property = base.CreateProperty(member, memberSerialization);
+            property.PropertyName = member.Name;
+            property.Readable = true;
+            property.Writable = true;
+            property.Ignored = false;
+            return property;
         }
 
         protected override JsonObjectContract CreateObjectContract(Type objectType)
         {
-            JsonObjectContract c = base.CreateObjectContract(objectType);
-            if (c.DefaultCreator == null && !objectType.IsAbstract && !objectType.IsInterface)
+            JsonObjectContract contract = base.CreateObjectContract(objectType);
+            if (contract.DefaultCreator == null && !objectType.IsAbstract && !objectType.IsInterface)
             {
-                c.DefaultCreator = () => Activator.CreateInstance(objectType, true);
+                contract.DefaultCreator = () => Activator.CreateInstance(objectType, true);
             }
-            return c;
+            return contract;
         }
     }
 }

@@ -75,16 +75,16 @@ namespace UnityEngine
                 }
                 if (headers != null)
                 {
-                    foreach (KeyValuePair<string, string> h in headers)
+                    foreach (KeyValuePair<string, string> header in headers)
                     {
-                        if (request.Content != null && h.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
+                        if (request.Content != null && header.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
                         {
-                            request.Content.Headers.Remove(h.Key);
-                            request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                            request.Content.Headers.Remove(header.Key);
+                            request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
                         }
                         else
                         {
-                            request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                            request.Headers.TryAddWithoutValidation(header.Key, header.Value);
                         }
                     }
                 }
