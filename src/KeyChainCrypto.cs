@@ -40,10 +40,10 @@ public class KeyChainCrypto
         GetKeys(secret, out key, out iv);
 
         using (SymmetricAlgorithm des = DES.Create())
-        using (ICryptoTransform desdecrypt = des.CreateEncryptor(key, iv))
+        using (ICryptoTransform encryptor = des.CreateEncryptor(key, iv))
         {
             byte[] textInBytes = Encoding.Unicode.GetBytes(text);
-            byte[] encryptedTextInBytes = desdecrypt.TransformFinalBlock(textInBytes, 0, textInBytes.Length);
+            byte[] encryptedTextInBytes = encryptor.TransformFinalBlock(textInBytes, 0, textInBytes.Length);
             return Convert.ToBase64String(encryptedTextInBytes);
         }
     }
@@ -54,10 +54,10 @@ public class KeyChainCrypto
         GetKeys(secret, out key, out iv);
 
         using (SymmetricAlgorithm des = DES.Create())
-        using (ICryptoTransform desencrypt = des.CreateDecryptor(key, iv))
+        using (ICryptoTransform decryptor = des.CreateDecryptor(key, iv))
         {
             byte[] textInBytes = Convert.FromBase64String(text);
-            byte[] decryptedTextInBytes = desencrypt.TransformFinalBlock(textInBytes, 0, textInBytes.Length);
+            byte[] decryptedTextInBytes = decryptor.TransformFinalBlock(textInBytes, 0, textInBytes.Length);
             return Encoding.Unicode.GetString(decryptedTextInBytes);
         }
     }
