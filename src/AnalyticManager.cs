@@ -54,20 +54,20 @@ public class AnalyticManager : AdvancedMonoBehaviour<AnalyticManager>
     {
         foreach (var provider in Providers)
         {
-            var a = AnalyticFactory.GetAnalytic(provider);
-            a.Init(save);
-            Analytics.Add(a);
+            var analytic = AnalyticFactory.GetAnalytic(provider);
+            analytic.Init(save);
+            Analytics.Add(analytic);
         }
     }
 
     public void Track(EventToTrack track)
     {
-        foreach (var a in Analytics)
+        foreach (var analytic in Analytics)
         {
-            if (CanAddAnalyticPersistedKey(a.Name(), track.Tag, track.Unique))
+            if (CanAddAnalyticPersistedKey(analytic.Name(), track.Tag, track.Unique))
             {
-                a.Track(track.Event, track.Parameters);
-                AddAnalyticPersistedKey(a.Name(), track.Tag, track.Unique);
+                analytic.Track(track.Event, track.Parameters);
+                AddAnalyticPersistedKey(analytic.Name(), track.Tag, track.Unique);
             }
         }
 
@@ -75,14 +75,14 @@ public class AnalyticManager : AdvancedMonoBehaviour<AnalyticManager>
 
     public void Track(List<EventToTrack> events)
     {
-        foreach (var et in events)
+        foreach (var eventToTrack in events)
         {
-            foreach (var a in Analytics)
+            foreach (var analytic in Analytics)
             {
-                if (CanAddAnalyticPersistedKey(a.Name(), et.Tag, et.Unique))
+                if (CanAddAnalyticPersistedKey(analytic.Name(), eventToTrack.Tag, eventToTrack.Unique))
                 {
-                    a.Track(et.Event, et.Parameters);
-                    AddAnalyticPersistedKey(a.Name(), et.Tag, et.Unique);
+                    analytic.Track(eventToTrack.Event, eventToTrack.Parameters);
+                    AddAnalyticPersistedKey(analytic.Name(), eventToTrack.Tag, eventToTrack.Unique);
                 }
             }
         }
