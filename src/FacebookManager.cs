@@ -16,7 +16,7 @@ public class FacebookManager : AdvancedMonoBehaviour<FacebookManager>
         // FB.Init runs once; later calls only log an app activation.
         if (!FB.IsInitialized)
         {
-            FB.Init(FBInitSuccessHandler, FBInitFailedHandler);
+            FB.Init(FBInitSuccessHandler, FBHideUnityHandler);
         }
         else
         {
@@ -46,7 +46,7 @@ public class FacebookManager : AdvancedMonoBehaviour<FacebookManager>
     /// <summary>
     /// Pauses the game while isGameShown is false and resumes it when true.
     /// </summary>
-    private void FBInitFailedHandler(bool isGameShown)
+    private void FBHideUnityHandler(bool isGameShown)
     {
         if (!isGameShown)
         {
