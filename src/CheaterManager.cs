@@ -11,7 +11,7 @@ public class CheaterManager : AdvancedMonoBehaviour<CheaterManager>
     protected void Awake()
     {
         // Kept across scene loads so detection callbacks still have a live target.
-        DontDestroyOnLoad(this.gameObject);
+        DontDestroyOnLoad(gameObject);
     }
 
     public void Init()

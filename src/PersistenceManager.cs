@@ -10,7 +10,7 @@ public class PersistenceManager : AdvancedMonoBehaviour<PersistenceManager>
 
 	protected void Awake()
 	{
-		Object.DontDestroyOnLoad(gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
    
     public void Save(Player player)
