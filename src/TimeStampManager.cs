@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Holds server time once fetched and advances it as the device clock runs on; until then, and if
@@ -31,7 +30,7 @@ public class TimeStampManager : AdvancedMonoBehaviour<TimeStampManager>
 	public void Init()
 	{
 		// Runs on GameManager so the coroutine is not tied to this object's lifetime.
-		GameManager.Instance.StartCoroutine( ServerManager.Instance.GetUTCTime( new UnityAction<DateTime>( SetUTCTime ) ) );
+		GameManager.Instance.StartCoroutine( ServerManager.Instance.GetUTCTime( SetUTCTime ) );
 	}
 	#endregion
 	#region Private Methods
