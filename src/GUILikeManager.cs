@@ -16,7 +16,7 @@ public class GUILikeManager : MonoBehaviour
 
     public SkeletonGraphic AnimationBuddy;
 
-    private bool _disliked;
+    private bool _answered;
     private Popup _dislikePopup;
     private bool _goingHome;
 
@@ -57,11 +57,11 @@ public class GUILikeManager : MonoBehaviour
             return;
         }
 
-        // _disliked is set by both Like and Dislike, so this branch runs at most once. The popup
+        // _answered is set by both Like and Dislike, so this branch runs at most once. The popup
         // is assigned only after a delay, and an Escape in that gap falls to the last branch.
-        if (!_disliked && _dislikePopup == null)
+        if (!_answered && _dislikePopup == null)
         {
-            _disliked = true;
+            _answered = true;
             Dislike();
         }
         else if (_dislikePopup != null)
@@ -129,7 +129,7 @@ public class GUILikeManager : MonoBehaviour
     {
         // Marks the question as answered so a later Escape cannot open the dislike popup after
         // liking.
-        _disliked = true;
+        _answered = true;
         AnimationBuddy.AnimationState.AddAnimation(0, "happy", false, 0);
         // The Rated flag is saved before the store opens, so it persists even if the player leaves
         // the app from the store page.
@@ -141,7 +141,7 @@ public class GUILikeManager : MonoBehaviour
 
     private void Dislike()
     {
-        _disliked = true;
+        _answered = true;
         AnimationBuddy.AnimationState.AddAnimation(0, "sad", false, 0);
 
         List<PopupButton> buttons = new List<PopupButton>
