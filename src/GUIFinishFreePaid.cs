@@ -180,13 +180,13 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
                 images[i].gameObject.SetActive(false);
             }
 
-            var product2 = IAPStoreManager.Instance.GetProduct(
+            var promoProduct = IAPStoreManager.Instance.GetProduct(
                 LevelsRegister.Instance.CurrentLevelGroup.ProductPromoName);
-            if (product2 != null)
+            if (promoProduct != null)
             {
                 // The shown price comes from the promo product while the "standard" label uses the
                 // regular product, giving the discount comparison.
-                PriceText.text = product2.metadata.localizedPriceString;
+                PriceText.text = promoProduct.metadata.localizedPriceString;
                 if (BuyButton != null)
                 {
                     // The listener is only added when the promo product exists, so offline the
