@@ -57,9 +57,9 @@ public class GUIFinishGroupShareManager : ColorMonoBehaviour
 		RenderTexture.active = shareCamera.targetTexture;
 		shareCamera.Render();
 		// RGB24 drops alpha; size follows the camera's render texture, which must be assigned.
-		Texture2D TempTex = new Texture2D(shareCamera.targetTexture.width, shareCamera.targetTexture.height, TextureFormat.RGB24, false);
-		TempTex.ReadPixels(new Rect(0, 0, shareCamera.targetTexture.width, shareCamera.targetTexture.height), 0, 0);
-		TempTex.Apply();
-		return TempTex;
+		Texture2D picShare = new Texture2D(shareCamera.targetTexture.width, shareCamera.targetTexture.height, TextureFormat.RGB24, false);
+		picShare.ReadPixels(new Rect(0, 0, shareCamera.targetTexture.width, shareCamera.targetTexture.height), 0, 0);
+		picShare.Apply();
+		return picShare;
 	}
 }
