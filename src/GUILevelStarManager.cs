@@ -148,7 +148,7 @@ public class GUILevelStarManager : ColorMonoBehaviour
         if (!GameManager.Instance.SlettersSaveGame.HasFinishedTutorial) {
             GameManager.Instance.SlettersSaveGame.HasFinishedTutorial = true;
             GameManager.Instance.LocalSaveGame();
-            UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+            SceneManager.LoadScene("MainMenu");
         }
         else if (GameManager.Instance.CanShowRate()) {
             Observer.OnBackgroundGoToCoordinate(this, 0, true, 0, 0.6f, Ease.Linear);
@@ -236,12 +236,12 @@ public class GUILevelStarManager : ColorMonoBehaviour
         PopupManager.Instance.CreatePopup(text, buttons.ToArray());
     }
 
-    private void OnShowFadePanel(UnityEngine.Events.UnityAction callback = null)
+    private void OnShowFadePanel(UnityAction callback = null)
     {
         Observer.OnShowFadePanel(this, GameConfiguration.Instance.PopupFadePanelAlpha, GameConfiguration.Instance.PopupFadePanelInAnimationDuration, GameConfiguration.Instance.PopupFadePanelInAnimationEase, true, callback);
     }
 
-    private void OnHideFadePanel(UnityEngine.Events.UnityAction callback = null)
+    private void OnHideFadePanel(UnityAction callback = null)
     {
         Observer.OnHideFadePanel(this, GameConfiguration.Instance.PopupFadePanelOutAnimationDuration, GameConfiguration.Instance.PopupFadePanelOutAnimationEase, true, callback);
     }
