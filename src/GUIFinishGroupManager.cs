@@ -46,10 +46,7 @@ public class GUIFinishGroupManager : GUIFinishLevelManager
 
         // Every advert outcome leads to the same continuation, so the flow goes on whether the ad
         // is shown, skipped or fails.
-        AdvertisingManager.Instance.SetDelegate(new
-            GenericCallBack(GoToNextLevel), new
-            GenericCallBack(GoToNextLevel), new
-            GenericCallBack(GoToNextLevel));
+        AdvertisingManager.Instance.SetDelegate(GoToNextLevel, GoToNextLevel, GoToNextLevel);
         _conf = GameConfiguration.Instance;
         PhraseText.text = string.Format("You got all {0} stars!", LevelsRegister.Instance.CurrentLevelGroup.AggregatedLevels.Count);
 
