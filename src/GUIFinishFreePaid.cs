@@ -161,8 +161,7 @@ public class GUIFinishFreePaid : ColorMonoBehaviour
 
     public IEnumerator SettingIAP()
     {
-        Product product = null;
-        product = IAPStoreManager.Instance.GetProduct(
+        Product product = IAPStoreManager.Instance.GetProduct(
             LevelsRegister.Instance.CurrentLevelGroup.ProductName);
         if (product != null)
         {
