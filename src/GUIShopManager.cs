@@ -147,15 +147,15 @@ public class GUIShopManager: MonoBehaviour
     public void OnPurchaseComplete(Product product)
     {
         Debug.Log(string.Concat("UnityIAP - OnPurchaseComplete(", product.definition.id, ")"));
-        IProductBehavior pb = InAppFactory.GetProduct(product.definition.id);
-        pb.Add();
-        if (pb.IsConsumable())
+        IProductBehavior productBehavior = InAppFactory.GetProduct(product.definition.id);
+        productBehavior.Add();
+        if (productBehavior.IsConsumable())
         {
-            ConsumableSucess(pb);
+            ConsumableSucess(productBehavior);
         }
         else
         {
-            NonConsumableSucess(pb);
+            NonConsumableSucess(productBehavior);
         }        
     }
 
@@ -167,13 +167,13 @@ public class GUIShopManager: MonoBehaviour
 
     public void ConsumableSucess(IProductBehavior product)
     {
-        GameObject poup_promotion_pf = GameConfiguration.Instance.IAPPoupPurchased;
-        IAPPurchaseRoulettePopup roulettePop = poup_promotion_pf.GetComponent<IAPPurchaseRoulettePopup>();
+        GameObject prefab = GameConfiguration.Instance.IAPPoupPurchased;
+        IAPPurchaseRoulettePopup roulettePop = prefab.GetComponent<IAPPurchaseRoulettePopup>();
         roulettePop.SetAnimation(  product.AfterValue(), product.CurrentValue(), product.GetTitle().ToUpper(), product.GetTitle().ToUpper(), product.GetMessage().ToUpper() );
         List<PopupButton> buttons = new List<PopupButton>
         {
         };
-        PopupManager.Instance.CreatePopup(poup_promotion_pf, product.GetTitle().ToUpper(),buttons.ToArray());
+        PopupManager.Instance.CreatePopup(prefab, product.GetTitle().ToUpper(),buttons.ToArray());
         
     }
 

@@ -35,12 +35,12 @@ public class GiftButton : MonoBehaviour
 	{
 		DayText.text = string.Format( "DAY {0}", Day );
 		var gift = GameManager.Instance.SlettersSaveGame.Gifts.Peek();
-		var equalGiftDay = GameManager.Instance.HasGift();
+		var hasGift = GameManager.Instance.HasGift();
 		// Earlier days show as claimed, the head day is claimable only when HasGift allows it, and
 		// later days are locked.
 		GiftButtonChecked.SetActive(Day < gift.Key);
-		GiftButtonToGive.SetActive(Day.Equals(gift.Key) && equalGiftDay);
-		GiftButtonBlocked.SetActive(Day > gift.Key || (!equalGiftDay && Day.Equals(gift.Key)));
+		GiftButtonToGive.SetActive(Day.Equals(gift.Key) && hasGift);
+		GiftButtonBlocked.SetActive(Day > gift.Key || (!hasGift && Day.Equals(gift.Key)));
 	}
 	/// <summary>
 	/// Reads the head after Give has advanced the queue, so reminders describe the next gift, not

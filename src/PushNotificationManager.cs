@@ -42,9 +42,9 @@ public class PushNotificationManager : AdvancedMonoBehaviour<PushNotificationMan
         // _interval seconds from now.
         UTNotifications.Manager.Instance.CancelNotification(0);
 
-        System.Random r = new System.Random();
+        System.Random random = new System.Random();
         // Next(Count) throws when the phrase list is empty.
-        int index = r.Next(Phrases.Instance.List.Count);
+        int index = random.Next(Phrases.Instance.List.Count);
         Phrase phrase = Phrases.Instance.List[index];
 
         UTNotifications.Manager.Instance.ScheduleNotification(            

@@ -20,8 +20,8 @@ public class QueueConverter : JsonConverter
             if (reader.TokenType == JsonToken.StartArray)
             {
                 JToken arr = JToken.Load(reader);
-                var teste = arr.ToObject<List<KeyValuePair<int, DateTime?>>>();
-                queue = new Queue<KeyValuePair<int, DateTime?>>(teste);
+                var items = arr.ToObject<List<KeyValuePair<int, DateTime?>>>();
+                queue = new Queue<KeyValuePair<int, DateTime?>>(items);
             }
         }
         return queue;

@@ -59,23 +59,23 @@ public class UnityProviderAdvertising : IAdvertisingBehavior
         switch (result)
         {
             case ShowResult.Finished:
-                var fnCallBack = _callbackHandleFinished ?? _defaultCallBack;
-                fnCallBack();
+                var finishedCallBack = _callbackHandleFinished ?? _defaultCallBack;
+                finishedCallBack();
                 Time.timeScale = 1;
                 break;
             case ShowResult.Skipped:
-                var skCallBack = _callbackHandleSkipped ?? _defaultCallBack;
-                skCallBack();
+                var skippedCallBack = _callbackHandleSkipped ?? _defaultCallBack;
+                skippedCallBack();
                 Time.timeScale = 1;
                 break;
             case ShowResult.Failed:
-                var ffCallBack = _callbackHandleFailed ?? _defaultCallBack;
-                ffCallBack();
+                var failedCallBack = _callbackHandleFailed ?? _defaultCallBack;
+                failedCallBack();
                 Time.timeScale = 1;
                 break;
             default:
-                var dCallBack = _callbackHandleFailed ?? _defaultCallBack;
-                dCallBack();
+                var otherCallBack = _callbackHandleFailed ?? _defaultCallBack;
+                otherCallBack();
                 break;
         }
     }
