@@ -63,9 +63,9 @@ public class FadePanelManager : AdvancedMonoBehaviour <FadePanelManager>
 
     private void CreateFadePanel ()
     {
-        GameConfiguration gameConfiguration = AdvancedScriptableObject <GameConfiguration>.Instance;
+        GameConfiguration gameConfiguration = GameConfiguration.Instance;
 
-        GameObject fadePanelImage = Instantiate (gameConfiguration.FadePanelPrefab) as GameObject;
+        GameObject fadePanelImage = Instantiate (gameConfiguration.FadePanelPrefab);
         fadePanelImage.transform.SetParent (Canvas.transform, false);
 
         _fadePanel = fadePanelImage.GetComponent <Image> ();
