@@ -68,7 +68,7 @@ public class IAPPopup : Popup
         Observer.OnUpdateSwapButton(this);
     }
 
-	public void OnPurchaseFailed(UnityEngine.Purchasing.Product product, PurchaseFailureReason reason)
+	public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
     {
         Debug.Log("UnityIAP - OnPurchaseFailed " + reason.ToString());        
 		PanelIAPError.transform.DOMoveY(PanelIAPError.transform.position.y - 600, GameConfiguration.Instance.PopupAnimationOpenDuration).SetEase(GameConfiguration.Instance.PopupAnimationOpenEase).From();
@@ -88,7 +88,7 @@ public class IAPPopup : Popup
 		var product = InAppFactory.GetProduct(RewardVideoButton.ProductID);
 		var title = product.GetTitle().ToUpper();
 		GameManager.Instance.SlettersSaveGame.RewardedVideoDaily[title] = 
-			new System.Collections.Generic.KeyValuePair<System.DateTime, int>(TimeStampManager.Instance.UTCTime,
+			new KeyValuePair<System.DateTime, int>(TimeStampManager.Instance.UTCTime,
 			GameManager.Instance.SlettersSaveGame.RewardedVideoDaily[title].Value+1);
 		GameManager.Instance.LocalSaveGame();
         IAPCompleted(product);
