@@ -40,7 +40,7 @@ public class PushNotificationManager : AdvancedMonoBehaviour<PushNotificationMan
     {
         // Id 0 is THOUGHT_OF_DAY; cancelling first keeps a single pending thought, rescheduled
         // _interval seconds from now.
-        UTNotifications.Manager.Instance.CancelNotification(0);
+        UTNotifications.Manager.Instance.CancelNotification((int)PushNotificationID.THOUGHT_OF_DAY);
 
         System.Random random = new System.Random();
         // Next(Count) throws when the phrase list is empty.
@@ -51,7 +51,7 @@ public class PushNotificationManager : AdvancedMonoBehaviour<PushNotificationMan
             TimeStampManager.Instance.UTCTime.AddSeconds(_interval),
             "Sletters - Thought of the Day",
             phrase.Text,
-            0,
+            (int)PushNotificationID.THOUGHT_OF_DAY,
             null,
             "default",
             0
