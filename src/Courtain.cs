@@ -19,7 +19,7 @@ public class Courtain : MonoBehaviour
         // e.g. 0.4 gives 0..0.4 and 0.4..1.
         if (Mirrored) 
         {
-            _rectTransform.anchorMin = new Vector2 (0f, AdvancedScriptableObject <GameConfiguration>.Instance.BackgroundHeightPercentage);
+            _rectTransform.anchorMin = new Vector2 (0f, GameConfiguration.Instance.BackgroundHeightPercentage);
             _rectTransform.anchorMax = Vector2.one;
             // Zero size delta makes the rect exactly match its anchors.
             _rectTransform.sizeDelta = Vector2.zero;
@@ -27,7 +27,7 @@ public class Courtain : MonoBehaviour
         else 
         {
             _rectTransform.anchorMin = Vector2.zero;
-            _rectTransform.anchorMax = new Vector2 (1f, AdvancedScriptableObject <GameConfiguration>.Instance.BackgroundHeightPercentage);
+            _rectTransform.anchorMax = new Vector2 (1f, GameConfiguration.Instance.BackgroundHeightPercentage);
             _rectTransform.sizeDelta = Vector2.zero;
         }
     }

@@ -18,7 +18,7 @@ public class InfiniteScrollScript : MonoBehaviour
 
     private void Start ()
     {
-        Invoke ("ShouldScroll", AdvancedScriptableObject <GameConfiguration>.Instance.WordsButtonScrollInterval);
+        Invoke ("ShouldScroll", GameConfiguration.Instance.WordsButtonScrollInterval);
     }
 
     private void Update ()
@@ -49,7 +49,7 @@ public class InfiniteScrollScript : MonoBehaviour
     private void scrollContent ()
     {
         // Speed is the configured value in units per second.
-        float move = AdvancedScriptableObject <GameConfiguration>.Instance.WordsButtonAnimationDuration * Time.deltaTime;
+        float move = GameConfiguration.Instance.WordsButtonAnimationDuration * Time.deltaTime;
         _moveCounter += move;
 
         _contentPos = _content.anchoredPosition;
@@ -80,7 +80,7 @@ public class InfiniteScrollScript : MonoBehaviour
 
             _moveCounter = 0;
             // Scrolling restarts after the configured interval.
-            Invoke ("ShouldScroll", AdvancedScriptableObject <GameConfiguration>.Instance.WordsButtonScrollInterval);
+            Invoke ("ShouldScroll", GameConfiguration.Instance.WordsButtonScrollInterval);
         }
 
         _content.anchoredPosition = _contentPos;
