@@ -29,7 +29,7 @@ public class InfiniteScrollScript : MonoBehaviour
         {
             if (_content.sizeDelta.y != 0f) 
             {
-                GameObject contentCopyGameObject = Instantiate (_content.gameObject) as GameObject;
+                GameObject contentCopyGameObject = Instantiate (_content.gameObject);
                 contentCopyGameObject.transform.SetParent (_content.transform.parent);
                 contentCopyGameObject.transform.localScale = Vector3.one;
                 _contentCopyPos = _content.anchoredPosition;
