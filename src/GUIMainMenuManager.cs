@@ -117,17 +117,17 @@ public class GUIMainMenuManager : MonoBehaviour
         SaveGame data = GameManager.Instance.SlettersSaveGame;
         ScoreText.text = string.Format("My Wits. {0}", GameManager.Instance.MyWits());
 		// Classic
-        var cl = LevelsRegister.Instance.LevelGroups[GroupCategory.Classic].SelectMany(g => g.AggregatedLevels.Select(lvl => lvl.Id)).ToList();
-        int score = GameManager.Instance.SlettersSaveGame.FinishedLevels.Intersect(cl).Count();
-        ClassicScore.text = string.Format("{0}/{1}", score, cl.Count);
+        var classicLevelIds = LevelsRegister.Instance.LevelGroups[GroupCategory.Classic].SelectMany(g => g.AggregatedLevels.Select(lvl => lvl.Id)).ToList();
+        int score = GameManager.Instance.SlettersSaveGame.FinishedLevels.Intersect(classicLevelIds).Count();
+        ClassicScore.text = string.Format("{0}/{1}", score, classicLevelIds.Count);
         // Trivia
-        var tr = LevelsRegister.Instance.LevelGroups[GroupCategory.Trivia].SelectMany(g => g.AggregatedLevels.Select(lvl => lvl.Id)).ToList();
-        score = GameManager.Instance.SlettersSaveGame.FinishedLevels.Intersect(tr).Count();
-        TriviaScore.text = string.Format("{0}/{1}", score, tr.Count);
+        var triviaLevelIds = LevelsRegister.Instance.LevelGroups[GroupCategory.Trivia].SelectMany(g => g.AggregatedLevels.Select(lvl => lvl.Id)).ToList();
+        score = GameManager.Instance.SlettersSaveGame.FinishedLevels.Intersect(triviaLevelIds).Count();
+        TriviaScore.text = string.Format("{0}/{1}", score, triviaLevelIds.Count);
         // Riddle
-        var rd = LevelsRegister.Instance.LevelGroups[GroupCategory.Riddles].SelectMany(g => g.AggregatedLevels.Select(lvl => lvl.Id)).ToList();
-        score = GameManager.Instance.SlettersSaveGame.FinishedLevels.Intersect(rd).Count();
-        RiddleScore.text = string.Format("{0}/{1}", score, rd.Count);
+        var riddleLevelIds = LevelsRegister.Instance.LevelGroups[GroupCategory.Riddles].SelectMany(g => g.AggregatedLevels.Select(lvl => lvl.Id)).ToList();
+        score = GameManager.Instance.SlettersSaveGame.FinishedLevels.Intersect(riddleLevelIds).Count();
+        RiddleScore.text = string.Format("{0}/{1}", score, riddleLevelIds.Count);
 
         // Complete level
         GroupsText.text = string.Format("Completed levels. {0}/{1}", data.FinishedLevels.Count, LevelsRegister.Instance.LevelGroups.Values.ToList().SelectMany(g => g.Select(lvl => lvl)).SelectMany(g => g.AggregatedLevels.Select(lvl => lvl)).ToList().Count());
