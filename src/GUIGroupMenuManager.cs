@@ -159,7 +159,7 @@ public class GUIGroupMenuManager : MonoBehaviour
     /// </summary>
     private void Setup(GroupCategory category)
     {
-        var group = LevelGroupPanelContent.GetComponent<Image>();
+        var levelGroupsPanel = LevelGroupPanelContent.GetComponent<Image>();
         var levelGroups = (LevelsRegister.Instance.LevelGroups.ContainsKey(category)) ? LevelsRegister.Instance.LevelGroups[category] : new List<LevelGroup>();
 
         for (int i=0; i<levelGroups.Count; i++)
@@ -179,7 +179,7 @@ public class GUIGroupMenuManager : MonoBehaviour
 
             var levelGroupSelectionGroupButton = go.GetComponent<LevelGroupSelectionButton>();
 
-            levelGroupSelectionGroupButton.Setup (levelGroups [i], group, LevelGroupPanelScrollRect, OnPurchase);
+            levelGroupSelectionGroupButton.Setup (levelGroups [i], levelGroupsPanel, LevelGroupPanelScrollRect, OnPurchase);
 
             levelGroupSelectionGroupButton.Collapse();            
         }     
@@ -315,9 +315,9 @@ public class GUIGroupMenuManager : MonoBehaviour
         // tween scrolls the content by that amount.
         var offset = LevelGroupPanelScrollRect.transform.InverseTransformPoint(LevelGroupPanelContent.transform.position).y - LevelGroupPanelScrollRect.transform.InverseTransformPoint(button.transform.position).y;
 
-        var offseth = button.GetComponent<RectTransform>().rect.height;
+        var buttonHeight = button.GetComponent<RectTransform>().rect.height;
 
-        offset = offset - (offseth/2);
+        offset = offset - (buttonHeight/2);
 
         var finalPosition = new Vector2(LevelGroupPanelContent.anchoredPosition.x, offset);
 
@@ -427,7 +427,7 @@ public class GUIGroupMenuManager : MonoBehaviour
     /// </summary>
     IEnumerator InnerUnlockLevels(int groupLevelID)
     {
-        RectTransform _unlockLevelsPanel;
+        RectTransform unlockLevelsPanel;
         List<LevelSelectionButton> lockedLevelSelectionButtons;
         var hasButtons = GameManager.Instance.LockedLevelSelectionButtonsByGroup.TryGetValue(groupLevelID, out lockedLevelSelectionButtons);
 
@@ -451,10 +451,10 @@ public class GUIGroupMenuManager : MonoBehaviour
 
         yield return null;
 
-        var hasUnlockPanel = GameManager.Instance.UnlockLevelsPanelByGroup.TryGetValue(groupLevelID, out _unlockLevelsPanel);     
+        var hasUnlockPanel = GameManager.Instance.UnlockLevelsPanelByGroup.TryGetValue(groupLevelID, out unlockLevelsPanel);     
 
         // First() throws if no group button matches groupLevelID.
-        var levelGroupSelectionGroupButton = GameManager.Instance.LevelGroupSelectionButtons.Where(lvl => lvl.LevelGroup != null && lvl.LevelGroup.Id.Equals(groupLevelID)).First();
+        var levelGroupSelectionGroupButton = GameManager.Instance.LevelGroupSelectionButtons.Where(groupButton => groupButton.LevelGroup != null && groupButton.LevelGroup.Id.Equals(groupLevelID)).First();
         RectTransform rectPaidLevelGroupIcon = levelGroupSelectionGroupButton.PaidLevelIcon.GetComponent<RectTransform>();        
         RectTransform rectPaidLevelGroupIconText = levelGroupSelectionGroupButton.PaidLevelIconText.GetComponent<RectTransform>();
 
@@ -475,11 +475,11 @@ public class GUIGroupMenuManager : MonoBehaviour
             rectPaidLevelGroupIconText.DOMoveX(rectPaidLevelGroupIconText.position.x - (rectPaidLevelGroupIconText.rect.width) * Canvas.scaleFactor , 0.5f);
         });
 
-        _unlockLevelsPanel.DOMoveX(_unlockLevelsPanel.position.x - (_unlockLevelsPanel.rect.width) * Canvas.scaleFactor , 0.5f).OnComplete(() => 
+        unlockLevelsPanel.DOMoveX(unlockLevelsPanel.position.x - (unlockLevelsPanel.rect.width) * Canvas.scaleFactor , 0.5f).OnComplete(() => 
         {
             // Reparented to the canvas so the slide-out does not change the layout of the old
             // parent.
-            _unlockLevelsPanel.SetParent(Canvas.transform);
+            unlockLevelsPanel.SetParent(Canvas.transform);
             
             var delayInitial = _conf.LevelSelectionAnimationInitialDelay;
             var durationInitial = _conf.LevelSelectionAnimationInitialDuration;
@@ -489,7 +489,7 @@ public class GUIGroupMenuManager : MonoBehaviour
                 LevelGroupPanelScrollRect.vertical = false;
                 // Last locked button starts first; each earlier one gets a delay and duration
                 // multiplied by the decrements.
-                StartCoroutine(UnlockLevel(_unlockLevelsPanel, lockedLevelSelectionButtons[k], delayInitial, durationInitial, spacing));
+                StartCoroutine(UnlockLevel(unlockLevelsPanel, lockedLevelSelectionButtons[k], delayInitial, durationInitial, spacing));
                 delayInitial *= _conf.LevelSelectionAnimationDelayDecrement;
                 durationInitial *= _conf.LevelSelectionAnimationDurationDecrement;
             }   
