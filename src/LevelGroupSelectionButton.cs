@@ -175,15 +175,15 @@ public class LevelGroupSelectionButton : ColorMonoBehaviour
         LoadLevel();
 
         var parent = LevelGroupsPanel.GetComponent<VerticalLayoutGroup>();
-        // Despite the name, this is the height of the panel's parent; the group expands to fill
+        // This is the height of the panel's parent; the group expands to fill
         // the visible area.
-        var width = parent.transform.parent.GetComponent<RectTransform>().rect.height;
+        var openHeight = parent.transform.parent.GetComponent<RectTransform>().rect.height;
         
         Observer.OnFocusLevelGroupButton(this, this);
 
         // Collapsed becomes false only when the tween finishes, so Escape during the opening
         // animation is ignored.
-        DOTween.To(() => _layoutElement.preferredHeight, x => _layoutElement.preferredHeight = x, width, 0.4f).SetEase(Ease.InSine).OnComplete(() =>
+        DOTween.To(() => _layoutElement.preferredHeight, x => _layoutElement.preferredHeight = x, openHeight, 0.4f).SetEase(Ease.InSine).OnComplete(() =>
         {
             Collapsed = false;
         });
@@ -281,11 +281,11 @@ public class LevelGroupSelectionButton : ColorMonoBehaviour
     {
         // Runs after the buy button is created; without a store product the button gets the
         // "OFFLINE" setup.
-        var instance = GetComponentInChildren<UnlockLevelsButton>();
+        var unlockLevelsButton = GetComponentInChildren<UnlockLevelsButton>();
         var product = IAPStoreManager.Instance.GetProduct(LevelGroup.ProductName);
-        if (product != null && instance != null)
-            instance.Setup(_onPurchase, LevelGroup, product.metadata.localizedPriceString);
-        else if (instance != null) instance.Setup(LevelGroup, "OFFLINE");
+        if (product != null && unlockLevelsButton != null)
+            unlockLevelsButton.Setup(_onPurchase, LevelGroup, product.metadata.localizedPriceString);
+        else if (unlockLevelsButton != null) unlockLevelsButton.Setup(LevelGroup, "OFFLINE");
 
         yield return null;
     }
