@@ -160,7 +160,7 @@ public class GUIHomeManager : MonoBehaviour
         DOTween.To(() => Logo.anchoredPosition, x => Logo.anchoredPosition = x, new Vector2(0f, Logo.anchoredPosition.y + 1500), gameConfiguration.LogoAnimationOutDuration)
                 .SetDelay(gameConfiguration.LogoAnimationOutDelay).SetEase(gameConfiguration.LogoAnimationOutEase);
 
-        DOTween.To(() => { return this.Gift.anchoredPosition; }, x => { this.Gift.anchoredPosition = x; }, new Vector2(this.Gift.anchoredPosition.x + this.Gift.rect.width, this.Gift.anchoredPosition.y), gameConfiguration.BackgroundAnimationOutDuration)
+        DOTween.To(() => { return Gift.anchoredPosition; }, x => { Gift.anchoredPosition = x; }, new Vector2(Gift.anchoredPosition.x + Gift.rect.width, Gift.anchoredPosition.y), gameConfiguration.BackgroundAnimationOutDuration)
 				.SetDelay(gameConfiguration.BackgroundAnimationOutDelay).SetEase(gameConfiguration.BackgroundAnimationOutEase);
 
         // The extra 20 * scaleFactor pushes the menu a little past its own height so no edge stays

@@ -113,7 +113,7 @@ public class LevelGroupSelectionButton : ColorMonoBehaviour
 
         TitleText.text = levelGroup.Name;
         LevelGroupPanelScrollRect = levelGroupsScrollRect;
-        this.SetupColors(LevelGroup);
+        SetupColors(LevelGroup);
         BindProperties();
     }
 
@@ -168,8 +168,8 @@ public class LevelGroupSelectionButton : ColorMonoBehaviour
         Observer.OnRepositionLevelGroupSelectionButton(this, this);
         _open = true;
 
-        this.LevelGroupPanelScrollRect.velocity = Vector2.zero;
-        this.LevelGroupPanelScrollRect.vertical = false;
+        LevelGroupPanelScrollRect.velocity = Vector2.zero;
+        LevelGroupPanelScrollRect.vertical = false;
 
         // Load the Levels
         LoadLevel();

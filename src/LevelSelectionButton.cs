@@ -57,7 +57,7 @@ public class LevelSelectionButton : ColorMonoBehaviour
         LevelNameText.text = level.Name;
         PaidCoverText.text = level.Name;
 
-        this.SetupColors(levelGroup);
+        SetupColors(levelGroup);
 
         PlayButton.Init();
         PlayedButton.Init();
