@@ -224,7 +224,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	}
 
 	private void OnLoadSceneAttachmentHandler(object sender, Observer.LoadSceneAttachmentEventArgs args) {
-		InitializeScene(args.PanelToAttach, args.Flag);
+		InitializeScene(args.PanelToAttach, args.SlideInFromBelow);
 	}
 
 	private void OnCreateLetterHandler(object sender, Observer.CreateLetterEventArgs args) {
@@ -750,8 +750,8 @@ public class GUIGameplayManager : MonoBehaviour {
 		TopRectButton.gameObject.SetActive(true);
 		GameConfiguration conf = GameConfiguration.Instance;
 
-		// When slideInFromBelow is true (a reload after reset), the panel slides up from one panel-height
-		// below the screen.
+		// When slideInFromBelow is true (a fresh load after a reset, or from Home, Gift or Editor), the
+		// panel slides up from one panel-height below the screen.
 		if (slideInFromBelow) {
 			FootGap.gameObject.SetActive(true);
 
@@ -1090,7 +1090,7 @@ public class GUIGameplayManager : MonoBehaviour {
                         FinalizeScene(() => {
                             GameManager.Instance.Reset();
                             // Runs on GameManager so the coroutine survives the reload. After a
-                            // frame it sends the attachment with flag set.
+                            // frame it sends the attachment with slideInFromBelow set.
                             GameManager.Instance.StartCoroutine(WaitAFrameToReloadSceneAfterReset());
                             SceneManager.LoadScene("Gameplay");
                         });

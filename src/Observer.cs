@@ -424,12 +424,12 @@ public class Observer : MonoBehaviour
     public class LoadSceneAttachmentEventArgs : EventArgs
     {
         public readonly RectTransform PanelToAttach;
-        public readonly bool Flag;
+        public readonly bool SlideInFromBelow;
 
         public LoadSceneAttachmentEventArgs(RectTransform panelToAttach, bool slideInFromBelow)
         {
             PanelToAttach = panelToAttach;
-            Flag = slideInFromBelow;
+            SlideInFromBelow = slideInFromBelow;
         }
     }
 
