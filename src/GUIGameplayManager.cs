@@ -374,7 +374,7 @@ public class GUIGameplayManager : MonoBehaviour {
 	/// Pieces are first parented under the grid layout so it places them in their cells.
 	/// </summary>
 	private Piece CreatePiece(GameObject prefab) {
-		GameObject pieceObject = Instantiate(prefab) as GameObject;
+		GameObject pieceObject = Instantiate(prefab);
 		pieceObject.transform.SetParent(_gridLayoutGroup.transform, false);
 		Text text = pieceObject.GetComponentInChildren<Text>();
 		if (text != null) {
@@ -845,15 +845,15 @@ public class GUIGameplayManager : MonoBehaviour {
 		TriviaPanel triviaPanel = WordsPanel.GetComponent<TriviaPanel>();
 
 		if (level.IsTrivia) {
-			TutorialButton = Instantiate(GameConfiguration.Instance.TutorialButtonSmall) as GameObject;
-			SwapButton = Instantiate(GameConfiguration.Instance.SwapButtonSmall) as GameObject;
-			HintButton = Instantiate(GameConfiguration.Instance.HintButton) as GameObject;
+			TutorialButton = Instantiate(GameConfiguration.Instance.TutorialButtonSmall);
+			SwapButton = Instantiate(GameConfiguration.Instance.SwapButtonSmall);
+			HintButton = Instantiate(GameConfiguration.Instance.HintButton);
 
 			List<string> words = level.Words.Where(w => !string.IsNullOrEmpty(w.Trim())).ToList();
 			triviaPanel.Bind(words);
 
 			for (int i = 0; i < level.TriviaMarquee.Count; i++) {
-				GameObject wordObject = Instantiate(conf.MarqueeTextPrefab) as GameObject;
+				GameObject wordObject = Instantiate(conf.MarqueeTextPrefab);
 				wordObject.transform.SetParent(WordsPanelBtnContentHolder.transform, false);
 				Text textComponent = wordObject.GetComponent<Text>();
 				// Only the first marquee entry is title case; the rest are lowercase.
@@ -861,19 +861,19 @@ public class GUIGameplayManager : MonoBehaviour {
 				textComponent.color = group.ExtraTextColor;
 			}
         } else {
-			TutorialButton = Instantiate(GameConfiguration.Instance.TutorialButtonBig) as GameObject;
-			SwapButton = Instantiate(GameConfiguration.Instance.SwapButtonBig) as GameObject;
+			TutorialButton = Instantiate(GameConfiguration.Instance.TutorialButtonBig);
+			SwapButton = Instantiate(GameConfiguration.Instance.SwapButtonBig);
 
 			for (int i = 0; i < level.Words.Count; i++) {
 				if (string.IsNullOrEmpty(level.Words[i].Trim())) {
 					continue;
 				}
 
-				GameObject wordObject = Instantiate(conf.WordPrefab) as GameObject;
+				GameObject wordObject = Instantiate(conf.WordPrefab);
 				wordObject.transform.SetParent(WordsPanel.transform, false);
 				wordObject.GetComponent<Word>().Text.text = level.Words[i].ToUpper();
 
-				GameObject btnWordObject = Instantiate(conf.MarqueeTextPrefab) as GameObject;
+				GameObject btnWordObject = Instantiate(conf.MarqueeTextPrefab);
 				btnWordObject.transform.SetParent(WordsPanelBtnContentHolder.transform, false);
 				Text textComponent = btnWordObject.GetComponent<Text>();
 				textComponent.text = level.Words[i].ToUpper();
